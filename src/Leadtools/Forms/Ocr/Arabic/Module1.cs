@@ -1,0 +1,612 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Xml.XPath;
+using System.Xml;
+using System.IO;
+using System.Globalization;
+using Leadtools;
+using Leadtools.Forms;
+using Leadtools.Forms.Ocr.Common;
+using Leadtools.Internal;
+using Leadtools.Forms.Internal;
+
+namespace Leadtools.Forms.Ocr.Arabic
+{
+	internal unsafe partial class Module1
+	{
+		#region Document writer callbacks
+
+		private const OcrProgressOperation SaveDocumentOperation = (OcrProgressOperation)7;
+		private const OcrProgressOperation ConvertImageOperation = (OcrProgressOperation)8;
+		private const OcrZoneFillMethod GraphicZoneFillMethod = (OcrZoneFillMethod)11;
+		private const uint BitmapHandleSize = 216;
+
+		internal static int DocumentWriterOperation(object ocrData, DOCWRTOCR_OPERATION operation, int pageIndex)
+		{
+			// The native writer passes back the helper it was given, and every callback relies on
+			// that to reach the document and progress state.
+			OcrDocumentWriterHelper helper = ocrData as OcrDocumentWriterHelper;
+			switch (operation)
+			{
+				case DOCWRTOCR_OPERATION.BeginDocument:
+					helper._callbackHelper.BeginManualOperation(SaveDocumentOperation, 0, 100);
+					break;
+
+				case DOCWRTOCR_OPERATION.EndDocument:
+					helper._callbackHelper.EndManualOperation();
+					break;
+
+				case DOCWRTOCR_OPERATION.BeginPage:
+					helper._callbackHelper.BeginPage();
+					// The image conversion progress starts only with the first page. It stays open
+					// across later pages until BeginSave closes it.
+					if (pageIndex == 0)
+						helper._callbackHelper.BeginManualOperation(ConvertImageOperation, 0, 100);
+					break;
+
+				case DOCWRTOCR_OPERATION.EndPage:
+					helper._callbackHelper.EndPage();
+					break;
+
+				case DOCWRTOCR_OPERATION.BeginSave:
+					// This closes whichever manual operation is still open, whether image
+					// conversion or the earlier save, before a new save operation starts. Begin
+					// and end calls therefore stay paired.
+					helper._callbackHelper.EndManualOperation();
+					helper._callbackHelper.BeginManualOperation(SaveDocumentOperation, 0, 100);
+					break;
+
+				case DOCWRTOCR_OPERATION.EndSave:
+					helper._callbackHelper.EndManualOperation();
+					break;
+			}
+
+			// Cancellation is checked after every operation, including the ones that open or close
+			// progress. A canceled run therefore returns -100 on the next callback, and any other
+			// run returns 1.
+			if (helper._callbackHelper.IsCanceled)
+				return -100;
+			return 1;
+		}
+
+		internal static void GetPageBitmap(object ocrData, void* userData, uint pageIndex, _BITMAPHANDLE* bitmapHandle)
+		{
+			RasterImage image = (ocrData as OcrDocumentWriterHelper)._ocrDocument.Pages[(int)pageIndex].GetRasterImage(OcrPageType.Current);
+			_BITMAPHANDLE* source = ToBitmapHandle(image.CurrentBitmapHandle);
+			// Only the fixed-size handle structure is copied, BitmapHandleSize bytes. Any data the
+			// handle points to is not duplicated.
+			LtSystemExports.L_MemoryCopy(bitmapHandle, source, BitmapHandleSize);
+			// The copied handle refers to the same image data. The image is therefore marked so
+			// that disposing it does not free that data.
+			image.NoFreeDataOnDispose = true;
+		}
+
+		internal static void GetPageProperties(object ocrData, void* userData, uint pageIndex, _DOCWRTOCR_PAGE_PROPS* props)
+		{
+			IOcrPage page = (ocrData as OcrDocumentWriterHelper)._ocrDocument.Pages[(int)pageIndex];
+			// The props structure is written as a sequence of ints. Only the first slot is set
+			// here, with 1 for a recognized page and 0 otherwise.
+			int* values = (int*)props;
+			values[0] = page.IsRecognized ? 1 : 0;
+		}
+
+		internal static uint GetZoneCount(object ocrData, void* userData, uint pageIndex)
+		{
+			return (uint)(ocrData as OcrDocumentWriterHelper)._ocrDocument.Pages[(int)pageIndex].Zones.Count;
+		}
+
+		internal static void GetZoneProperties(object ocrData, void* userData, uint pageIndex, uint zoneIndex, _DOCWRTOCR_ZONE_PROPS* props)
+		{
+			IOcrPage page = (ocrData as OcrDocumentWriterHelper)._ocrDocument.Pages[(int)pageIndex];
+			OcrZone zone = page.Zones[(int)zoneIndex];
+			int* values = (int*)props;
+
+			// A graphic fill method takes precedence over the zone type and always reports code 2.
+			if (zone.FillMethod == GraphicZoneFillMethod)
+			{
+				values[0] = 2;
+			}
+			else
+			{
+				// Several zone types share one code: types 2, 8 and 9 all give 2. Any type not
+				// listed gives 0.
+				switch ((int)zone.ZoneType)
+				{
+					case 1:
+						values[0] = 1;
+						break;
+
+					case 2:
+					case 8:
+					case 9:
+						values[0] = 2;
+						break;
+
+					case 11:
+						values[0] = 3;
+						break;
+
+					case 12:
+						values[0] = 4;
+						break;
+
+					default:
+						values[0] = 0;
+						break;
+				}
+			}
+
+			LogicalRectangle logicalBounds = zone.Bounds;
+			// Logical bounds are converted to pixels using the page's own resolution.
+			LeadRect bounds = logicalBounds.ToRectangle(page.DpiX, page.DpiY);
+			values[1] = bounds.X;
+			values[2] = bounds.Y;
+			// Slots 3 and 4 hold the right and bottom edges rather than the size. For example,
+			// X=10 and Width=100 give 110.
+			values[3] = bounds.X + bounds.Width;
+			values[4] = bounds.Y + bounds.Height;
+			// The two trailing slots are always zero.
+			values[5] = 0;
+			values[6] = 0;
+		}
+
+		internal static _BITMAPHANDLE* ToBitmapHandle(IntPtr ptr)
+		{
+			return (_BITMAPHANDLE*)ptr.ToPointer();
+		}
+
+		internal static void CopyBitmapHandle(_BITMAPHANDLE* dest, _BITMAPHANDLE* src, uint count)
+		{
+			LtSystemExports.L_MemoryCopy(dest, src, count);
+		}
+
+		#endregion
+
+		#region XML Zones
+
+		// Write
+		internal static void WriteXML(string fileName, Stream stream, IOcrZoneCollection zones)
+		{
+			XmlDocument document = CreateDocumentZones(zones);
+
+			XmlTextWriter writer = CreateXmlWriter(fileName, stream);
+			try
+			{
+				document.WriteTo(writer);
+			}
+			finally
+			{
+				// The flush runs even if writing throws. The writer is closed only when it opened
+				// the file itself, so a stream passed in by the caller is left open.
+				writer.Flush();
+				if (fileName != null)
+					writer.Close();
+			}
+		}
+
+		// Write for a single page
+		internal static void WriteXML(string fileName, Stream stream, IOcrZoneCollection zones, int pageNumber)
+		{
+			XmlDocument document = new XmlDocument();
+			// With no resolver, loading the document does not fetch external resources.
+			document.XmlResolver = null;
+			try
+			{
+				if (fileName != null)
+				   document.Load(fileName);
+				else
+				   document.Load(stream);
+			}
+			catch(Exception)
+			{
+				// Loading fails when the file or stream is empty or is not XML. In that case a
+				// root element is created only if none was parsed, written out, and then loaded
+				// back, so the root lookup below always finds a node.
+				if (document.DocumentElement == null)
+				   CreateRootElement(document, MyConstants._rootXmlName);
+
+				XmlTextWriter writer = CreateXmlWriter(fileName, stream);
+				try
+				{
+				   document.WriteTo(writer);
+				}
+				finally
+				{
+				   writer.Flush();
+				   if (fileName != null)
+					  writer.Close();
+				}
+
+				// The reload reads back what was just written, so the document state matches the
+				// saved output before the page's zones are merged in.
+				if (fileName != null)
+				   document.Load(fileName);
+				else
+				   document.Load(stream);
+			}
+
+			// Finds the existing Zones element for this page so it can be replaced in place
+			// instead of adding a second one for the same page.
+			XmlNode node = document.SelectSingleNode(string.Format(CultureInfo.InvariantCulture, "{0}/{1}[@{2}='{3}']", 
+				MyConstants._rootXmlName, MyConstants._zonesXmlName, MyConstants._pageNumberXmlName, pageNumber));
+
+			XmlElement zonesRootElement = document.CreateElement(MyConstants._zonesXmlName);
+
+			XmlAttribute pageAttribute = document.CreateAttribute(MyConstants._pageNumberXmlName, document.NamespaceURI);
+			pageAttribute.Value = pageNumber.ToString();
+			zonesRootElement.Attributes.Append(pageAttribute);
+			
+			if (node != null)
+			{
+				// The new element is inserted after the old one before the old one is removed, so
+				// the page keeps its position among the other pages.
+				node.ParentNode.InsertAfter(zonesRootElement, node);
+				node.ParentNode.RemoveChild(node);
+			}
+			else
+			{
+				document.SelectSingleNode(MyConstants._rootXmlName).AppendChild(zonesRootElement);
+			}
+
+			if (zones != null && zones.Count > 0)
+			{
+				foreach (OcrZone zone in zones)
+				{
+					XmlElement element = document.CreateElement(MyConstants._zoneXmlName);
+					InsertNode(zones, zone, document, element);
+					zonesRootElement.AppendChild(element);
+				}
+			}
+
+			// The whole document is saved, so zones already stored for other pages are kept.
+			if (fileName != null)
+				document.Save(fileName);
+			else
+				document.Save(stream);
+		}
+
+		internal static void WriteXML(string fileName, Stream stream, IOcrPageCollection pages)
+		{
+			XmlDocument document = CreateDocumentPages(pages);
+
+			XmlTextWriter writer = CreateXmlWriter(fileName, stream);
+			try
+			{
+				document.WriteTo(writer);
+			}
+			finally
+			{
+				writer.Flush();
+				if (fileName != null)
+					writer.Close();
+			}
+		}
+
+		internal static Dictionary<int, IOcrZoneCollection> ReadXML(string fileName, Stream stream, OcrDocument ocrDocument)
+		{
+			XPathDocument document = LoadXPathDocument(fileName, stream);
+
+			XPathNavigator navigatorDocument = document.CreateNavigator();
+
+			Dictionary<int, IOcrZoneCollection> dictionary = new Dictionary<int, IOcrZoneCollection>();
+			
+			int pageNumber;
+			List<OcrZoneCell> cellsList;
+
+			XPathNodeIterator zonesIterator = navigatorDocument.Select(string.Format(CultureInfo.InvariantCulture, "{0}/{1}", MyConstants._rootXmlName, MyConstants._zonesXmlName));
+			
+			if (zonesIterator.MoveNext())
+			{
+				
+				do
+				{
+					XPathNavigator zonesResultElement = zonesIterator.Current;
+
+					string pageNumberValue = zonesResultElement.GetAttribute(MyConstants._pageNumberXmlName, zonesResultElement.NamespaceURI);
+					// Only the first Zones element for a given page number is used, and later
+					// duplicates are skipped. An element without a parsable page number is handled
+					// by the first-page branch below.
+					if (pageNumberValue != null && int.TryParse(pageNumberValue, out pageNumber) && !dictionary.ContainsKey(pageNumber))
+					{
+						// It belong's to some page, written with WriteXML
+						if (pageNumber >= 0 && pageNumber <= ocrDocument.Pages.Count)
+						{
+							// Clear the page first						
+							OcrPage page = ocrDocument.Pages[pageNumber - 1] as OcrPage;
+							page.Zones.Clear();
+							// The new collection is built for the page just cleared. Zones read
+							// from the file are added to it, not to the page's own list.
+							IOcrZoneCollection zones = new OcrZoneCollection(page);
+
+							XPathNodeIterator iterator = zonesResultElement.Select(string.Format(CultureInfo.InvariantCulture, "{0}", MyConstants._zoneXmlName));
+							if (iterator.MoveNext())
+							{
+								do
+								{
+									XPathNavigator navigator = iterator.Current;
+
+									cellsList = new List<OcrZoneCell>();
+									OcrZone zone = ReadZone(navigator, cellsList);
+
+									// A zone's cells are assigned only when at least one cell was
+									// read.
+									if (cellsList != null && cellsList.Count > 0)
+										zone.Cells = cellsList.ToArray();
+									
+									zones.Add(zone);
+								}
+								while (iterator.MoveNext());
+							}
+							
+							// Results are keyed by the page number as written in the file, which
+							// is one-based.
+							dictionary.Add(pageNumber, zones);
+						}
+					}
+					else
+					{
+						// It belong's to the first page only, written with WriteXML(fileName, stream, zones)
+						OcrPage page = ocrDocument.Pages[0] as OcrPage;
+						page.Zones.Clear();
+
+						// This rereads the whole source and takes the first Zones element it
+						// contains, which is the layout written by the zone-list overload.
+						IOcrZoneCollection zones = ReadZones(page, fileName, stream);
+						if (zones != null)
+							dictionary.Add(1, zones);
+					}
+				}
+				while (zonesIterator.MoveNext());
+					
+			}
+			
+			return dictionary;
+		}
+
+		// Read
+		internal static IOcrZoneCollection ReadZones(OcrPage page, string fileName, Stream stream)
+		{
+			XPathDocument document = LoadXPathDocument(fileName, stream);
+
+			XPathNavigator navigatorDocument = document.CreateNavigator();
+
+			IOcrZoneCollection items = new OcrZoneCollection(page);
+			
+			List<OcrZoneCell> cellsList;
+
+			// Only the first Zones element is read, and any page number attribute on it is
+			// ignored.
+			XPathNodeIterator zonesIterator = navigatorDocument.Select(string.Format(CultureInfo.InvariantCulture, "{0}/{1}", MyConstants._rootXmlName, MyConstants._zonesXmlName));
+			if (zonesIterator.MoveNext())
+			{
+				XPathNavigator zonesResultElement = zonesIterator.Current;
+				
+				XPathNodeIterator iterator = zonesResultElement.Select(string.Format(CultureInfo.InvariantCulture, "{0}", MyConstants._zoneXmlName));
+				if (iterator.MoveNext())
+				{
+					do
+					{
+						XPathNavigator navigator = iterator.Current;
+
+						cellsList = new List<OcrZoneCell>();
+						OcrZone zone = ReadZone(navigator, cellsList);
+
+						if (cellsList != null && cellsList.Count > 0)
+							zone.Cells = cellsList.ToArray();
+						
+						items.Add(zone);
+
+					}
+					while (iterator.MoveNext());
+
+				}
+				
+			}
+			
+			return items;
+		}
+
+		// Read Zones for a page
+		internal static IOcrZoneCollection ReadZones(OcrPage page, string fileName, Stream stream, int pageNumber)
+		{
+			XPathDocument document = LoadXPathDocument(fileName, stream);
+
+			XPathNavigator navigatorDocument = document.CreateNavigator();
+
+			IOcrZoneCollection items = new OcrZoneCollection(page);
+			
+			List<OcrZoneCell> cellsList;
+			
+			XPathNodeIterator zonesIterator = navigatorDocument.Select(string.Format(CultureInfo.InvariantCulture, "{0}/{1}", MyConstants._rootXmlName, MyConstants._zonesXmlName));
+			if (zonesIterator.MoveNext())
+			{
+				do
+				{
+					// Looking for pageNumber
+					XPathNavigator zonesResultElement = zonesIterator.Current;
+
+					string pageNumberValue = zonesResultElement.GetAttribute(MyConstants._pageNumberXmlName, zonesResultElement.NamespaceURI);
+					if (pageNumberValue != null)
+					{
+						int xmlPageNumber;
+						// An attribute that does not parse as an integer is treated as not
+						// matching.
+						if (int.TryParse(pageNumberValue, out xmlPageNumber) && xmlPageNumber == pageNumber)
+						{
+							XPathNodeIterator iterator = zonesResultElement.Select(string.Format(CultureInfo.InvariantCulture, "{0}", MyConstants._zoneXmlName));
+							
+							if (iterator.MoveNext())
+							{
+								do
+								{
+									XPathNavigator navigator = iterator.Current;
+
+									cellsList = new List<OcrZoneCell>();
+									OcrZone zone = ReadZone(navigator, cellsList);
+
+									if (cellsList != null && cellsList.Count > 0)
+										zone.Cells = cellsList.ToArray();
+									
+									items.Add(zone);
+							
+								}
+								while (iterator.MoveNext());
+
+							}
+							
+							// The search stops at the first Zones element whose page number
+							// matches. If none matches, the collection comes back empty.
+							return items;
+						}
+
+					}
+				}
+				while (zonesIterator.MoveNext());
+				
+			}
+			
+			return items;
+		}
+
+		// Helpers
+		private static XPathDocument LoadXPathDocument(string fileName, Stream stream)
+		{
+			XmlReaderSettings settings = new XmlReaderSettings();
+			// DTDs are ignored and no resolver is set, so reading never follows external
+			// references.
+			settings.DtdProcessing = DtdProcessing.Ignore;
+			settings.XmlResolver = null;
+
+			if (fileName != null)
+			{
+				using (XmlReader reader = XmlReader.Create(fileName, settings))
+					return new XPathDocument(reader);
+			}
+
+			using (XmlReader reader = XmlReader.Create(stream, settings))
+				return new XPathDocument(reader);
+		}
+
+		internal static XmlTextWriter CreateXmlWriter(string fileName, Stream stream)
+		{
+			XmlTextWriter writer;
+			if (fileName != null)
+				writer = new XmlTextWriter(fileName, Encoding.Unicode);
+			else
+				writer = new XmlTextWriter(stream, Encoding.Unicode);
+			// Output is indented three characters per level.
+			writer.Indentation = 3;
+			writer.Formatting = Formatting.Indented;
+			// The declaration states UTF-16, which matches the Encoding.Unicode passed to the
+			// writer.
+			writer.WriteProcessingInstruction("xml", "version=\"1.0\" encoding=\"UTF-16\" standalone=\"yes\"");
+
+			return writer;
+		}
+
+		internal static void SetAttribute(XmlDocument document, XmlElement element, string name, string value)
+		{
+			element.Attributes.Append(XmlHelper.CreateAttribute(document, name, value));
+		}
+
+		internal static XmlElement CreateRootElement(XmlDocument document, string rootName)
+		{
+			XmlElement rootElement = document.CreateElement(rootName);
+			document.AppendChild(rootElement);
+			return rootElement;
+		}
+
+		internal static XmlDocument CreateDocumentZones(IOcrZoneCollection zones)
+		{
+			XmlDocument document = new XmlDocument();
+
+			string rootName = MyConstants._rootXmlName;
+
+			XmlElement rootElement = document.CreateElement(rootName);
+			document.AppendChild(rootElement);
+
+			XmlElement zonesRootElement = document.CreateElement(MyConstants._zonesXmlName);
+			rootElement.AppendChild(zonesRootElement);
+
+			// A null or empty zone list still produces an empty Zones element, so readers find the
+			// expected structure.
+			if (zones != null && zones.Count > 0)
+			{
+				foreach (OcrZone zone in zones)
+				{
+					XmlElement element = document.CreateElement(MyConstants._zoneXmlName);
+					InsertNode(zones, zone, document, element);
+					zonesRootElement.AppendChild(element);
+				}
+			}
+
+			return document;
+		}
+
+		internal static XmlDocument CreateDocumentPages(IOcrPageCollection pages)
+		{
+			XmlDocument document = new XmlDocument();
+
+			string rootName = MyConstants._rootXmlName;
+
+			XmlElement rootElement = document.CreateElement(rootName);
+			document.AppendChild(rootElement);
+
+			XmlElement rootNode = rootElement;
+
+			int pageNumber = 1;
+			foreach (IOcrPage page in pages)
+			{
+				// Replicate the XPath structure used in the WriteXML overload for single page
+				// Use "Zones" as tag name as well.
+				XmlElement zonesRootElement = document.CreateElement(MyConstants._zonesXmlName);
+
+				// Page numbers start at 1 and follow the order in which the collection enumerates
+				// its pages.
+				SetAttribute(document, zonesRootElement, MyConstants._pageNumberXmlName, (pageNumber++).ToString());
+				rootNode.AppendChild(zonesRootElement);
+
+				IOcrZoneCollection zones = page.Zones;
+				if (zones != null && zones.Count > 0)
+				{
+					foreach (OcrZone zone in zones)
+					{
+						XmlElement element = document.CreateElement(MyConstants._zoneXmlName);
+						InsertNode(zones, zone, document, element);
+						zonesRootElement.AppendChild(element);
+					}
+				}
+			}
+			
+			return document;
+		}
+
+		internal static void InsertNode(IOcrZoneCollection zones, OcrZone zone, XmlDocument document, XmlElement element)
+		{
+			// All zone values go into one Values element, each stored as a named value element.
+			// Enums are written through StringHelper.FromEnum.
+			XmlElement subElementValues = document.CreateElement(MyConstants._valuesName);
+	
+			subElementValues.AppendChild(XmlHelper.CreateValueElement(document, MyConstants._valueName, MyConstants._idName, StringHelper.FromInt32(zone.Id)));
+			subElementValues.AppendChild(XmlHelper.CreateValueElement(document, MyConstants._valueName, MyConstants._nameName, StringHelper.FromString(zone.Name)));
+			subElementValues.AppendChild(XmlHelper.CreateValueElement(document, MyConstants._valueName, MyConstants._selectedName, StringHelper.FromBoolean(zone.Selected)));
+
+			LogicalRectangle bounds = zone.Bounds;
+			subElementValues.AppendChild(XmlHelper.CreateValueElement(document, MyConstants._valueName, MyConstants._boundsName, StringHelper.FromLogicalRectangle(bounds)));
+		
+			subElementValues.AppendChild(XmlHelper.CreateValueElement(document, MyConstants._valueName, MyConstants._zoneTypeName, StringHelper.FromEnum(zone.ZoneType)));
+			subElementValues.AppendChild(XmlHelper.CreateValueElement(document, MyConstants._valueName, MyConstants._fillMethodName, StringHelper.FromEnum(zone.FillMethod)));
+			subElementValues.AppendChild(XmlHelper.CreateValueElement(document, MyConstants._valueName, MyConstants._recognitionModuleName, StringHelper.FromEnum(zone.RecognitionModule)));
+			subElementValues.AppendChild(XmlHelper.CreateValueElement(document, MyConstants._valueName, MyConstants._characterFiltersName, StringHelper.FromEnum(zone.CharacterFilters)));
+			subElementValues.AppendChild(XmlHelper.CreateValueElement(document, MyConstants._valueName, MyConstants._language, StringHelper.FromString(zone.Language)));
+			subElementValues.AppendChild(XmlHelper.CreateValueElement(document, MyConstants._valueName, MyConstants._recognitionOptionsName, StringHelper.FromEnum(zone.RecognitionOptions)));
+			subElementValues.AppendChild(XmlHelper.CreateValueElement(document, MyConstants._valueName, MyConstants._afterRecognitionNotesName, StringHelper.FromEnum(zone.AfterRecognitionNotes)));
+			subElementValues.AppendChild(XmlHelper.CreateValueElement(document, MyConstants._valueName, MyConstants._omrStateName, StringHelper.FromEnum(zone.OmrState)));
+			subElementValues.AppendChild(XmlHelper.CreateValueElement(document, MyConstants._valueName, MyConstants._omrConfidenceName, StringHelper.FromInt32(zone.OmrConfidence)));
+
+			element.AppendChild(subElementValues);
+		}
+		#endregion
+	}
+}
