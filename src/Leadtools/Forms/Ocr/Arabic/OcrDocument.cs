@@ -238,14 +238,14 @@ namespace Leadtools.Forms.Ocr.Arabic
 
       private void LoadZones(string fileName, Stream stream)
       {
-         Dictionary<int, IOcrZoneCollection> zones = global::Module1.aex(fileName, stream, this);
+         Dictionary<int, IOcrZoneCollection> zones = Module1.ReadXML(fileName, stream, this);
          foreach (KeyValuePair<int, IOcrZoneCollection> kpv in zones)
          {
             int pageIndex = kpv.Key;
             // Keys are treated as 1-based page numbers, since the page used is at index key - 1. A
             // key of 0 passes this check but makes the indexer receive -1.
             if (pageIndex >= 0 && pageIndex <= this.Pages.Count)
-               ((this.Pages[pageIndex - 1] as OcrPage).ClearAndCopyZones(kpv.Value));
+               (this.Pages[pageIndex - 1] as OcrPage).ClearAndCopyZones(kpv.Value);
          }
       }
 
@@ -256,7 +256,7 @@ namespace Leadtools.Forms.Ocr.Arabic
 
          CheckIfOk();
 
-         global::Module1.aew(null, stream, this.Pages);
+         Module1.WriteXML(null, stream, this.Pages);
       }
 
       public virtual void SaveZones(string fileName)
@@ -266,7 +266,7 @@ namespace Leadtools.Forms.Ocr.Arabic
 
          CheckIfOk();
 
-         global::Module1.aew(fileName, null, this.Pages);
+         Module1.WriteXML(fileName, null, this.Pages);
       }
       #endregion
 

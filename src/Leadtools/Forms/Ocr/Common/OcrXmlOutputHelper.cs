@@ -309,17 +309,17 @@ namespace Leadtools.Forms.Ocr.Common
                   AddBoundsAttribute(doc, characterElement, characterBounds);
 
                   int charConfidence = ch.Confidence;
-                  global::Module1.aet(doc, characterElement, "confidence", charConfidence.ToString());
+                  Leadtools.Forms.Ocr.Arabic.Module1.SetAttribute(doc, characterElement, "confidence", charConfidence.ToString());
 
                   double charBase = ch.Base.Value;
-                  global::Module1.aet(doc, characterElement, "base", charBase.ToString());
+                  Leadtools.Forms.Ocr.Arabic.Module1.SetAttribute(doc, characterElement, "base", charBase.ToString());
 
                   // Font attributes are written only when CharacterAttributes is also set, because
                   // they sit inside the character loop.
                   if ((OcrXmlOutputOptions.CharacterAttributes & options) == OcrXmlOutputOptions.CharacterAttributes)
                   {
                      int fontSize = ch.FontSize;
-                     global::Module1.aet(doc, characterElement, "font_size", fontSize.ToString());
+                     Leadtools.Forms.Ocr.Arabic.Module1.SetAttribute(doc, characterElement, "font_size", fontSize.ToString());
 
                      string proportional;
                      // Each font property is written as "yes" or "no" from its own bit in
@@ -328,42 +328,42 @@ namespace Leadtools.Forms.Ocr.Common
                         proportional = "yes";
                      else
                         proportional = "no";
-                     global::Module1.aet(doc, characterElement, "proportional", proportional);
+                     Leadtools.Forms.Ocr.Arabic.Module1.SetAttribute(doc, characterElement, "proportional", proportional);
 
                      string fontSerif;
                      if ((ch.FontStyle & OcrFontProperty.Serif) == OcrFontProperty.Serif)
                         fontSerif = "yes";
                      else
                         fontSerif = "no";
-                     global::Module1.aet(doc, characterElement, "serif", fontSerif);
+                     Leadtools.Forms.Ocr.Arabic.Module1.SetAttribute(doc, characterElement, "serif", fontSerif);
 
                      string fontBold;
                      if ((ch.FontStyle & OcrFontProperty.Bold) == OcrFontProperty.Bold)
                         fontBold = "yes";
                      else
                         fontBold = "no";
-                     global::Module1.aet(doc, characterElement, "bold", fontBold);
+                     Leadtools.Forms.Ocr.Arabic.Module1.SetAttribute(doc, characterElement, "bold", fontBold);
 
                      string fontItalic;
                      if ((ch.FontStyle & OcrFontProperty.Italic) == OcrFontProperty.Italic)
                         fontItalic = "yes";
                      else
                         fontItalic = "no";
-                     global::Module1.aet(doc, characterElement, "italic", fontItalic);
+                     Leadtools.Forms.Ocr.Arabic.Module1.SetAttribute(doc, characterElement, "italic", fontItalic);
 
                      string fontUnderline;
                      if ((ch.FontStyle & OcrFontProperty.Underline) == OcrFontProperty.Underline)
                         fontUnderline = "yes";
                      else
                         fontUnderline = "no";
-                     global::Module1.aet(doc, characterElement, "underline", fontUnderline);
+                     Leadtools.Forms.Ocr.Arabic.Module1.SetAttribute(doc, characterElement, "underline", fontUnderline);
 
                      string fontStrikeout;
                      if ((ch.FontStyle & OcrFontProperty.Strikeout) == OcrFontProperty.Strikeout)
                         fontStrikeout = "yes";
                      else
                         fontStrikeout = "no";
-                     global::Module1.aet(doc, characterElement, "strikeout", fontStrikeout);
+                     Leadtools.Forms.Ocr.Arabic.Module1.SetAttribute(doc, characterElement, "strikeout", fontStrikeout);
 
                      // A null language is written as an empty attribute, so the attribute is
                      // always present.
@@ -372,7 +372,7 @@ namespace Leadtools.Forms.Ocr.Common
                         language = ch.Language1;
                      else
                         language = string.Empty;
-                     global::Module1.aet(doc, characterElement, "language", language);
+                     Leadtools.Forms.Ocr.Arabic.Module1.SetAttribute(doc, characterElement, "language", language);
                   }
 
                   // Add the recognized character
@@ -398,7 +398,7 @@ namespace Leadtools.Forms.Ocr.Common
             // number. For example, a sum of 101 over 4 characters gives 25.25, which becomes 25,
             // and 102 over 4 gives 25.5, which becomes 26.
             int wordBase = (int)(wordBaseSum / wordBaseUnionCount + 0.5);
-            global::Module1.aet(doc, wordElement, "base", wordBase.ToString());
+            Leadtools.Forms.Ocr.Arabic.Module1.SetAttribute(doc, wordElement, "base", wordBase.ToString());
 
             // Without per-character output, the word's text is written directly. With it, the
             // character elements already hold the text, so it is not repeated.
@@ -448,7 +448,7 @@ namespace Leadtools.Forms.Ocr.Common
             {
                AddBoundsAttribute(doc, lineElement, lineBounds);
                int lineBase = (int)(lineBaseSum / lineBaseUnionCount + 0.5);
-               global::Module1.aet(doc, lineElement, "base", lineBase.ToString());
+               Leadtools.Forms.Ocr.Arabic.Module1.SetAttribute(doc, lineElement, "base", lineBase.ToString());
                lineElement = null;
             }
 

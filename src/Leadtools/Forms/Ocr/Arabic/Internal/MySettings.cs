@@ -2,6 +2,15 @@ using Leadtools.Forms.Ocr.Arabic;
 
 namespace Leadtools.Forms.Ocr.Arabic.Internal
 {
+	internal enum OcrSetting
+	{
+		RecognitionBeginCategory = 0,
+		ZoningBeginCategory = 1,
+		ZoningDisableMultiThreading = 2,
+		ZoningEndCategory = 3,
+		RecognitionEndCategory = 4,
+	}
+
 	internal static class MySettings
 	{
 	   /// <summary>

@@ -1,0 +1,111 @@
+// Stand-in for the host's native system kernel exports (LtSystemExports). The wrappers in src/Module1*.cs and
+// src/Forms.p.cs compile against these declarations. This stand-in does not do that kernel's work:
+// every export throws NotSupportedException, except L_MemoryCopy and L_MemorySet, which copy and fill.
+// memory for real.
+namespace Leadtools.Internal
+{
+   public static unsafe partial class LtSystemExports
+   {
+      public static int L_GetScreenDpiX() => throw Missing();
+      public static int L_GetScreenDpiY() => throw Missing();
+      public static void* L_GlobalAlloc(uint p0, uint p1, int p2, void* p3) => throw Missing();
+      public static void* L_GlobalAllocInit(uint p0, uint p1, int p2, void* p3) => throw Missing();
+      public static int L_GlobalFree(void* p0, int p1, void* p2) => throw Missing();
+      public static void* L_GlobalRealloc(void* p0, uint p1, int p2, void* p3) => throw Missing();
+      public static int L_LeadThreadCreateAndRun(void* p0) => throw Missing();
+      public static void* L_LocalAlloc(uint p0, uint p1, int p2, void* p3) => throw Missing();
+      public static void* L_LocalAllocInit(uint p0, uint p1, int p2, void* p3) => throw Missing();
+      public static void L_LocalFree(void* p0, int p1, void* p2) => throw Missing();
+      public static void* L_LocalRealloc(void* p0, uint p1, int p2, void* p3) => throw Missing();
+      public static void* L_LocalReallocInit(void* p0, uint p1, int p2, void* p3) => throw Missing();
+      public static void* L_MemoryChr(void* p0, int p1, uint p2) => throw Missing();
+      public static int L_MemoryCompare(void* p0, void* p1, uint p2) => throw Missing();
+      public static int L_MemoryCompareI(void* p0, void* p1, uint p2) => throw Missing();
+      public static void L_MemoryMove(void* p0, void* p1, uint p2) => throw Missing();
+      public static void* L_OsAllocHandle(uint p0, uint p1, int p2, void* p3) => throw Missing();
+      public static void* L_OsAllocHandleInit(uint p0, uint p1, int p2, void* p3) => throw Missing();
+      public static void* L_OsFreeHandle(void* p0, int p1, void* p2) => throw Missing();
+      public static void* L_OsLockHandle(void* p0) => throw Missing();
+      public static void* L_OsReallocHandle(void* p0, uint p1, uint p2, int p3, void* p4) => throw Missing();
+      public static int L_OsUnlockHandle(void* p0) => throw Missing();
+      public static void L_ResourceAdd(RESOURCE_TYPE p0, void* p1, int p2, void* p3) => throw Missing();
+      public static void L_ResourceLeakDetect(int p0) => throw Missing();
+      public static void L_ResourceLeakReport(void* p0) => throw Missing();
+      public static void L_ResourceLog(RESOURCE_LOG_TYPE p0, ulong p1, uint p2, uint p3, uint p4, int p5, void* p6) => throw Missing();
+      public static void L_ResourceLogStart(uint p0) => throw Missing();
+      public static void L_ResourceLogStop(void* p0) => throw Missing();
+      public static void L_ResourceRemove(RESOURCE_TYPE p0, void* p1, int p2, void* p3) => throw Missing();
+      public static sbyte* L_Setlocale(int p0, void* p1) => throw Missing();
+      public static void* L_WinCloseEnhMetaFile(void* p0, int p1, void* p2) => throw Missing();
+      public static int L_WinCloseHandle(void* p0, int p1, void* p2) => throw Missing();
+      public static void* L_WinCloseMetaFile(void* p0, int p1, void* p2) => throw Missing();
+      public static void* L_WinCopyEnhMetaFileA(void* p0, void* p1, int p2, void* p3) => throw Missing();
+      public static void* L_WinCopyEnhMetaFileW(void* p0, void* p1, int p2, void* p3) => throw Missing();
+      public static void* L_WinCopyMetaFileA(void* p0, void* p1, int p2, void* p3) => throw Missing();
+      public static void* L_WinCopyMetaFileW(void* p0, void* p1, int p2, void* p3) => throw Missing();
+      public static void* L_WinCreateBitmap(int p0, int p1, uint p2, uint p3, void* p4, int p5, void* p6) => throw Missing();
+      public static void* L_WinCreateBitmapIndirect(void* p0, int p1, void* p2) => throw Missing();
+      public static void* L_WinCreateBrushIndirect(void* p0, int p1, void* p2) => throw Missing();
+      public static void* L_WinCreateCompatibleBitmap(void* p0, int p1, int p2, int p3, void* p4) => throw Missing();
+      public static void* L_WinCreateCompatibleDC(void* p0, int p1, void* p2) => throw Missing();
+      public static void* L_WinCreateDCA(void* p0, void* p1, void* p2, void* p3, int p4, void* p5) => throw Missing();
+      public static void* L_WinCreateDCW(void* p0, void* p1, void* p2, void* p3, int p4, void* p5) => throw Missing();
+      public static void* L_WinCreateDIBPatternBrushPt(void* p0, uint p1, int p2, void* p3) => throw Missing();
+      public static void* L_WinCreateDIBSection(void* p0, void* p1, uint p2, void* p3, void* p4, uint p5, int p6, void* p7) => throw Missing();
+      public static void* L_WinCreateDIBitmap(void* p0, void* p1, uint p2, void* p3, void* p4, uint p5, int p6, void* p7) => throw Missing();
+      public static void* L_WinCreateEllipticRgn(int p0, int p1, int p2, int p3, int p4, void* p5) => throw Missing();
+      public static void* L_WinCreateEllipticRgnIndirect(void* p0, int p1, void* p2) => throw Missing();
+      public static void* L_WinCreateEnhMetaFileA(void* p0, void* p1, void* p2, void* p3, int p4, void* p5) => throw Missing();
+      public static void* L_WinCreateEnhMetaFileW(void* p0, void* p1, void* p2, void* p3, int p4, void* p5) => throw Missing();
+      public static void* L_WinCreateEventA(void* p0, int p1, int p2, void* p3, int p4, void* p5) => throw Missing();
+      public static void* L_WinCreateEventW(void* p0, int p1, int p2, void* p3, int p4, void* p5) => throw Missing();
+      public static void* L_WinCreateFileA(void* p0, uint p1, uint p2, void* p3, uint p4, uint p5, void* p6, int p7, void* p8) => throw Missing();
+      public static void* L_WinCreateFileMappingA(void* p0, void* p1, uint p2, uint p3, uint p4, void* p5, int p6, void* p7) => throw Missing();
+      public static void* L_WinCreateFileMappingW(void* p0, void* p1, uint p2, uint p3, uint p4, void* p5, int p6, void* p7) => throw Missing();
+      public static void* L_WinCreateFileW(void* p0, uint p1, uint p2, void* p3, uint p4, uint p5, void* p6, int p7, void* p8) => throw Missing();
+      public static void* L_WinCreateFontA(int p0, int p1, int p2, int p3, int p4, uint p5, uint p6, uint p7, uint p8, uint p9, uint p10, uint p11, uint p12, void* p13, int p14, void* p15) => throw Missing();
+      public static void* L_WinCreateFontIndirectA(void* p0, int p1, void* p2) => throw Missing();
+      public static void* L_WinCreateFontIndirectW(void* p0, int p1, void* p2) => throw Missing();
+      public static void* L_WinCreateFontW(int p0, int p1, int p2, int p3, int p4, uint p5, uint p6, uint p7, uint p8, uint p9, uint p10, uint p11, uint p12, void* p13, int p14, void* p15) => throw Missing();
+      public static void* L_WinCreateHatchBrush(int p0, uint p1, int p2, void* p3) => throw Missing();
+      public static void* L_WinCreateMetaFileA(void* p0, int p1, void* p2) => throw Missing();
+      public static void* L_WinCreateMetaFileW(void* p0, int p1, void* p2) => throw Missing();
+      public static void* L_WinCreateMutexA(void* p0, int p1, void* p2, int p3, void* p4) => throw Missing();
+      public static void* L_WinCreateMutexW(void* p0, int p1, void* p2, int p3, void* p4) => throw Missing();
+      public static void* L_WinCreatePalette(void* p0, int p1, void* p2) => throw Missing();
+      public static void* L_WinCreatePatternBrush(void* p0, int p1, void* p2) => throw Missing();
+      public static void* L_WinCreatePen(int p0, int p1, uint p2, int p3, void* p4) => throw Missing();
+      public static void* L_WinCreatePenIndirect(void* p0, int p1, void* p2) => throw Missing();
+      public static void* L_WinCreatePolyPolygonRgn(void* p0, void* p1, int p2, int p3, int p4, void* p5) => throw Missing();
+      public static void* L_WinCreatePolygonRgn(void* p0, int p1, int p2, int p3, void* p4) => throw Missing();
+      public static void* L_WinCreateRectRgn(int p0, int p1, int p2, int p3, int p4, void* p5) => throw Missing();
+      public static void* L_WinCreateRectRgnIndirect(void* p0, int p1, void* p2) => throw Missing();
+      public static void* L_WinCreateRoundRectRgn(int p0, int p1, int p2, int p3, int p4, int p5, int p6, void* p7) => throw Missing();
+      public static void* L_WinCreateSolidBrush(uint p0, int p1, void* p2) => throw Missing();
+      public static void* L_WinCreateWindowExA(uint p0, void* p1, void* p2, uint p3, int p4, int p5, int p6, int p7, void* p8, void* p9, void* p10, void* p11, int p12, void* p13) => throw Missing();
+      public static void* L_WinCreateWindowExW(uint p0, void* p1, void* p2, uint p3, int p4, int p5, int p6, int p7, void* p8, void* p9, void* p10, void* p11, int p12, void* p13) => throw Missing();
+      public static int L_WinDeleteDC(void* p0, int p1, void* p2) => throw Missing();
+      public static int L_WinDeleteEnhMetaFile(void* p0, int p1, void* p2) => throw Missing();
+      public static int L_WinDeleteMetaFile(void* p0, int p1, void* p2) => throw Missing();
+      public static int L_WinDeleteObject(void* p0, int p1, void* p2) => throw Missing();
+      public static int L_WinDestroyWindow(void* p0, int p1, void* p2) => throw Missing();
+      public static int L_WinDuplicateHandle(void* p0, void* p1, void* p2, void* p3, uint p4, int p5, uint p6, int p7, void* p8) => throw Missing();
+      public static void* L_WinExtCreatePen(uint p0, uint p1, void* p2, uint p3, void* p4, int p5, void* p6) => throw Missing();
+      public static void* L_WinExtCreateRegion(void* p0, uint p1, void* p2, int p3, void* p4) => throw Missing();
+      public static void* L_WinGetDC(void* p0, int p1, void* p2) => throw Missing();
+      public static void* L_WinGetDCEx(void* p0, void* p1, uint p2, int p3, void* p4) => throw Missing();
+      public static void* L_WinGetEnhMetaFileA(void* p0, int p1, void* p2) => throw Missing();
+      public static void* L_WinGetEnhMetaFileW(void* p0, int p1, void* p2) => throw Missing();
+      public static void* L_WinGetMetaFileA(void* p0, int p1, void* p2) => throw Missing();
+      public static void* L_WinGetMetaFileW(void* p0, int p1, void* p2) => throw Missing();
+      public static void* L_WinGetWindowDC(void* p0, int p1, void* p2) => throw Missing();
+      public static void* L_WinLoadBitmapA(void* p0, void* p1, int p2, void* p3) => throw Missing();
+      public static void* L_WinLoadBitmapW(void* p0, void* p1, int p2, void* p3) => throw Missing();
+      public static void* L_WinLoadImageA(void* p0, void* p1, uint p2, int p3, int p4, uint p5, int p6, void* p7) => throw Missing();
+      public static void* L_WinLoadImageW(void* p0, void* p1, uint p2, int p3, int p4, uint p5, int p6, void* p7) => throw Missing();
+      public static void* L_WinPathToRegion(void* p0, int p1, void* p2) => throw Missing();
+      public static int L_WinReleaseDC(void* p0, void* p1, int p2, void* p3) => throw Missing();
+      public static void* L_WinSetEnhMetaFileBits(uint p0, void* p1, int p2, void* p3) => throw Missing();
+      public static void* L_WinSetMetaFileBitsEx(uint p0, void* p1, int p2, void* p3) => throw Missing();
+   }
+}
