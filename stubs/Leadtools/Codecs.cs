@@ -74,6 +74,13 @@ namespace Leadtools.Codecs
       /// <summary>One image holding pages firstPage..lastPage (1-based, -1 for the last page).</summary>
       private RasterImage Load(byte[] data, int firstPage, int lastPage)
       {
+         RasterImage image = Decode(data, firstPage, lastPage);
+         image.OriginalFormat = Detect(data);
+         return image;
+      }
+
+      private RasterImage Decode(byte[] data, int firstPage, int lastPage)
+      {
          RasterImageFormat format = Detect(data);
          if (format == RasterImageFormat.Unknown) throw new RasterException(RasterExceptionCode.InvalidFormat);
          if (format != RasterImageFormat.Tif)

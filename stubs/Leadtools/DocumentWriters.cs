@@ -138,11 +138,26 @@ namespace Leadtools.Forms.DocumentWriters
                   double size = word.FontSize > 0 ? word.FontSize : Math.Max(1, height * 0.75);
                   XFont font = new XFont(DejaVuFonts.Family, size);
                   XRect box = new XRect(word.Bounds.X * scaleX, word.Bounds.Y * scaleY, word.Bounds.Width * scaleX, height);
-                  graphics.DrawString(word.Text, font, XBrushes.Black, box, XStringFormats.Center);
+                  graphics.DrawString(VisualOrder(word.Text), font, XBrushes.Black, box, XStringFormats.Center);
                }
             }
          }
          return true;
+      }
+
+      /// <summary>PDFsharp lays glyphs out left to right: a right-to-left word is drawn reversed.</summary>
+      private static string VisualOrder(string text)
+      {
+         foreach (char c in text)
+         {
+            if (c >= '\u0590' && c <= '\u08FF' || c >= '\uFB1D' && c <= '\uFEFC')
+            {
+               char[] reversed = text.ToCharArray();
+               Array.Reverse(reversed);
+               return new string(reversed);
+            }
+         }
+         return text;
       }
 
       private static readonly object FontLock = new object();

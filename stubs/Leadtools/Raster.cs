@@ -100,6 +100,9 @@ namespace Leadtools
       public int XResolution => Handle->XResolution;
       public int YResolution => Handle->YResolution;
 
+      /// <summary>The format of the file the image was loaded from.</summary>
+      public RasterImageFormat OriginalFormat { get; internal set; }
+
       /// <summary>When set, disposing leaves the pixel data to whoever copied the bitmap block.</summary>
       public bool NoFreeDataOnDispose { get; set; }
 

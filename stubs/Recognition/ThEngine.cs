@@ -193,7 +193,7 @@ public static unsafe class ThNativeMethods
       {
          if (!session.Report(TH_OPERATE.Recognize, r * 100 / session.Regions.Count)) return TH_ERRCODE_T.TH_ERR_USER_ABORT;
          TH_REGION_T region = session.Regions[r];
-         if (region.Type == TH_REGION_T.TypeGraphic) continue;
+         if (region.Type != TH_REGION_T.TypeText && region.Type != TH_REGION_T.TypeTable) continue;
          int left = Math.Max(0, region.Left), top = Math.Max(0, region.Top);
          int right = Math.Min(session.Image->Width, region.Right), bottom = Math.Min(session.Image->Height, region.Bottom);
          if (right <= left || bottom <= top) continue;
@@ -255,7 +255,7 @@ public static unsafe class ThNativeMethods
          double center = best, span = pass == 0 ? 10 : 0.5, delta = pass == 0 ? 0.5 : 0.05, bestScore = -1;
          for (double a = center - span; a <= center + span + 1e-9; a += delta)
          {
-            double score = ProfileScore(xs, ys, Math.Tan(a * Math.PI / 180), image->Height, step);
+            double score = ProfileScore(xs, ys, Math.Tan(a * Math.PI / 180), step);
             if (score > bestScore) { bestScore = score; best = a; }
          }
       }
@@ -263,9 +263,8 @@ public static unsafe class ThNativeMethods
       return session.Report(TH_OPERATE.Deskew, 100) ? TH_ERRCODE_T.TH_ERR_SUCCEEDED : TH_ERRCODE_T.TH_ERR_USER_ABORT;
    }
 
-   private static double ProfileScore(List<int> xs, List<int> ys, double slope, int height, int step)
+   private static double ProfileScore(List<int> xs, List<int> ys, double slope, int step)
    {
-      int offset = (int)Math.Abs(slope * xs.Count) + 1;
       Dictionary<int, int> bins = new Dictionary<int, int>();
       for (int i = 0; i < xs.Count; i++)
       {
@@ -346,6 +345,8 @@ unsafe class ThSession
 
 static unsafe class ThImage
 {
+   public const int Margin = 20;
+
    public static int Gray(TH_IMAGE_T* image, int x, int y)
    {
       byte* row = image->Bits + (long)y * image->LineSize;
@@ -357,15 +358,16 @@ static unsafe class ThImage
       }
    }
 
-   /// <summary>Writes part of the image as an 8-bit gray PNG.</summary>
+   /// <summary>Writes part of the image as an 8-bit gray PNG, with a white border of Margin pixels.</summary>
    public static void SavePng(TH_IMAGE_T* image, int left, int top, int right, int bottom, string fileName)
    {
-      using (SKBitmap bitmap = new SKBitmap(right - left, bottom - top, SKColorType.Gray8, SKAlphaType.Opaque))
+      using (SKBitmap bitmap = new SKBitmap(right - left + 2 * Margin, bottom - top + 2 * Margin, SKColorType.Gray8, SKAlphaType.Opaque))
       {
          byte* pixels = (byte*)bitmap.GetPixels();
+         bitmap.Erase(SKColors.White);
          for (int y = top; y < bottom; y++)
             for (int x = left; x < right; x++)
-               pixels[(long)(y - top) * bitmap.RowBytes + x - left] = (byte)Gray(image, x, y);
+               pixels[(long)(y - top + Margin) * bitmap.RowBytes + x - left + Margin] = (byte)Gray(image, x, y);
          using (SKData data = bitmap.Encode(SKEncodedImageFormat.Png, 100))
          using (FileStream stream = File.Create(fileName))
             data.SaveTo(stream);
@@ -431,7 +433,7 @@ static unsafe class Tesseract
       {
          string[] f = line.Split('\t');
          if (f.Length < 12 || f[0] != "5" || f[11].Trim().Length == 0) continue;
-         int x = int.Parse(f[6], CultureInfo.InvariantCulture) + left, y = int.Parse(f[7], CultureInfo.InvariantCulture) + top;
+         int x = int.Parse(f[6], CultureInfo.InvariantCulture) + left - ThImage.Margin, y = int.Parse(f[7], CultureInfo.InvariantCulture) + top - ThImage.Margin;
          words.Add(new Word
          {
             Block = int.Parse(f[2], CultureInfo.InvariantCulture),

@@ -10,6 +10,7 @@ using Leadtools.Forms;
 using Leadtools.Forms.Ocr.Common;
 using Leadtools.Internal;
 using Leadtools.Forms.Internal;
+using Leadtools.Forms.DocumentWriters;
 
 namespace Leadtools.Forms.Ocr.Arabic
 {
@@ -149,6 +150,24 @@ namespace Leadtools.Forms.Ocr.Arabic
 			// The two trailing slots are always zero.
 			values[5] = 0;
 			values[6] = 0;
+		}
+
+		internal static void GetZoneWords(object ocrData, uint pageIndex, uint zoneIndex, IList<DocumentWord> words)
+		{
+			IOcrPage page = (ocrData as OcrDocumentWriterHelper)._ocrDocument.Pages[(int)pageIndex];
+			IOcrZoneCharacters zoneCharacters = page.GetRecognizedCharacters().FindZoneCharacters((int)zoneIndex);
+			if (zoneCharacters == null)
+				return;
+
+			// Word bounds are handed over in pixels, with the font size of the word's first character.
+			foreach (OcrWord word in zoneCharacters.GetWords(page.DpiX, page.DpiY, LogicalUnit.Pixel))
+			{
+				DocumentWord documentWord = new DocumentWord();
+				documentWord.Text = word.Value;
+				documentWord.Bounds = word.Bounds.ToRectangle(page.DpiX, page.DpiY);
+				documentWord.FontSize = zoneCharacters[word.FirstCharacterIndex].FontSize;
+				words.Add(documentWord);
+			}
 		}
 
 		internal static _BITMAPHANDLE* ToBitmapHandle(IntPtr ptr)
@@ -467,6 +486,85 @@ namespace Leadtools.Forms.Ocr.Arabic
 			}
 			
 			return items;
+		}
+
+		/// <summary>
+		/// Reads a zone element as InsertNode writes it, and the cells of its cells element (or
+		/// the older Cells element) into cellsList.
+		/// </summary>
+		internal static OcrZone ReadZone(XPathNavigator navigator, List<OcrZoneCell> cellsList)
+		{
+			OcrZone zone = new OcrZone();
+			foreach (KeyValuePair<string, string> pair in XmlHelper.ReadValues(navigator, MyConstants._valuesName, MyConstants._valueName))
+			{
+				if (pair.Key == MyConstants._idName)
+					zone.Id = StringHelper.ToInt32(pair.Value);
+				else if (pair.Key == MyConstants._nameName)
+					zone.Name = StringHelper.ToString(pair.Value);
+				else if (pair.Key == MyConstants._selectedName)
+					zone.Selected = StringHelper.ToBoolean(pair.Value);
+				else if (pair.Key == MyConstants._boundsName)
+					zone.Bounds = StringHelper.ToLogicalRectangle(pair.Value);
+				else if (pair.Key == MyConstants._zoneTypeName)
+					zone.ZoneType = StringHelper.ToEnum<OcrZoneType>(pair.Value);
+				else if (pair.Key == MyConstants._fillMethodName)
+					zone.FillMethod = StringHelper.ToEnum<OcrZoneFillMethod>(pair.Value);
+				else if (pair.Key == MyConstants._recognitionModuleName)
+					zone.RecognitionModule = StringHelper.ToEnum<OcrZoneRecognitionModule>(pair.Value);
+				else if (pair.Key == MyConstants._characterFiltersName)
+					zone.CharacterFilters = StringHelper.ToEnum<OcrZoneCharacterFilters>(pair.Value);
+				else if (pair.Key == MyConstants._language)
+					zone.Language = StringHelper.ToString(pair.Value);
+				else if (pair.Key == MyConstants._recognitionOptionsName)
+					zone.RecognitionOptions = StringHelper.ToEnum<OcrZoneRecognitionOptions>(pair.Value);
+				else if (pair.Key == MyConstants._afterRecognitionNotesName)
+					zone.AfterRecognitionNotes = StringHelper.ToEnum<OcrZoneAfterRecognitionNotes>(pair.Value);
+				else if (pair.Key == MyConstants._omrStateName)
+					zone.OmrState = StringHelper.ToEnum<OcrOmrZoneState>(pair.Value);
+				else if (pair.Key == MyConstants._omrConfidenceName)
+					zone.OmrConfidence = StringHelper.ToInt32(pair.Value);
+			}
+
+			XPathNodeIterator cells = navigator.Select(string.Format(CultureInfo.InvariantCulture, "{0}/{2} | {1}/{2}", MyConstants._cellsXmlName, MyConstants._cellsXmlNameOld, MyConstants._cellXmlName));
+			while (cells.MoveNext())
+			{
+				OcrZoneCell cell = new OcrZoneCell();
+				foreach (KeyValuePair<string, string> pair in XmlHelper.ReadValues(cells.Current, MyConstants._valuesName, MyConstants._valueName))
+				{
+					if (pair.Key == MyConstants._cellTypeName)
+						cell.CellType = StringHelper.ToEnum<OcrCellType>(pair.Value);
+					else if (pair.Key == MyConstants._boundsName)
+						cell.Bounds = StringHelper.ToLogicalRectangle(pair.Value);
+					else if (pair.Key == MyConstants._leftBorderStyleName)
+						cell.LeftBorderStyle = StringHelper.ToEnum<OcrCellBorderLineStyle>(pair.Value);
+					else if (pair.Key == MyConstants._topBorderStyleName)
+						cell.TopBorderStyle = StringHelper.ToEnum<OcrCellBorderLineStyle>(pair.Value);
+					else if (pair.Key == MyConstants._rightBorderStyleName)
+						cell.RightBorderStyle = StringHelper.ToEnum<OcrCellBorderLineStyle>(pair.Value);
+					else if (pair.Key == MyConstants._bottomBorderStyleName)
+						cell.BottomBorderStyle = StringHelper.ToEnum<OcrCellBorderLineStyle>(pair.Value);
+					else if (pair.Key == MyConstants._leftBorderWidthName)
+						cell.LeftBorderWidth = StringHelper.ToInt32(pair.Value);
+					else if (pair.Key == MyConstants._topBorderWidthName)
+						cell.TopBorderWidth = StringHelper.ToInt32(pair.Value);
+					else if (pair.Key == MyConstants._rightBorderWidthName)
+						cell.RightBorderWidth = StringHelper.ToInt32(pair.Value);
+					else if (pair.Key == MyConstants._bottomBorderWidthName)
+						cell.BottomBorderWidth = StringHelper.ToInt32(pair.Value);
+					else if (pair.Key == MyConstants._backgroundColorName)
+						cell.BackgroundColor = StringHelper.ToInt32(pair.Value);
+					else if (pair.Key == MyConstants._leftBorderColorName)
+						cell.LeftBorderColor = StringHelper.ToInt32(pair.Value);
+					else if (pair.Key == MyConstants._topBorderColorName)
+						cell.TopBorderColor = StringHelper.ToInt32(pair.Value);
+					else if (pair.Key == MyConstants._rightBorderColorName)
+						cell.RightBorderColor = StringHelper.ToInt32(pair.Value);
+					else if (pair.Key == MyConstants._bottomBorderColorName)
+						cell.BottomBorderColor = StringHelper.ToInt32(pair.Value);
+				}
+				cellsList.Add(cell);
+			}
+			return zone;
 		}
 
 		// Helpers

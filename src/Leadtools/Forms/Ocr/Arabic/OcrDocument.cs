@@ -11,7 +11,6 @@ using Leadtools.Forms.Ocr.Arabic.Internal;
 
 namespace Leadtools.Forms.Ocr.Arabic
 {
-   [StructLayout(LayoutKind.Sequential, Pack = 8, CharSet = System.Runtime.InteropServices.CharSet.Auto)]  
    public partial class OcrDocument 
       : MarshalByRefObject, IOcrDocument   
    {

@@ -10,7 +10,6 @@ using Leadtools.Codecs;
 
 namespace Leadtools.Forms.Ocr.Arabic
 {
-   [StructLayout(LayoutKind.Sequential, Pack = 8, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
    public class OcrPageCollection
       : MarshalByRefObject, IOcrPageCollection
    {

@@ -92,6 +92,7 @@ namespace Leadtools.Forms.Ocr.Arabic
 
          // Seeding the defaults above does not count as a user change.
          _settingsModified = false;
+         _canUpdateEngine = true;
       }
 
       /// <summary>
@@ -683,6 +684,22 @@ namespace Leadtools.Forms.Ocr.Arabic
       {
          // Unlike the other managers, which pass true, this manager passes false to CheckStarted.
          _engine.CheckStarted(false);
+      }
+
+      /// <summary>
+      /// Pushes the settings to the native engine when they were modified, except while settings
+      /// are being loaded or saved.
+      /// </summary>
+      internal unsafe void UpdateEngine()
+      {
+         if (!_settingsModified || !_canUpdateEngine)
+            return;
+
+         TH_RECOGCONFIG_T config;
+         global::Module1.FillRecogConfig(&config, 0, (uint)sizeof(TH_RECOGCONFIG_T));
+         config.DisableMultiThreading = GetBooleanValue("Recognition.Zoning.DisableMultiThreading") ? 1 : 0;
+         ExceptionHelper.Check(ThNativeMethods.SetRecogConfig(_engine.THHelper, _engine.OcrHandle, &config));
+         _settingsModified = false;
       }
 
       private int GetSettingIndex(string settingName)

@@ -35,6 +35,32 @@ namespace Leadtools.Forms.Ocr.Common
       /// The new writer gets a copy of the engine writer's options for each format, so changes to
       /// it do not reach the engine's own writer.
       /// </summary>
+      /// <summary>
+      /// Writes the document through the writer's OCR save, with the writer's progress going to
+      /// this helper's progress; false when canceled.
+      /// </summary>
+      internal unsafe bool Save(DocumentWriter documentWriter, string fileName, DocumentFormat format)
+      {
+         DocumentWriterOcrCallbacks callbacks = new DocumentWriterOcrCallbacks();
+         callbacks.Operation = Leadtools.Forms.Ocr.Arabic.Module1.DocumentWriterOperation;
+         callbacks.PageProperties = Leadtools.Forms.Ocr.Arabic.Module1.GetPageProperties;
+         callbacks.ZoneCount = Leadtools.Forms.Ocr.Arabic.Module1.GetZoneCount;
+         callbacks.ZoneProperties = Leadtools.Forms.Ocr.Arabic.Module1.GetZoneProperties;
+         callbacks.PageBitmap = Leadtools.Forms.Ocr.Arabic.Module1.GetPageBitmap;
+         callbacks.ZoneWords = Leadtools.Forms.Ocr.Arabic.Module1.GetZoneWords;
+
+         EventHandler<DocumentProgressEventArgs> progress = new EventHandler<DocumentProgressEventArgs>(MyDocumentWriterProgress);
+         documentWriter.Progress += progress;
+         try
+         {
+            return documentWriter.SaveOcrDocument(fileName, format, _ocrDocument.Pages.Count, this, callbacks) && !_callbackHelper.IsCanceled;
+         }
+         finally
+         {
+            documentWriter.Progress -= progress;
+         }
+      }
+
       public static DocumentWriter CreateDocumentWriterInstance(IOcrEngine ocrEngine)
       {
 			DocumentWriter documentWriter = new DocumentWriter();

@@ -134,6 +134,60 @@ namespace Leadtools.Forms.Ocr.Arabic.Internal
 			ExceptionHelper.Check(ThNativeMethods.LayoutAnalysis(engine.THHelper, engine.OcrHandle, himage, imageSize, 1));
 		}
 
+		/// <summary>
+		/// Adds a zone for each region that layout analysis found, in the unit asked for.
+		/// </summary>
+		public static unsafe void FindZones(OcrEngine engine, IOcrZoneCollection zones, int dpiX, int dpiY, LogicalUnit unit)
+		{
+			int count;
+			ExceptionHelper.Check(ThNativeMethods.GetRegionCount(engine.THHelper, engine.OcrHandle, &count));
+			for (int i = 0; i < count; i++)
+			{
+				TH_REGION_T region;
+				GetZoneInfo(engine, i, &region);
+
+				OcrZone zone = new OcrZone();
+				zone.Bounds = Helper.Convert((tagRECT*)&region, dpiX, dpiY, unit);
+				switch (*((byte*)&region + 16))
+				{
+					case 2:
+						zone.ZoneType = OcrZoneType.Table;
+						break;
+					case 3:
+						zone.ZoneType = OcrZoneType.Graphic;
+						break;
+					default:
+						zone.ZoneType = OcrZoneType.Text;
+						break;
+				}
+				zone.FillMethod = OcrZoneFillMethod.Default;
+				zone.RecognitionModule = OcrZoneRecognitionModule.OpticalCharacterRecognition;
+				((OcrZoneCollection)zones).AddZoneInternal(zone);
+			}
+		}
+
+		/// <summary>
+		/// Hands the zones, in order, to the native engine as its regions.
+		/// </summary>
+		public static unsafe void UpdateAllZonesToEngine(OcrEngine engine, IOcrZoneCollection zones, int dpiX, int dpiY)
+		{
+			int count = zones.Count;
+			TH_REGION_T* regions = (TH_REGION_T*)global::Module1.AllocateMemory((uint)(Math.Max(1, count) * sizeof(TH_REGION_T)));
+			try
+			{
+				for (int i = 0; i < count; i++)
+				{
+					global::Module1.FillRegion(regions + i, 0, (uint)sizeof(TH_REGION_T));
+					UpdateZoneMembers(zones[i], regions + i, dpiX, dpiY);
+				}
+				ExceptionHelper.Check(ThNativeMethods.SetRegions(engine.THHelper, engine.OcrHandle, regions, count));
+			}
+			finally
+			{
+				global::Module1.delete(regions);
+			}
+		}
+
 		public static unsafe void GetZoneInfo(OcrEngine engine, int index, TH_REGION_T* rgn)
 		{
 			// Zeroes the 20-byte region record first so fields the native call leaves unset do not

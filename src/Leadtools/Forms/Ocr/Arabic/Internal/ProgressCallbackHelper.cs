@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Leadtools.Forms.Ocr;
 
 namespace Leadtools.Forms.Ocr.Arabic.Internal
@@ -14,6 +15,8 @@ namespace Leadtools.Forms.Ocr.Arabic.Internal
 		private int _manualMaximumValue;
 		private static ProgressCallbackHelper _staticInstance = null;
 		private static OcrProgressStatus _staticInstanceStatus = OcrProgressStatus.Continue;
+		// The operations that an open manual operation interrupted, with their ranges.
+		private readonly Stack<int[]> _outerManualOperations = new Stack<int[]>();
 
 		public ProgressCallbackHelper()
 		{
@@ -105,6 +108,75 @@ namespace Leadtools.Forms.Ocr.Arabic.Internal
 
 		public void EndPage()
 		{
+		}
+
+		/// <summary>
+		/// Reports an operation inside the current page whose progress runs from minimumValue to
+		/// maximumValue. Manual operations nest; EndManualOperation returns to the outer one.
+		/// </summary>
+		public void BeginManualOperation(OcrProgressOperation operation, int minimumValue, int maximumValue)
+		{
+			if (_callback != null && _data != null)
+			{
+				_outerManualOperations.Push(new int[] { (int)_data.Operation, _manualMinimumValue, _manualMaximumValue });
+				_manualMinimumValue = minimumValue;
+				_manualMaximumValue = maximumValue;
+				_data.SetOperation(operation);
+				AdvanceManualOperation(0);
+			}
+		}
+
+		/// <summary>
+		/// percent (0 to 100) of the current manual operation, reported within its range.
+		/// </summary>
+		public void AdvanceManualOperation(int percent)
+		{
+			if (_callback != null && _data != null)
+			{
+				_data.SetPercentage(_manualMinimumValue + (_manualMaximumValue - _manualMinimumValue) * percent / 100);
+				_callback(_data);
+			}
+		}
+
+		public void EndManualOperation()
+		{
+			if (_callback != null && _data != null && _outerManualOperations.Count > 0)
+			{
+				AdvanceManualOperation(100);
+				int[] outer = _outerManualOperations.Pop();
+				_data.SetOperation((OcrProgressOperation)outer[0]);
+				_manualMinimumValue = outer[1];
+				_manualMaximumValue = outer[2];
+			}
+		}
+
+		/// <summary>
+		/// The native engine's progress callback (through Module1.WaitBarCallback): reports the
+		/// operation and its percentage, and answers 0 to make the native call stop when the
+		/// callback asked to abort.
+		/// </summary>
+		public unsafe int WaitBarFunc(uint operateCode, int lParam, void* userParam)
+		{
+			if (_callback != null && _data != null)
+			{
+				switch (operateCode)
+				{
+					case TH_OPERATE.Layout:
+						_data.SetOperation(OcrProgressOperation.AutoZone);
+						break;
+					case TH_OPERATE.Recognize:
+						_data.SetOperation(OcrProgressOperation.Recognize);
+						break;
+					default:
+						_data.SetOperation(OcrProgressOperation.PreprocessImage);
+						break;
+				}
+				_data.SetPercentage(lParam);
+				_callback(_data);
+				if (_data.Status == OcrProgressStatus.Abort)
+					SetStaticInstanceStatus(OcrProgressStatus.Abort);
+			}
+			return StaticInstanceStatus == OcrProgressStatus.Abort ? 0 : 1;
 		}
 
 		public static ProgressCallbackHelper StaticInstance

@@ -109,6 +109,7 @@ namespace Leadtools.Forms.Ocr.Arabic.Internal
          if (xmlDocumentNavigator != null)
          {
             object documentManager = engine.DocumentManager;
+            ((OcrDocumentManager)documentManager).ReadXml(xmlDocumentNavigator);
          }
          
          // Names the engine does not support are skipped, so a file saved by an engine with other
@@ -145,6 +146,7 @@ namespace Leadtools.Forms.Ocr.Arabic.Internal
          xmlRoot.AppendChild(xmlDocument);
 
          object documentManager = engine.DocumentManager;
+         ((OcrDocumentManager)documentManager).WriteXml(doc, xmlDocument);
 
          XmlElement xmlSettings;
          xmlSettings = doc.CreateElement(_settingsXmlName);
@@ -165,8 +167,10 @@ namespace Leadtools.Forms.Ocr.Arabic.Internal
             type = engine.SettingManager.GetSettingValueType(name);
             switch(type)
             {
-               // Invalid and Font settings are never saved, so loading leaves them at their
-               // current values.
+               // Categories, Invalid and Font settings have no value to save, so loading leaves
+               // them at their current values.
+               case OcrSettingValueType.BeginCategory:
+               case OcrSettingValueType.EndCategory:
                case OcrSettingValueType.Invalid:
                case OcrSettingValueType.Font:
                   break;
