@@ -166,9 +166,14 @@ namespace Leadtools.Codecs
             if (format != RasterImageFormat.Tif)
             {
                image.Page = firstPage;
+               if (format == RasterImageFormat.Bmp)
+               {
+                  WriteBmp(image, stream);
+                  return;
+               }
                SKEncodedImageFormat encoded = format == RasterImageFormat.Png ? SKEncodedImageFormat.Png
                   : format == RasterImageFormat.Jpeg ? SKEncodedImageFormat.Jpeg
-                  : format == RasterImageFormat.Bmp ? SKEncodedImageFormat.Bmp : throw new RasterException(RasterExceptionCode.InvalidFormat);
+                  : throw new RasterException(RasterExceptionCode.InvalidFormat);
                using (SKBitmap bitmap = image.ToBitmap())
                using (SKData data = bitmap.Encode(encoded, 90))
                {
@@ -193,13 +198,39 @@ namespace Leadtools.Codecs
                   converted?.Dispose();
                }
             }
+            byte[] written = memory.ToArray();
             if (stream.CanSeek) { stream.Position = 0; stream.SetLength(0); }
-            stream.Write(memory.ToArray(), 0, (int)memory.Length);
+            stream.Write(written, 0, written.Length);
          }
          finally
          {
             image.Page = current;
          }
+      }
+
+      /// <summary>SkiaSharp does not encode BMP: the current page is written as a 24-bit BMP here.</summary>
+      private static void WriteBmp(RasterImage image, Stream stream)
+      {
+         int stride = (image.Width * 3 + 3) / 4 * 4;
+         BinaryWriter writer = new BinaryWriter(stream);
+         writer.Write((byte)'B'); writer.Write((byte)'M');
+         writer.Write(54 + stride * image.Height); writer.Write(0); writer.Write(54);
+         writer.Write(40); writer.Write(image.Width); writer.Write(image.Height); writer.Write((short)1); writer.Write((short)24);
+         writer.Write(0); writer.Write(stride * image.Height);
+         writer.Write((int)Math.Round(image.XResolution / 0.0254)); writer.Write((int)Math.Round(image.YResolution / 0.0254));
+         writer.Write(0); writer.Write(0);
+         byte[] line = new byte[stride];
+         for (int y = image.Height - 1; y >= 0; y--)
+         {
+            byte* row = image.Row(y);
+            for (int x = 0; x < image.Width; x++)
+            {
+               if (image.BitsPerPixel == 24) { line[x * 3] = row[x * 3]; line[x * 3 + 1] = row[x * 3 + 1]; line[x * 3 + 2] = row[x * 3 + 2]; }
+               else line[x * 3] = line[x * 3 + 1] = line[x * 3 + 2] = (byte)image.Gray(x, y);
+            }
+            writer.Write(line);
+         }
+         writer.Flush();
       }
 
       private static void WriteTiffPage(Tiff tiff, RasterImage image)

@@ -283,7 +283,7 @@ public static unsafe class ThNativeMethods
       ThSession session = ThSession.Find(handle);
       if (session == null) return TH_ERR.InvalidHandle;
       if (!session.Report(TH_OPERATE.Orientation, 0)) return TH_ERRCODE_T.TH_ERR_USER_ABORT;
-      string output = Tesseract.RunOnImage(session, image, 0, 0, image->Width, image->Height, new[] { "--psm", "0" });
+      string output = Tesseract.RunOnImage(session, image, 0, 0, image->Width, image->Height, new[] { "--psm", "0", "-c", "min_characters_to_try=5" });
       *degrees = 0;
       int at = output == null ? -1 : output.IndexOf("Rotate: ", StringComparison.Ordinal);
       if (at < 0) return TH_ERRCODE_T.TH_ERR_ORIENTATION;

@@ -13,7 +13,7 @@ using System.Reflection;
 [assembly: System.Reflection.AssemblyCompanyAttribute("Leadtools.Stubs")]
 [assembly: System.Reflection.AssemblyConfigurationAttribute("Debug")]
 [assembly: System.Reflection.AssemblyFileVersionAttribute("1.0.0.0")]
-[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+900e315f5ea2f71c0105ff165aba5a5c4f18aef1")]
+[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+6d17cd5220ee761c9637033a90540b64a9bf6959")]
 [assembly: System.Reflection.AssemblyProductAttribute("Leadtools.Stubs")]
 [assembly: System.Reflection.AssemblyTitleAttribute("Leadtools.Stubs")]
 [assembly: System.Reflection.AssemblyVersionAttribute("1.0.0.0")]
