@@ -13,7 +13,7 @@ using System.Reflection;
 [assembly: System.Reflection.AssemblyCompanyAttribute("Leadtools.Forms.Ocr.Arabic")]
 [assembly: System.Reflection.AssemblyConfigurationAttribute("Debug")]
 [assembly: System.Reflection.AssemblyFileVersionAttribute("1.0.0.0")]
-[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+6d17cd5220ee761c9637033a90540b64a9bf6959")]
+[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+aa2a616e439e4bb150bbd27b41ce093448a6173e")]
 [assembly: System.Reflection.AssemblyProductAttribute("Leadtools.Forms.Ocr.Arabic")]
 [assembly: System.Reflection.AssemblyTitleAttribute("Leadtools.Forms.Ocr.Arabic")]
 [assembly: System.Reflection.AssemblyVersionAttribute("1.0.0.0")]

@@ -242,7 +242,10 @@ namespace Leadtools.Forms.Ocr.Arabic
 				if (fileName != null)
 				   document.Load(fileName);
 				else
+				{
+				   stream.Position = 0;
 				   document.Load(stream);
+				}
 			}
 
 			// Finds the existing Zones element for this page so it can be replaced in place
@@ -278,11 +281,15 @@ namespace Leadtools.Forms.Ocr.Arabic
 				}
 			}
 
-			// The whole document is saved, so zones already stored for other pages are kept.
+			// The whole document is saved, so zones already stored for other pages are kept. A
+			// stream is rewritten from its start.
 			if (fileName != null)
 				document.Save(fileName);
 			else
+			{
+				stream.SetLength(0);
 				document.Save(stream);
+			}
 		}
 
 		internal static void WriteXML(string fileName, Stream stream, IOcrPageCollection pages)
