@@ -13,7 +13,7 @@ using System.Reflection;
 [assembly: System.Reflection.AssemblyCompanyAttribute("Leadtools.Stubs")]
 [assembly: System.Reflection.AssemblyConfigurationAttribute("Debug")]
 [assembly: System.Reflection.AssemblyFileVersionAttribute("1.0.0.0")]
-[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+533004d669d8ab35ab263cb05f5d57f9e86e18ce")]
+[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+273866fad42a4b60f54a41c9238e87dd6c4e54da")]
 [assembly: System.Reflection.AssemblyProductAttribute("Leadtools.Stubs")]
 [assembly: System.Reflection.AssemblyTitleAttribute("Leadtools.Stubs")]
 [assembly: System.Reflection.AssemblyVersionAttribute("1.0.0.0")]
