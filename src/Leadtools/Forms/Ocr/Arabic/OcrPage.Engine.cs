@@ -268,7 +268,19 @@ namespace Leadtools.Forms.Ocr.Arabic
       private static float MeasureText(string text, float size)
       {
          if (_measuringTypeface == null)
-            _measuringTypeface = SKFontManager.Default.MatchCharacter('\u0628') ?? SKTypeface.Default;
+         {
+            SKTypeface arabic = SKTypeface.Default;
+            foreach (string family in SKFontManager.Default.FontFamilies)
+            {
+               SKTypeface typeface = SKTypeface.FromFamilyName(family);
+               if (typeface != null && typeface.ContainsGlyph('\u0628'))
+               {
+                  arabic = typeface;
+                  break;
+               }
+            }
+            _measuringTypeface = arabic;
+         }
          using (SKFont font = new SKFont(_measuringTypeface, size))
             return font.MeasureText(text);
       }
