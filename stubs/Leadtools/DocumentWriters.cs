@@ -148,16 +148,11 @@ namespace Leadtools.Forms.DocumentWriters
       /// <summary>PDFsharp lays glyphs out left to right: a right-to-left word is drawn reversed.</summary>
       private static string VisualOrder(string text)
       {
-         foreach (char c in text)
-         {
-            if (c >= '\u0590' && c <= '\u08FF' || c >= '\uFB1D' && c <= '\uFEFC')
-            {
-               char[] reversed = text.ToCharArray();
-               Array.Reverse(reversed);
-               return new string(reversed);
-            }
-         }
-         return text;
+         if (!ThNativeMethods.IsRightToLeft(text))
+            return text;
+         char[] reversed = text.ToCharArray();
+         Array.Reverse(reversed);
+         return new string(reversed);
       }
 
       private static readonly object FontLock = new object();

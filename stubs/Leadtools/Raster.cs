@@ -156,10 +156,12 @@ namespace Leadtools
       internal byte* Row(int y) => Handle->Pointer + (long)y * Handle->BytesPerLine;
 
       /// <summary>Gray level (0..255) of a pixel of the current page.</summary>
-      internal int Gray(int x, int y)
+      internal int Gray(int x, int y) => Gray(Row(y), BitsPerPixel, x);
+
+      /// <summary>Gray level (0..255) of pixel x of a row at a depth of 1 (bit set = white), 8 or 24 (BGR) bits.</summary>
+      internal static int Gray(byte* row, int bitsPerPixel, int x)
       {
-         byte* row = Row(y);
-         switch (BitsPerPixel)
+         switch (bitsPerPixel)
          {
             case 1: return ((row[x >> 3] >> (7 - (x & 7))) & 1) != 0 ? 255 : 0;
             case 8: return row[x];

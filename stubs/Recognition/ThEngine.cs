@@ -231,7 +231,8 @@ public static unsafe class ThNativeMethods
       return session.Report(TH_OPERATE.Recognize, 100) ? TH_ERRCODE_T.TH_ERR_SUCCEEDED : TH_ERRCODE_T.TH_ERR_USER_ABORT;
    }
 
-   private static bool IsRightToLeft(string text)
+   /// <summary>Whether the text holds a right-to-left (Hebrew or Arabic) letter.</summary>
+   internal static bool IsRightToLeft(string text)
    {
       foreach (char c in text)
          if (c >= '\u0590' && c <= '\u08FF' || c >= '\uFB1D' && c <= '\uFEFC') return true;
@@ -347,16 +348,8 @@ static unsafe class ThImage
 {
    public const int Margin = 20;
 
-   public static int Gray(TH_IMAGE_T* image, int x, int y)
-   {
-      byte* row = image->Bits + (long)y * image->LineSize;
-      switch (image->BitsPerPixel)
-      {
-         case 1: return ((row[x >> 3] >> (7 - (x & 7))) & 1) != 0 ? 255 : 0;
-         case 8: return row[x];
-         default: return (row[x * 3] * 114 + row[x * 3 + 1] * 587 + row[x * 3 + 2] * 299) / 1000;
-      }
-   }
+   public static int Gray(TH_IMAGE_T* image, int x, int y) =>
+      Leadtools.RasterImage.Gray(image->Bits + (long)y * image->LineSize, image->BitsPerPixel, x);
 
    /// <summary>Writes part of the image as an 8-bit gray PNG, with a white border of Margin pixels.</summary>
    public static void SavePng(TH_IMAGE_T* image, int left, int top, int right, int bottom, string fileName)

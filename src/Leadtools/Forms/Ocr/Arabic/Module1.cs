@@ -154,8 +154,9 @@ namespace Leadtools.Forms.Ocr.Arabic
 
 		internal static void GetZoneWords(object ocrData, uint pageIndex, uint zoneIndex, IList<DocumentWord> words)
 		{
+			// The writer asks only for the zones of recognized pages, so the stored characters exist.
 			IOcrPage page = (ocrData as OcrDocumentWriterHelper)._ocrDocument.Pages[(int)pageIndex];
-			IOcrZoneCharacters zoneCharacters = page.GetRecognizedCharacters().FindZoneCharacters((int)zoneIndex);
+			IOcrZoneCharacters zoneCharacters = ((OcrPage)page).PageCharacters.FindZoneCharacters((int)zoneIndex);
 			if (zoneCharacters == null)
 				return;
 

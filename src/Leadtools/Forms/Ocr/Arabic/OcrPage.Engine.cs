@@ -101,15 +101,16 @@ namespace Leadtools.Forms.Ocr.Arabic
          if (callbackHelper.IsCanceled)
             return;
 
-         RasterImage image = GetProcessingRasterImage();
+         RasterImage image = null;
          try
          {
-            bool changed;
             if (step == OcrAutoPreprocessPageCommand.Invert)
             {
+               image = GetProcessingRasterImage();
                InvertedPageCommand invert = new InvertedPageCommand(InvertedPageCommandFlags.Process);
                invert.Run(image);
-               changed = invert.IsInverted;
+               if (!invert.IsInverted)
+                  return;
             }
             else
             {
@@ -123,24 +124,20 @@ namespace Leadtools.Forms.Ocr.Arabic
                ExceptionHelper.Check(code);
 
                // The orientation comes in degrees to turn clockwise, the skew in hundredths of a
-               // degree that the text is turned clockwise.
+               // degree that the text is turned clockwise. The page is copied only to be turned.
                angle = step == OcrAutoPreprocessPageCommand.Rotate ? angle * 100 : -angle;
-               changed = Math.Abs(angle) >= MinimumSkewAngle;
-               if (changed)
-               {
-                  RotateCommandFlags flags = step == OcrAutoPreprocessPageCommand.Rotate ? RotateCommandFlags.Resize : RotateCommandFlags.None;
-                  new RotateCommand(angle, flags, RasterColor.FromKnownColor(RasterKnownColor.White)).Run(image);
-               }
+               if (Math.Abs(angle) < MinimumSkewAngle)
+                  return;
+               image = GetProcessingRasterImage();
+               RotateCommandFlags flags = step == OcrAutoPreprocessPageCommand.Rotate ? RotateCommandFlags.Resize : RotateCommandFlags.None;
+               new RotateCommand(angle, flags, RasterColor.FromKnownColor(RasterKnownColor.White)).Run(image);
             }
 
-            if (changed)
+            PagesHelper.PageProperties newPage = PagesHelper.CopyEnginePage(image, 1);
+            if (newPage != null)
             {
-               PagesHelper.PageProperties newPage = PagesHelper.CopyEnginePage(image, 1);
-               if (newPage != null)
-               {
-                  PagesHelper.DeleteEnginePage(engine, _owner.Owner, this);
-                  InitializeFromProperties(newPage);
-               }
+               PagesHelper.DeleteEnginePage(engine, _owner.Owner, this);
+               InitializeFromProperties(newPage);
             }
          }
          finally
