@@ -161,6 +161,7 @@ namespace Leadtools.Forms.Ocr.Arabic.Tests
             pages.ExportPage(2, png, RasterImageFormat.Png, 0);
             string tif = _started.TempFile("tif");
             pages.ExportPages(0, 1, tif, RasterImageFormat.Tif, 1, 1, CodecsSavePageMode.Overwrite);
+            pages.ExportPages(2, 2, tif, RasterImageFormat.Tif, 0, 3, CodecsSavePageMode.Append);
             MemoryStream stream = new MemoryStream();
             pages.ExportPage(1, stream, RasterImageFormat.Bmp, 24);
             using (RasterImage all = pages.ExportPages(0, -1))
@@ -168,7 +169,13 @@ namespace Leadtools.Forms.Ocr.Arabic.Tests
 
             CodecsImageInfo info = _started.Engine.RasterCodecsInstance.GetInformation(tif, true);
             Assert.Equal(RasterImageFormat.Tif, info.Format);
-            Assert.Equal(2, info.TotalPages);
+            Assert.Equal(3, info.TotalPages);
+            using (RasterImage appended = _started.Engine.RasterCodecsInstance.Load(tif, 0, CodecsLoadByteOrder.BgrOrGray, 1, -1))
+            {
+               Assert.Equal(400, appended.Width);
+               appended.Page = 3;
+               Assert.Equal(300, appended.Width);
+            }
             using (RasterImage exported = _started.Engine.RasterCodecsInstance.Load(png, 0, CodecsLoadByteOrder.BgrOrGray, 1, 1))
                Assert.Equal(300, exported.Width);
             stream.Position = 0;

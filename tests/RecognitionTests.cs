@@ -107,20 +107,22 @@ namespace Leadtools.Forms.Ocr.Arabic.Tests
             try
             {
                IOcrPage page = document.Pages[0];
-               foreach (int left in new[] { 40, 240 })
+               // A text zone over blank paper comes first: it reads nothing and has no entry.
+               foreach (int left in new[] { 170, 40, 240 })
                {
                   OcrZone zone = new OcrZone();
                   zone.ZoneType = OcrZoneType.Text;
-                  zone.FillMethod = OcrZoneFillMethod.Omr;
-                  zone.Bounds = new LogicalRectangle(left, 40, 120, 120, LogicalUnit.Pixel);
+                  zone.FillMethod = left == 170 ? OcrZoneFillMethod.Default : OcrZoneFillMethod.Omr;
+                  zone.Bounds = new LogicalRectangle(left, 40, left == 170 ? 60 : 120, 120, LogicalUnit.Pixel);
                   page.Zones.Add(zone);
                }
                page.Recognize(null);
 
-               Assert.Equal(OcrOmrZoneState.Unfilled, page.Zones[0].OmrState);
-               Assert.Equal(OcrOmrZoneState.Filled, page.Zones[1].OmrState);
+               Assert.Equal(OcrOmrZoneState.Unfilled, page.Zones[1].OmrState);
+               Assert.Equal(OcrOmrZoneState.Filled, page.Zones[2].OmrState);
                IOcrPageCharacters characters = page.GetRecognizedCharacters();
-               OcrCharacter unfilled = Assert.Single(characters[0]), filled = Assert.Single(characters[1]);
+               Assert.Equal(2, characters.Count);
+               OcrCharacter unfilled = Assert.Single(characters.FindZoneCharacters(1)), filled = Assert.Single(characters.FindZoneCharacters(2));
                Assert.Equal(new[] { 'N', 'Y' }, new[] { unfilled.Code, filled.Code });
                Assert.True(filled.Confidence > 0);
                Assert.Equal(OcrCharacterPosition.Omr, filled.Position);

@@ -66,6 +66,9 @@ namespace Leadtools.Forms.Ocr.Arabic.Tests
          string file = _started.TempFile("pdf");
          _recognized.Save(file, DocumentFormat.Pdf, data => data.Status = OcrProgressStatus.Abort);
          Assert.False(File.Exists(file));
+         MemoryStream stream = new MemoryStream();
+         _recognized.Save(stream, DocumentFormat.Pdf, data => data.Status = OcrProgressStatus.Abort);
+         Assert.Equal(0, stream.Length);
       }
 
       [Fact]

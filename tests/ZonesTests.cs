@@ -28,7 +28,7 @@ namespace Leadtools.Forms.Ocr.Arabic.Tests
       [Fact]
       public void FindsTheParagraphsOfAPage()
       {
-         using (IOcrDocument document = _started.NewDocument("arabic.png"))
+         using (IOcrDocument document = _started.NewDocument("arabic.png", "skewed.png"))
          {
             IOcrPage page = document.Pages[0];
             page.AutoZone(null);
@@ -47,6 +47,10 @@ namespace Leadtools.Forms.Ocr.Arabic.Tests
             page.AutoZone(OcrZoneParser.Auto, OcrZoneFillMethod.Default, LogicalUnit.Inch, null);
             Assert.Equal(LogicalUnit.Inch, page.Zones[0].Bounds.Unit);
             Assert.InRange(page.Zones[0].Bounds.Left, first.Left / 300.0 - 0.01, first.Left / 300.0 + 0.01);
+
+            // A canceled auto-zone leaves the page with no zones of the page before.
+            document.Pages[1].AutoZone(data => data.Status = OcrProgressStatus.Abort);
+            Assert.Empty(document.Pages[1].Zones);
          }
       }
 

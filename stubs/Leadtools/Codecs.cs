@@ -187,6 +187,7 @@ namespace Leadtools.Codecs
             {
                stream.Position = 0;
                stream.CopyTo(memory);
+               memory.Position = 0;
             }
             using (Tiff tiff = OpenTiff(memory, memory.Length > 0 ? "a" : "w"))
             {

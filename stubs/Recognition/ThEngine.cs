@@ -133,10 +133,10 @@ public static unsafe class ThNativeMethods
       if (session == null) return TH_ERR.InvalidHandle;
       TH_ERRCODE_T result = OCRAPI.L_OCRSetImageEx(helper, handle, image, imageSize);
       if (result != TH_ERRCODE_T.TH_ERR_SUCCEEDED) return result;
+      session.Regions.Clear();
       if (!session.Report(TH_OPERATE.Layout, 0)) return TH_ERRCODE_T.TH_ERR_USER_ABORT;
       List<Tesseract.Word> words = Tesseract.Words(session, image, 0, 0, image->Width, image->Height, "3");
       if (words == null) return TH_ERRCODE_T.TH_ERR_FUNCTION_FAILED;
-      session.Regions.Clear();
       Dictionary<int, int> blocks = new Dictionary<int, int>();
       foreach (Tesseract.Word word in words)
       {

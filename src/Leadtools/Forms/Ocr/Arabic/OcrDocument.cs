@@ -115,7 +115,8 @@ namespace Leadtools.Forms.Ocr.Arabic
             
             try
             {
-               Save(tempFile, format, callback);
+               if (!InternalSave(tempFile, format, callback))
+                  return;
 
                // Now load the temporary file, and copy it back into the original stream
                const int bufferSize = 8192;

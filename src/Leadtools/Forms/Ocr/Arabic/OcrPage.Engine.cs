@@ -83,7 +83,7 @@ namespace Leadtools.Forms.Ocr.Arabic
             if (all || command == OcrAutoPreprocessPageCommand.Deskew)
             {
                PreprocessStep(OcrAutoPreprocessPageCommand.Deskew, engine, callbackHelper);
-               _isDeskewed = true;
+               _isDeskewed = !callbackHelper.IsCanceled;
             }
             if (setImage && !engine.UseThunkServer)
                SetImageToEngine();

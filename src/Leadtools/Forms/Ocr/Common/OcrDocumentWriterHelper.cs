@@ -32,10 +32,6 @@ namespace Leadtools.Forms.Ocr.Common
       }
 
       /// <summary>
-      /// The new writer gets a copy of the engine writer's options for each format, so changes to
-      /// it do not reach the engine's own writer.
-      /// </summary>
-      /// <summary>
       /// Writes the document through the writer's OCR save, with the writer's progress going to
       /// this helper's progress; false when canceled.
       /// </summary>
@@ -61,6 +57,10 @@ namespace Leadtools.Forms.Ocr.Common
          }
       }
 
+      /// <summary>
+      /// The new writer gets a copy of the engine writer's options for each format, so changes to
+      /// it do not reach the engine's own writer.
+      /// </summary>
       public static DocumentWriter CreateDocumentWriterInstance(IOcrEngine ocrEngine)
       {
 			DocumentWriter documentWriter = new DocumentWriter();

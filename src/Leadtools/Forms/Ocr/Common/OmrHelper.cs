@@ -32,10 +32,6 @@ namespace Leadtools.Forms.Ocr.Common
 			}
 		}
 
-      /// <summary>
-      /// Replaces the characters of each OMR zone with a single character for its filled or
-      /// unfilled state; other zones keep their existing results.
-      /// </summary>
 		/// <summary>
 		/// Reads each zone with the Omr fill method as filled or unfilled from the share of dark
 		/// pixels inside its frame, writes the state and confidence back to the zone, and gives
@@ -121,6 +117,10 @@ namespace Leadtools.Forms.Ocr.Common
 			}
 		}
 
+      /// <summary>
+      /// Replaces the characters of each OMR zone with a single character for its filled or
+      /// unfilled state; other zones keep their existing results.
+      /// </summary>
       public IOcrPageCharacters GetRecognizedCharacters(IOcrPage ocrPage, IOcrPageCharacters pageCharacters)
       {
          List<IOcrZoneCharacters> zoneCharactersList = new List<IOcrZoneCharacters>();
@@ -195,9 +195,8 @@ namespace Leadtools.Forms.Ocr.Common
                   character
                };
 
-               // The zone's entry is replaced by index, so the list must already hold one entry
-               // for each zone.
-               zoneCharactersList[(int)i]= zoneCharacters;
+               // Zones without characters have no entry, so the entry is found by its zone index.
+               zoneCharactersList[zoneCharactersList.FindIndex(z => z.ZoneIndex == (int)i)] = zoneCharacters;
             }
          }
 
