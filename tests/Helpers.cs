@@ -46,10 +46,12 @@ namespace Leadtools.Forms.Ocr.Arabic.Tests
    {
       public static string Path(string name) => System.IO.Path.Combine(AppContext.BaseDirectory, "data", name);
 
-      /// <summary>The text that pdftotext reads from a PDF file.</summary>
-      public static string PdfText(string fileName)
+      /// <summary>The text that pdftotext reads from a PDF file, with the options given.</summary>
+      public static string PdfText(string fileName, params string[] options)
       {
          ProcessStartInfo start = new ProcessStartInfo("pdftotext") { RedirectStandardOutput = true, UseShellExecute = false };
+         foreach (string option in options)
+            start.ArgumentList.Add(option);
          start.ArgumentList.Add(fileName);
          start.ArgumentList.Add("-");
          using (Process process = Process.Start(start))

@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using System.Xml;
 using Leadtools.Forms.DocumentWriters;
 using Leadtools.Forms.Ocr;
@@ -28,6 +32,19 @@ namespace Leadtools.Forms.Ocr.Arabic.Tests
          string text = Data.PdfText(file);
          Assert.Contains("السلام", text);
          Assert.Contains("مرحبا", text);
+
+         // Each word is drawn within the bounds it was recognized in (pdftotext gives points).
+         List<LogicalRectangle> bounds = new List<LogicalRectangle>();
+         foreach (IOcrZoneCharacters zone in _recognized.Pages[0].GetRecognizedCharacters())
+            foreach (OcrWord word in zone.GetWords())
+               bounds.Add(word.Bounds);
+         MatchCollection drawn = Regex.Matches(Data.PdfText(file, "-bbox"), "xMin=\"([\\d.]+)\" yMin=\"([\\d.]+)\" xMax=\"([\\d.]+)\" yMax=\"([\\d.]+)\"");
+         Assert.NotEmpty(drawn);
+         foreach (Match word in drawn)
+         {
+            double[] box = word.Groups.Values.Skip(1).Select(g => double.Parse(g.Value, CultureInfo.InvariantCulture) * 300 / 72).ToArray();
+            Assert.Contains(bounds, b => box[0] >= b.Left - 2 && box[2] <= b.Right + 2 && (box[1] + box[3]) / 2 > b.Top && (box[1] + box[3]) / 2 < b.Bottom);
+         }
 
          MemoryStream stream = new MemoryStream();
          _recognized.Save(stream, DocumentFormat.Pdf, null);

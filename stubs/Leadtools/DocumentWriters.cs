@@ -138,7 +138,12 @@ namespace Leadtools.Forms.DocumentWriters
                   double size = word.FontSize > 0 ? word.FontSize : Math.Max(1, height * 0.75);
                   XFont font = new XFont(DejaVuFonts.Family, size);
                   XRect box = new XRect(word.Bounds.X * scaleX, word.Bounds.Y * scaleY, word.Bounds.Width * scaleX, height);
-                  graphics.DrawString(VisualOrder(word.Text), font, XBrushes.Black, box, XStringFormats.Center);
+                  string text = VisualOrder(word.Text);
+                  // The engine measured the word in another typeface: it is narrowed to its box.
+                  double width = graphics.MeasureString(text, font).Width;
+                  if (width > box.Width)
+                     font = new XFont(DejaVuFonts.Family, size * box.Width / width);
+                  graphics.DrawString(text, font, XBrushes.Black, box, XStringFormats.Center);
                }
             }
          }
