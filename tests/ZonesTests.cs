@@ -28,7 +28,7 @@ namespace Leadtools.Forms.Ocr.Arabic.Tests
       [Fact]
       public void FindsTheParagraphsOfAPage()
       {
-         using (IOcrDocument document = _started.NewDocument("arabic.png", "skewed.png"))
+         using (IOcrDocument document = _started.NewDocument("arabic.png", "skewed.png", "speck.png"))
          {
             IOcrPage page = document.Pages[0];
             page.AutoZone(null);
@@ -51,6 +51,11 @@ namespace Leadtools.Forms.Ocr.Arabic.Tests
             // A canceled auto-zone leaves the page with no zones of the page before.
             document.Pages[1].AutoZone(data => data.Status = OcrProgressStatus.Abort);
             Assert.Empty(document.Pages[1].Zones);
+
+            // A speck that tesseract makes a block of its own (a small 3 right of the first line) joins that line's zone.
+            document.Pages[2].AutoZone(null);
+            Assert.Equal(2, document.Pages[2].Zones.Count);
+            Assert.InRange(document.Pages[2].GetZoneBoundsInPixels(0).Right, 1185, 1195);
          }
       }
 

@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
 using SkiaSharp;
@@ -145,12 +146,38 @@ public static unsafe class ThNativeMethods
             blocks[word.Block] = index = session.Regions.Count;
             session.Regions.Add(new TH_REGION_T { Left = word.Left, Top = word.Top, Right = word.Right, Bottom = word.Bottom, Type = TH_REGION_T.TypeText });
          }
-         TH_REGION_T region = session.Regions[index];
-         region.Left = Math.Min(region.Left, word.Left); region.Top = Math.Min(region.Top, word.Top);
-         region.Right = Math.Max(region.Right, word.Right); region.Bottom = Math.Max(region.Bottom, word.Bottom);
-         session.Regions[index] = region;
+         session.Regions[index] = Union(session.Regions[index], word.Left, word.Top, word.Right, word.Bottom);
       }
+      JoinSpecks(session.Regions, words);
       return session.Report(TH_OPERATE.Layout, 100) ? TH_ERRCODE_T.TH_ERR_SUCCEEDED : TH_ERRCODE_T.TH_ERR_USER_ABORT;
+   }
+
+   /// <summary>tesseract can give a speck a block of its own: a block far smaller than the page's usual line joins the block nearest to it.</summary>
+   private static void JoinSpecks(List<TH_REGION_T> regions, List<Tesseract.Word> words)
+   {
+      List<int> lineHeights = words.GroupBy(w => w.Line).Select(l => l.Max(w => w.Bottom) - l.Min(w => w.Top)).OrderBy(h => h).ToList();
+      int lineHeight = lineHeights.Count > 0 ? lineHeights[lineHeights.Count / 2] : 0;
+      for (int i = regions.Count - 1; i >= 0 && regions.Count > 1; i--)
+      {
+         TH_REGION_T speck = regions[i];
+         if ((speck.Bottom - speck.Top) * 2 >= lineHeight || speck.Right - speck.Left >= lineHeight) continue;
+         regions.RemoveAt(i);
+         int nearest = Enumerable.Range(0, regions.Count).OrderBy(j => Gap(regions[j], speck)).First();
+         regions[nearest] = Union(regions[nearest], speck.Left, speck.Top, speck.Right, speck.Bottom);
+      }
+   }
+
+   private static TH_REGION_T Union(TH_REGION_T region, int left, int top, int right, int bottom)
+   {
+      region.Left = Math.Min(region.Left, left); region.Top = Math.Min(region.Top, top);
+      region.Right = Math.Max(region.Right, right); region.Bottom = Math.Max(region.Bottom, bottom);
+      return region;
+   }
+
+   private static long Gap(TH_REGION_T a, TH_REGION_T b)
+   {
+      long dx = Math.Max(0, Math.Max(a.Left - b.Right, b.Left - a.Right)), dy = Math.Max(0, Math.Max(a.Top - b.Bottom, b.Top - a.Bottom));
+      return dx * dx + dy * dy;
    }
 
    public static TH_ERRCODE_T GetRegionCount(void* helper, IntPtr handle, int* count)
