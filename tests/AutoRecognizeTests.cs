@@ -83,10 +83,14 @@ namespace Leadtools.Forms.Ocr.Arabic.Tests
       }
 
       [Fact]
-      public void StopsWhenJobStartedAborts()
+      public void StopsWhenAHandlerAborts()
       {
-         _manager.JobStarted += (sender, e) => e.Status = OcrAutoRecognizeManagerJobStatus.Abort;
          string pdf = _started.TempFile("pdf");
+         _manager.JobProgress += (sender, e) => { if (e.Data.Operation == OcrProgressOperation.SaveDocument) e.Data.Status = OcrProgressStatus.Abort; };
+         Assert.Equal(OcrAutoRecognizeManagerJobStatus.Abort, _manager.RunJob(_manager.CreateJob(JobData(Data.Path("marks.png"), pdf))));
+         Assert.False(File.Exists(pdf));
+
+         _manager.JobStarted += (sender, e) => e.Status = OcrAutoRecognizeManagerJobStatus.Abort;
          IOcrAutoRecognizeJob job = _manager.CreateJob(JobData(Data.Path("pages.tif"), pdf));
          Assert.Equal(OcrAutoRecognizeManagerJobStatus.Abort, _manager.RunJob(job));
          Assert.False(File.Exists(pdf));
@@ -110,6 +114,14 @@ namespace Leadtools.Forms.Ocr.Arabic.Tests
          _manager.RunJobAsync(_manager.CreateJob(JobData(Data.Path("marks.png"), pdf)));
          Assert.True(completed.WaitOne(60000));
          Assert.Equal(OcrAutoRecognizeManagerJobStatus.Success, status);
+
+         // A job that fails completes with the Abort status.
+         completed.Reset();
+         string notAnImage = _started.TempFile("png");
+         File.WriteAllText(notAnImage, "not an image");
+         _manager.RunJobAsync(_manager.CreateJob(JobData(notAnImage, pdf)));
+         Assert.True(completed.WaitOne(60000));
+         Assert.Equal(OcrAutoRecognizeManagerJobStatus.Abort, status);
       }
 
       [Fact]

@@ -43,7 +43,7 @@ namespace Leadtools.Forms.Ocr.Arabic.Tests
             Assert.Equal(100, pages[1].DpiY);
 
             pages.InsertPage(1, Data.Path("pages.tif"), null);
-            Assert.Equal(new[] { 1200, 100, 200, 300, 200, 300 }, Widths(pages));
+            Assert.Equal(new[] { 1200, 100, 200, 300 }, Widths(pages));
             using (FileStream stream = File.OpenRead(Data.Path("pages.tif")))
                pages.AddPages(stream, 1, 1, null);
             pages.AddPage(new Uri(Data.Path("marks.png")), null);
@@ -53,11 +53,11 @@ namespace Leadtools.Forms.Ocr.Arabic.Tests
                image.Page = 2;
                pages.AddPage(image, null);
             }
-            Assert.Equal(new[] { 1200, 100, 200, 300, 200, 300, 100, 400, 300, 200 }, Widths(pages));
+            Assert.Equal(new[] { 1200, 100, 200, 300, 100, 400, 300, 200 }, Widths(pages));
 
             Assert.True(pages.Remove(pages[0]));
             pages.RemoveAt(0);
-            Assert.Equal(8, pages.Count);
+            Assert.Equal(6, pages.Count);
             pages.Clear();
             Assert.Empty(pages);
          }

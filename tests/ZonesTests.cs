@@ -157,6 +157,7 @@ namespace Leadtools.Forms.Ocr.Arabic.Tests
             Assert.Empty(page.Zones);
             page.Zones.Add(Zone("four", 0, 0, 4, 4));
             MemoryStream stream = new MemoryStream();
+            stream.WriteByte((byte)'x');
             page.SaveZones(stream, 4);
             stream.Position = 0;
             page.SaveZones(stream, 5);
@@ -195,6 +196,13 @@ namespace Leadtools.Forms.Ocr.Arabic.Tests
             document.Pages[2].Zones.Clear();
             document.LoadZones(stream);
             Assert.Equal(2, document.Pages[2].Zones.Count);
+
+            // From a stream: a zones element without a page number is the first page's; later
+            // elements of a page read before, and page number 0, are skipped.
+            string xml = "<leadtools_ocr_zones><zones><zone/></zones><zones/><zones PageNumber=\"3\"/>"
+               + "<zones PageNumber=\"3\"><zone/></zones><zones PageNumber=\"0\"/></leadtools_ocr_zones>";
+            document.LoadZones(new MemoryStream(System.Text.Encoding.UTF8.GetBytes(xml)));
+            Assert.Equal(new[] { 1, 1, 0 }, new[] { document.Pages[0].Zones.Count, document.Pages[1].Zones.Count, document.Pages[2].Zones.Count });
          }
       }
 

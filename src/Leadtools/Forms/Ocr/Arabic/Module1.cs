@@ -226,6 +226,9 @@ namespace Leadtools.Forms.Ocr.Arabic
 				if (document.DocumentElement == null)
 				   CreateRootElement(document, MyConstants._rootXmlName);
 
+				// A stream is rewritten from its start, so nothing it held before stays before the root.
+				if (fileName == null)
+				   stream.SetLength(0);
 				XmlTextWriter writer = CreateXmlWriter(fileName, stream);
 				try
 				{
@@ -312,6 +315,7 @@ namespace Leadtools.Forms.Ocr.Arabic
 
 		internal static Dictionary<int, IOcrZoneCollection> ReadXML(string fileName, Stream stream, OcrDocument ocrDocument)
 		{
+			long streamStart = stream != null && stream.CanSeek ? stream.Position : 0;
 			XPathDocument document = LoadXPathDocument(fileName, stream);
 
 			XPathNavigator navigatorDocument = document.CreateNavigator();
@@ -334,10 +338,10 @@ namespace Leadtools.Forms.Ocr.Arabic
 					// Only the first Zones element for a given page number is used, and later
 					// duplicates are skipped. An element without a parsable page number is handled
 					// by the first-page branch below.
-					if (pageNumberValue != null && int.TryParse(pageNumberValue, out pageNumber) && !dictionary.ContainsKey(pageNumber))
+					if (pageNumberValue != null && int.TryParse(pageNumberValue, out pageNumber))
 					{
 						// It belong's to some page, written with WriteXML
-						if (pageNumber >= 0 && pageNumber <= ocrDocument.Pages.Count)
+						if (pageNumber >= 1 && pageNumber <= ocrDocument.Pages.Count && !dictionary.ContainsKey(pageNumber))
 						{
 							// Clear the page first						
 							OcrPage page = ocrDocument.Pages[pageNumber - 1] as OcrPage;
@@ -371,7 +375,7 @@ namespace Leadtools.Forms.Ocr.Arabic
 							dictionary.Add(pageNumber, zones);
 						}
 					}
-					else
+					else if (!dictionary.ContainsKey(1))
 					{
 						// It belong's to the first page only, written with WriteXML(fileName, stream, zones)
 						OcrPage page = ocrDocument.Pages[0] as OcrPage;
@@ -379,6 +383,8 @@ namespace Leadtools.Forms.Ocr.Arabic
 
 						// This rereads the whole source and takes the first Zones element it
 						// contains, which is the layout written by the zone-list overload.
+						if (stream != null)
+							stream.Position = streamStart;
 						IOcrZoneCollection zones = ReadZones(page, fileName, stream);
 						if (zones != null)
 							dictionary.Add(1, zones);

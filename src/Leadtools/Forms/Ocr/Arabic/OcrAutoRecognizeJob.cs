@@ -424,12 +424,12 @@ namespace Leadtools.Forms.Ocr.Arabic
                if (jobStatus != OcrAutoRecognizeManagerJobStatus.Success)
                   break;
 
-               // Prepare the first document
-               jobStatus = _owner.DoJobOperation(NewPrepareDocumentEventArgs(false, jobs[0].OcrDocument), OcrAutoRecognizeManagerJobStatus.Success);
+               // Prepare the document
+               jobStatus = _owner.DoJobOperation(NewPrepareDocumentEventArgs(false, jobs[x].OcrDocument), OcrAutoRecognizeManagerJobStatus.Success);
                if (jobStatus != OcrAutoRecognizeManagerJobStatus.Success)
                   break;
 
-               jobStatus = _owner.DoJobOperation(NewPrepareDocumentEventArgs(true, jobs[0].OcrDocument), OcrAutoRecognizeManagerJobStatus.Success);
+               jobStatus = _owner.DoJobOperation(NewPrepareDocumentEventArgs(true, jobs[x].OcrDocument), OcrAutoRecognizeManagerJobStatus.Success);
                if (jobStatus != OcrAutoRecognizeManagerJobStatus.Success)
                   break;
 
@@ -961,8 +961,8 @@ namespace Leadtools.Forms.Ocr.Arabic
       }
 
       /// <summary>
-      /// Returns false when all jobs were aborted, when any exception is thrown (stored in error),
-      /// or when a save handler's status is not Success.
+      /// Returns false when all jobs were aborted, when the save is canceled, when any exception is
+      /// thrown (stored in error), or when a save handler's status is not Success.
       /// </summary>
       private bool MySaveDocument(IOcrDocument ocrDocument, string documentFileName, DocumentFormat format, OcrProgressCallback callback, ref Exception error)
       {
@@ -989,7 +989,10 @@ namespace Leadtools.Forms.Ocr.Arabic
                // Do the save
                bool abortJob = !(ocrDocument as OcrDocument).InternalSave(documentFileName, format, callback);
                if (abortJob)
+               {
                   _owner.Tracer.WriteLine(_jobData.JobName, OcrTracer.TraceCategory.Warning, false, "Aborting");
+                  return false;
+               }
 
                // After the save
                jobStatus = _owner.DoJobOperation(NewSaveDocumentEventArgs(true, ocrDocument, format, documentFileName), OcrAutoRecognizeManagerJobStatus.Success);

@@ -75,7 +75,7 @@ namespace Leadtools.Forms.Ocr.Arabic
          // A progress callback is fetched only when at least one JobProgress handler is attached;
          // with none, the job runs with a null callback.
          if (_jobProgressInUse > 0)
-            callback = (job as OcrAutoRecognizeJob).GetProgressCallback();
+            callback = (job as OcrAutoRecognizeJob)?.GetProgressCallback();
          return RunJob(job, callback);
       }
 
@@ -120,7 +120,6 @@ namespace Leadtools.Forms.Ocr.Arabic
          data.Callback = callback;
          // Each async job gets its own new thread; no pool or thread limit is applied here.
          Thread t = new Thread(new ParameterizedThreadStart(RunAsyncThreadProc));
-         // Any exception on this thread is not caught here and is not passed back to the caller.
          t.Start(data);
       }
 
@@ -575,8 +574,17 @@ namespace Leadtools.Forms.Ocr.Arabic
       {
          RunJobAsyncData data = state as RunJobAsyncData;
          // Runs on the worker thread and uses the callback chosen on the calling thread when the
-         // job was started.
-         data.Job.DoRunJob(data.Callback);
+         // job was started. An error the job throws has no caller here: it is traced and the job
+         // completes with the Abort status.
+         try
+         {
+            data.Job.DoRunJob(data.Callback);
+         }
+         catch (Exception err)
+         {
+            Tracer.WriteLine(data.Job.JobData.JobName, true, err);
+            DoJobCompleted(data.Job, OcrAutoRecognizeManagerJobStatus.Abort);
+         }
       }
 
       /// <summary>

@@ -242,9 +242,8 @@ namespace Leadtools.Forms.Ocr.Arabic
          foreach (KeyValuePair<int, IOcrZoneCollection> kpv in zones)
          {
             int pageIndex = kpv.Key;
-            // Keys are treated as 1-based page numbers, since the page used is at index key - 1. A
-            // key of 0 passes this check but makes the indexer receive -1.
-            if (pageIndex >= 0 && pageIndex <= this.Pages.Count)
+            // Keys are treated as 1-based page numbers, since the page used is at index key - 1.
+            if (pageIndex >= 1 && pageIndex <= this.Pages.Count)
                (this.Pages[pageIndex - 1] as OcrPage).ClearAndCopyZones(kpv.Value);
          }
       }

@@ -107,7 +107,8 @@ namespace Leadtools.Forms.Ocr.Arabic
       {
          CheckIfOk();
 
-         return PagesHelper.GetPageFromEngine(_pageProps).CreateThumbnail(thumbnailWidth, thumbnailHeight, 24, RasterViewPerspective.TopLeft, RasterSizeFlags.Bicubic);
+         using (RasterImage image = PagesHelper.GetPageFromEngine(_pageProps))
+            return image.CreateThumbnail(thumbnailWidth, thumbnailHeight, 24, RasterViewPerspective.TopLeft, RasterSizeFlags.Bicubic);
       }
       public virtual void AutoPreprocess(OcrAutoPreprocessPageCommand command, OcrProgressCallback callback)
       {

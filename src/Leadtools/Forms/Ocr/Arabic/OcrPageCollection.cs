@@ -286,12 +286,10 @@ namespace Leadtools.Forms.Ocr.Arabic
           Uri uri,
           OcrProgressCallback callback)
       {
-         // Passing 1..-1 loads every page of the source, but only the most recently inserted page
-         // is returned.
          this.InsertPages(
             pageIndex,
             uri,
-            1, -1,
+            1, 1,
             callback);
 
          return GetLastPageInserted();
@@ -305,7 +303,7 @@ namespace Leadtools.Forms.Ocr.Arabic
          this.InsertPages(
             pageIndex,
             stream,
-            1, -1,
+            1, 1,
             callback);
 
          return GetLastPageInserted();
@@ -319,7 +317,7 @@ namespace Leadtools.Forms.Ocr.Arabic
          this.InsertPages(
             pageIndex,
             fileName,
-            1, -1,
+            1, 1,
             callback);
           
          return GetLastPageInserted();

@@ -487,7 +487,9 @@ namespace Leadtools.Forms.Ocr.Arabic
 
          CheckSetting(settingName, OcrSettingValueType.Rectangle);
 
-         // This unboxes the stored value, so it needs a stored LogicalRectangle.
+         if (_currentSettings[settingName] == null)
+            throw new ArgumentException(string.Format("Setting {0} has no current value", settingName), "settingName");
+
          return (LogicalRectangle)_currentSettings[settingName];
       }
 
@@ -540,8 +542,8 @@ namespace Leadtools.Forms.Ocr.Arabic
       /// </remarks>
       public virtual string GetValue(string settingName)
       {
-         // This produces the text form used in the XML settings. Enum settings use member names
-         // and all other settings use ToString of the stored value.
+         // This produces the text form used in the XML settings. Enum settings use member names,
+         // rectangles the StringHelper form and all other settings ToString of the stored value.
          CheckIfOk();
 
          int index = GetSettingIndex(settingName);
@@ -557,9 +559,11 @@ namespace Leadtools.Forms.Ocr.Arabic
             case OcrSettingValueType.Boolean:
             case OcrSettingValueType.Character:
             case OcrSettingValueType.String:
-            case OcrSettingValueType.Rectangle:
                // A setting with no stored value is reported as null, not as an empty string.
                return _currentSettings[settingName] != null ? _currentSettings[settingName].ToString() : null;
+
+            case OcrSettingValueType.Rectangle:
+               return _currentSettings[settingName] != null ? StringHelper.FromLogicalRectangle((LogicalRectangle)_currentSettings[settingName]) : null;
 
             case OcrSettingValueType.Enum:
                return GetEnumValueAsString(settingName);
@@ -883,12 +887,12 @@ namespace Leadtools.Forms.Ocr.Arabic
             case OcrSettingValueType.Rectangle:
                {
                   // A rectangle in Pixel units is rejected, so stored rectangles always use some
-                  // other unit.
-                  LogicalRectangle rect = (LogicalRectangle)value;
+                  // other unit. An encoded value from GetValue is decoded first.
+                  LogicalRectangle rect = value is string ? StringHelper.ToLogicalRectangle((string)value) : (LogicalRectangle)value;
                   if (rect.Unit == LogicalUnit.Pixel)
                      throw new ArgumentException("Pixel unit is not allowed, set the unit member of the LogicalRectangle object to other units", "value");
 
-                  returnValue = value;
+                  returnValue = rect;
                }
                break;
             default:

@@ -257,10 +257,9 @@ namespace Leadtools.Forms.Ocr.Common
          }
          finally
          {
-            // The page keeps using the image only when the engine shares the original image.
-            // Otherwise the loaded copy is disposed here on every path, including when adding the
-            // page failed or threw.
-            if (image != null && !shareOriginalImage)
+            // The page keeps using the image only when the engine shares the original image and
+            // the page was added. Otherwise the loaded copy is disposed here on every path.
+            if (image != null && (!shareOriginalImage || recognizeData.OcrPage == null))
             {
                OcrAutoRecognizeManager.Dispose(image);
             }
