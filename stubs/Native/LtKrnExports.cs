@@ -1,5 +1,5 @@
-// Stand-in for the host's native imaging kernel exports (LtKrnExports). The wrappers in src/Module1*.cs and
-// src/Forms.p.cs compile against these declarations. This stand-in does not do that kernel's work:
+// Stand-in for the host's native imaging kernel exports (LtKrnExports). The wrappers in src/Module1*.cs
+// compile against these declarations. This stand-in does not do that kernel's work:
 // every export throws NotSupportedException.
 // No job of the engine reaches them.
 namespace Leadtools.Internal

@@ -1,6 +1,6 @@
-// Stand-in for the host's native system kernel exports (LtSystemExports). The wrappers in src/Module1*.cs and
-// src/Forms.p.cs compile against these declarations. This stand-in does not do that kernel's work:
-// every export throws NotSupportedException, except L_MemoryCopy and L_MemorySet, which copy and fill.
+// Stand-in for the host's native system kernel exports (LtSystemExports). The wrappers in src/Module1*.cs
+// compile against these declarations. This stand-in does not do that kernel's work:
+// every export throws NotSupportedException, except L_MemoryCopy and L_MemorySet, which copy and fill
 // memory for real.
 namespace Leadtools.Internal
 {

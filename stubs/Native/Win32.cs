@@ -1,5 +1,5 @@
 // Stand-in for the Windows, GDI+, COM and ATL declarations and the host kernel's native structures
-// that the module's interop helpers (src/Module1*.cs, src/Forms.p.cs) name. They are plain unmanaged
+// that the module's interop helpers (src/Module1*.cs) name. They are plain unmanaged
 // structs: empty where the code only points at them, with the fields the code reads where it reads
 // them. _BITMAPHANDLE is the 216-byte block behind RasterImage.CurrentBitmapHandle (see Raster.cs).
 using System.Runtime.InteropServices;
