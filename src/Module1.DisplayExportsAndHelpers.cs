@@ -357,13 +357,13 @@ internal partial class Module1
         }
 
         /// <summary>
-        /// ahn runs on c before any release. Bit 0x1 of e decides whether the storage is also
-        /// deleted. The same address is returned either way, and after a delete it must not be
-        /// dereferenced.
+        /// The one-argument DestroySDKHelper runs on c before any release. Bit 0x1 of e decides
+        /// whether the storage is also deleted. The same address is returned either way, and after
+        /// a delete it must not be dereferenced.
         /// </summary>
         internal unsafe static void* DestroySDKHelper(Leadtools.Forms.Ocr.Arabic.Internal.SDKHelper* c, uint e)
         {
-            ahn(c);
+            DestroySDKHelper(c);
 
             if ((e & 0x00000001) != 0)
             {
@@ -437,11 +437,11 @@ internal partial class Module1
         }
 
         /// <summary>
-        /// A ka is laid out here as a 4-byte buffer pointer followed by an inline buffer at offset
+        /// A CW2A is laid out here as a 4-byte buffer pointer followed by an inline buffer at offset
         /// 4. The pointer must be aimed at that inline buffer before converting, because
         /// AllocateConversionBuffer treats any other value as heap memory to reallocate or free.
         /// </summary>
-        internal unsafe static ATL.ka* InitAnsiString(ATL.ka* c, char* psz)
+        internal unsafe static ATL.CW2A* InitAnsiString(ATL.CW2A* c, char* psz)
         {
             *((int*)c) = (int)((int)c + 4);
             // Code page 3 is the same value GetConversionCodePage returns.
@@ -454,7 +454,7 @@ internal partial class Module1
         /// object itself. After a null source the slot is 0, which differs from the inline address,
         /// so free receives null and the C runtime ignores it.
         /// </summary>
-        internal unsafe static void FreeAnsiString(ATL.ka* c)
+        internal unsafe static void FreeAnsiString(ATL.CW2A* c)
         {
             sbyte* buffer = (sbyte*)*((int*)c);
             if (buffer != (sbyte*)((int)c + 4))
@@ -463,7 +463,7 @@ internal partial class Module1
             }
         }
 
-        internal unsafe static sbyte* GetAnsiString(ATL.ka* c)
+        internal unsafe static sbyte* GetAnsiString(ATL.CW2A* c)
         {
             sbyte* buffer = (sbyte*)*((int*)c);
             return buffer;
@@ -473,7 +473,7 @@ internal partial class Module1
         /// A null source leaves the pointer slot at 0 rather than producing an empty string, so
         /// GetAnsiString then returns null.
         /// </summary>
-        internal unsafe static void ConvertToAnsi(ATL.ka* c, char* psz, uint nConvertCodePage)
+        internal unsafe static void ConvertToAnsi(ATL.CW2A* c, char* psz, uint nConvertCodePage)
         {
             if (psz == null)
             {
@@ -532,17 +532,17 @@ internal partial class Module1
         {
             if (ppBuff == null)
             {
-                yt(unchecked((int)0x80070057));
+                ThrowHResult(unchecked((int)0x80070057));
             }
 
             if (nLength < 0)
             {
-                yt(unchecked((int)0x80070057));
+                ThrowHResult(unchecked((int)0x80070057));
             }
 
             if (pszFixedBuffer == null)
             {
-                yt(unchecked((int)0x80070057));
+                ThrowHResult(unchecked((int)0x80070057));
             }
 
             // The slot's current value decides ownership: any value other than the fixed buffer
@@ -558,7 +558,7 @@ internal partial class Module1
                     sbyte* reallocated = (sbyte*)_recalloc((void*)ptr, (uint)nLength, 1);
                     if (reallocated == null)
                     {
-                        yt(unchecked((int)0x8007000E));
+                        ThrowHResult(unchecked((int)0x8007000E));
                     }
 
                     *((int*)ppBuff) = (int)reallocated;
@@ -587,7 +587,7 @@ internal partial class Module1
             // This catches a failed calloc, which reports nothing on its own, as E_OUTOFMEMORY.
             if (*((int*)ppBuff) == 0)
             {
-                yt(unchecked((int)0x8007000E));
+                ThrowHResult(unchecked((int)0x8007000E));
             }
         }
 
@@ -614,7 +614,7 @@ internal partial class Module1
         /// Returns E_NOTIMPL (0x80004001) without touching any output parameter. The other
         /// IDispatch members below do the same.
         /// </summary>
-        internal unsafe static int GetFuncInfoFromId(ATL.eu* c, _GUID* e, int h, uint p, ATL._ATL_FUNC_INFO* s)
+        internal unsafe static int GetFuncInfoFromId(ATL.IDispEventSimpleImpl* c, _GUID* e, int h, uint p, ATL._ATL_FUNC_INFO* s)
         {
             return unchecked((int)0x80004001);
         }
@@ -642,17 +642,17 @@ internal partial class Module1
             VariantClear((tagVARIANT*)c);
         }
 
-        internal unsafe static int GetIDsOfNames(ATL.eu* c, _GUID* __unnamed000, char** __unnamed001, uint cNames, uint __unnamed003, int* __unnamed004)
+        internal unsafe static int GetIDsOfNames(ATL.IDispEventSimpleImpl* c, _GUID* __unnamed000, char** __unnamed001, uint cNames, uint __unnamed003, int* __unnamed004)
         {
             return unchecked((int)0x80004001);
         }
 
-        internal unsafe static int GetTypeInfo(ATL.eu* c, uint e, uint h, ITypeInfo** p)
+        internal unsafe static int GetTypeInfo(ATL.IDispEventSimpleImpl* c, uint e, uint h, ITypeInfo** p)
         {
             return unchecked((int)0x80004001);
         }
 
-        internal unsafe static int GetTypeInfoCount(ATL.eu* c, uint* e)
+        internal unsafe static int GetTypeInfoCount(ATL.IDispEventSimpleImpl* c, uint* e)
         {
             return unchecked((int)0x80004001);
         }
@@ -660,12 +660,12 @@ internal partial class Module1
         /// <summary>
         /// This always returns 1 and keeps no count, so Release never destroys the object.
         /// </summary>
-        internal unsafe static uint AddRef(ATL.eu* c)
+        internal unsafe static uint AddRef(ATL.IDispEventSimpleImpl* c)
         {
             return 1;
         }
 
-        internal unsafe static uint Release(ATL.eu* c)
+        internal unsafe static uint Release(ATL.IDispEventSimpleImpl* c)
         {
             return 1;
         }
@@ -707,7 +707,7 @@ internal partial class Module1
                 hr = (dwErr & 0x0000FFFF) | 0x80070000u;
             }
 
-            yt((int)hr);
+            ThrowHResult((int)hr);
         }
 
         internal unsafe static uint GetConversionCodePage()
@@ -716,12 +716,12 @@ internal partial class Module1
         }
 
         /// <summary>
-        /// The cookie is reset to the not-connected marker whatever acx returns. This lets a later
-        /// DispEventAdvise go ahead even after a failed unadvise.
+        /// The cookie is reset to the not-connected marker whatever Unadvise returns. This lets a
+        /// later DispEventAdvise go ahead even after a failed unadvise.
         /// </summary>
         internal unsafe static int DispEventUnadvise(ATL._IDispEvent* c, IUnknown* pUnk, _GUID* piid)
         {
-            int hr = acx((IUnknown*)pUnk, piid, *((uint*)((int)c + 40)));
+            int hr = Unadvise((IUnknown*)pUnk, piid, *((uint*)((int)c + 40)));
             *((int*)((int)c + 40)) = -16843010;
             return hr;
         }
@@ -730,7 +730,7 @@ internal partial class Module1
         /// A zeroed slot means an empty pointer, so GetComPtr returns null until something is
         /// stored.
         /// </summary>
-        internal unsafe static ATL.ef* InitComPtr(ATL.ef* c)
+        internal unsafe static ATL.CComPtr<IConnectionPointContainer>* InitComPtr(ATL.CComPtr<IConnectionPointContainer>* c)
         {
             *((int*)c) = 0;
             return c;
@@ -742,7 +742,7 @@ internal partial class Module1
             return c;
         }
 
-        internal unsafe static ATL.eh* InitComPtr(ATL.eh* c)
+        internal unsafe static ATL.CComPtr<IConnectionPoint>* InitComPtr(ATL.CComPtr<IConnectionPoint>* c)
         {
             *((int*)c) = 0;
             return c;
@@ -758,7 +758,7 @@ internal partial class Module1
         /// Returns the slot itself so a callee can write an interface pointer into it. Any pointer
         /// already there is overwritten, not released.
         /// </summary>
-        internal unsafe static IConnectionPointContainer** GetComPtrAddress(ATL.ef* c)
+        internal unsafe static IConnectionPointContainer** GetComPtrAddress(ATL.CComPtr<IConnectionPointContainer>* c)
         {
             return (IConnectionPointContainer**)c;
         }
@@ -767,27 +767,27 @@ internal partial class Module1
         /// Reads the raw slot without adding a reference; the result is null if nothing has been
         /// stored.
         /// </summary>
-        internal unsafe static ATL.eg* GetComPtr(ATL.ef* c)
+        internal unsafe static ATL._NoAddRefReleaseOnCComPtr<IConnectionPointContainer>* GetComPtr(ATL.CComPtr<IConnectionPointContainer>* c)
         {
-            ATL.eg* pointer = (ATL.eg*)*((int*)c);
+            ATL._NoAddRefReleaseOnCComPtr<IConnectionPointContainer>* pointer = (ATL._NoAddRefReleaseOnCComPtr<IConnectionPointContainer>*)*((int*)c);
             return pointer;
         }
 
-        internal unsafe static IConnectionPoint** GetComPtrAddress(ATL.eh* c)
+        internal unsafe static IConnectionPoint** GetComPtrAddress(ATL.CComPtr<IConnectionPoint>* c)
         {
             return (IConnectionPoint**)c;
         }
 
-        internal unsafe static ATL.ei* GetComPtr(ATL.eh* c)
+        internal unsafe static ATL._NoAddRefReleaseOnCComPtr<IConnectionPoint>* GetComPtr(ATL.CComPtr<IConnectionPoint>* c)
         {
-            ATL.ei* pointer = (ATL.ei*)*((int*)c);
+            ATL._NoAddRefReleaseOnCComPtr<IConnectionPoint>* pointer = (ATL._NoAddRefReleaseOnCComPtr<IConnectionPoint>*)*((int*)c);
             return pointer;
         }
 
         /// <summary>
         /// Offset 40 of the event object holds the connection cookie, and 0xFEFEFEFE (-16843010)
         /// marks "not connected". A second advise fails with E_FAIL before any connection is
-        /// attempted. adm receives the cookie's address so the new cookie lands in place.
+        /// attempted. Advise receives the cookie's address so the new cookie lands in place.
         /// </summary>
         internal unsafe static int DispEventAdvise(ATL._IDispEvent* c, IUnknown* pUnk, _GUID* piid)
         {
@@ -795,10 +795,10 @@ internal partial class Module1
 
             if (*((int*)psCookie) != -16843010)
             {
-                yt(unchecked((int)0x80004005));
+                ThrowHResult(unchecked((int)0x80004005));
             }
 
-            return adm((IUnknown*)pUnk, (IUnknown*)c, piid, (uint*)psCookie);
+            return Advise((IUnknown*)pUnk, (IUnknown*)c, piid, (uint*)psCookie);
         }
 
         internal unsafe static void DestroyVariantT(_variant_t* c)

@@ -5,18 +5,18 @@ using Gdiplus;
 internal partial class Module1
 {
     /// <summary>
-    /// This releases memory from wl. It pairs only with GdipAlloc, so memory from any other
-    /// allocator must not come here.
+    /// This releases memory from AllocateGdiplusMemory. It pairs only with GdipAlloc, so memory
+    /// from any other allocator must not come here.
     /// </summary>
-    internal static unsafe void wk(void* in_pVoid)
+    internal static unsafe void FreeGdiplusMemory(void* in_pVoid)
     {
         GdipFree(in_pVoid);
     }
 
     /// <summary>
-    /// Memory returned here must be released with wk.
+    /// Memory returned here must be released with FreeGdiplusMemory.
     /// </summary>
-    internal unsafe static void* wl(uint in_size)
+    internal unsafe static void* AllocateGdiplusMemory(uint in_size)
     {
         return GdipAlloc(in_size);
     }
@@ -25,42 +25,42 @@ internal partial class Module1
     /// GDI+ value wrappers store their first field at offset 0 and their second at offset 4. The
     /// copy helpers below move those two 4-byte fields one by one.
     /// </summary>
-    internal unsafe static SizeF* wm(SizeF* c, SizeF* size)
+    internal unsafe static SizeF* InitSizeF(SizeF* c, SizeF* size)
     {
         *(float*)c = *(float*)size;
         *(float*)((nint)c + 4) = *(float*)((nint)size + 4);
         return c;
     }
 
-    internal unsafe static Size* wn(Size* c, Size* size)
+    internal unsafe static Size* InitSize(Size* c, Size* size)
     {
         *(int*)c = *(int*)size;
         *(int*)((nint)c + 4) = *(int*)((nint)size + 4);
         return c;
     }
 
-    internal unsafe static PointF* wo(PointF* c)
+    internal unsafe static PointF* InitPointF(PointF* c)
     {
         *(float*)((nint)c + 4) = 0f;
         *(float*)c = 0f;
         return c;
     }
 
-    internal unsafe static PointF* wo(PointF* c, PointF* point)
+    internal unsafe static PointF* InitPointF(PointF* c, PointF* point)
     {
         *(float*)c = *(float*)point;
         *(float*)((nint)c + 4) = *(float*)((nint)point + 4);
         return c;
     }
 
-    internal unsafe static PointF* wo(PointF* c, float x, float y)
+    internal unsafe static PointF* InitPointF(PointF* c, float x, float y)
     {
         *(float*)c = x;
         *(float*)((nint)c + 4) = y;
         return c;
     }
 
-    internal unsafe static Point* wp(Point* c, Point* point)
+    internal unsafe static Point* InitPoint(Point* c, Point* point)
     {
         *(int*)c = *(int*)point;
         *(int*)((nint)c + 4) = *(int*)((nint)point + 4);
@@ -70,7 +70,7 @@ internal partial class Module1
     /// <summary>
     /// RectF stores X, Y, Width and Height at offsets 0, 4, 8 and 12.
     /// </summary>
-    internal unsafe static RectF* wq(RectF* c)
+    internal unsafe static RectF* InitRectF(RectF* c)
     {
         *(float*)((nint)c + 12) = 0f;
         *(float*)((nint)c + 8) = 0f;
@@ -79,7 +79,7 @@ internal partial class Module1
         return c;
     }
 
-    internal unsafe static RectF* wq(RectF* c, float x, float y, float width, float height)
+    internal unsafe static RectF* InitRectF(RectF* c, float x, float y, float width, float height)
     {
         *(float*)c = x;
         *(float*)((nint)c + 4) = y;
@@ -93,7 +93,7 @@ internal partial class Module1
     /// The pointer is cleared first so a failed clone leaves null, not stale memory. The status
     /// from the call becomes the object's last status.
     /// </summary>
-    internal unsafe static StringFormat* wu(StringFormat* c, StringFormat* source)
+    internal unsafe static StringFormat* InitStringFormat(StringFormat* c, StringFormat* source)
     {
         *(int*)c = 0;
         *(int*)((nint)c + 4) = (int)GdipCloneStringFormat(*(int*)source, (GpStringFormat**)c);
@@ -104,19 +104,19 @@ internal partial class Module1
     /// The pointer is cleared before creation so a failure leaves a null path. The creation status
     /// is kept as the path's last status.
     /// </summary>
-    internal unsafe static GraphicsPath* ww(GraphicsPath* c, FillMode fillMode)
+    internal unsafe static GraphicsPath* InitGraphicsPath(GraphicsPath* c, FillMode fillMode)
     {
         *(int*)c = 0;
         *(int*)((nint)c + 4) = (int)GdipCreatePath(fillMode, (GpPath**)c);
         return c;
     }
 
-    internal unsafe static void wx(GraphicsPath* c)
+    internal unsafe static void DestroyGraphicsPath(GraphicsPath* c)
     {
         GdipDeletePath(*(int*)c);
     }
 
-    internal unsafe static void wz(GraphicsPath* c, GpPath* nativePath)
+    internal unsafe static void SetNativePath(GraphicsPath* c, GpPath* nativePath)
     {
         *(int*)c = (int)nativePath;
     }
@@ -125,7 +125,7 @@ internal partial class Module1
     /// Only failures are recorded. A later Ok result never overwrites an error that was recorded
     /// earlier.
     /// </summary>
-    internal unsafe static Status xa(GraphicsPath* c, Status status)
+    internal unsafe static Status SetStatus(GraphicsPath* c, Status status)
     {
         if ((uint)status != (uint)Status.Ok)
         {
@@ -135,7 +135,7 @@ internal partial class Module1
         return Status.Ok;
     }
 
-    internal unsafe static void xd(Graphics* c)
+    internal unsafe static void DestroyGraphics(Graphics* c)
     {
         GdipDeleteGraphics(*(int*)c);
     }
@@ -144,7 +144,7 @@ internal partial class Module1
     /// A failure is stored as the graphics object's last status as well as returned. Success leaves
     /// any earlier stored error in place.
     /// </summary>
-    internal unsafe static Status xe(Graphics* c, TextRenderingHint newMode)
+    internal unsafe static Status SetTextRenderingHint(Graphics* c, TextRenderingHint newMode)
     {
         Status result;
         Status status = GdipSetTextRenderingHint(*(int*)c, newMode);
@@ -160,12 +160,12 @@ internal partial class Module1
         return result;
     }
 
-    internal unsafe static void xh(Graphics* c, GpGraphics* graphics)
+    internal unsafe static void SetNativeGraphics(Graphics* c, GpGraphics* graphics)
     {
         *(int*)c = (int)graphics;
     }
 
-    internal unsafe static Status xi(Graphics* c, Status status)
+    internal unsafe static Status SetStatus(Graphics* c, Status status)
     {
         if ((uint)status != (uint)Status.Ok)
         {
@@ -179,7 +179,7 @@ internal partial class Module1
     /// A null matrix or pen passes a null native pointer. The bounds then come without a transform
     /// or pen widening.
     /// </summary>
-    internal unsafe static Status xj(GraphicsPath* c, RectF* bounds, Matrix* matrix, Pen* pen)
+    internal unsafe static Status GetBounds(GraphicsPath* c, RectF* bounds, Matrix* matrix, Pen* pen)
     {
         GpMatrix* ptr = null;
         GpPen* ptr2 = null;
@@ -210,14 +210,14 @@ internal partial class Module1
     /// <summary>
     /// An empty family has a null native pointer and an Ok status.
     /// </summary>
-    internal unsafe static FontFamily* xk(FontFamily* c)
+    internal unsafe static FontFamily* InitFontFamily(FontFamily* c)
     {
         *(int*)c = 0;
         *(int*)((nint)c + 4) = 0;
         return c;
     }
 
-    internal unsafe static FontFamily* xk(FontFamily* c, char* name, FontCollection* fontCollection)
+    internal unsafe static FontFamily* InitFontFamily(FontFamily* c, char* name, FontCollection* fontCollection)
     {
         *(int*)c = 0;
         // A FontCollection keeps its native pointer at offset 4, not at 0. A null collection
@@ -227,7 +227,7 @@ internal partial class Module1
         return c;
     }
 
-    internal unsafe static void xm(FontFamily* c)
+    internal unsafe static void DestroyFontFamily(FontFamily* c)
     {
         GdipDeleteFontFamily(*(int*)c);
     }
@@ -236,14 +236,14 @@ internal partial class Module1
     /// This reads and resets the stored status, so each error is reported once. A second call
     /// returns Ok unless a new failure happened in between.
     /// </summary>
-    internal unsafe static Status xp(FontFamily* c)
+    internal unsafe static Status GetLastStatus(FontFamily* c)
     {
         Status result = (Status)(*(int*)((nint)c + 4));
         *(int*)((nint)c + 4) = 0;
         return result;
     }
 
-    internal unsafe static Status xq(FontFamily* c, Status status)
+    internal unsafe static Status SetStatus(FontFamily* c, Status status)
     {
         if ((uint)status != (uint)Status.Ok)
         {
@@ -253,7 +253,7 @@ internal partial class Module1
         return Status.Ok;
     }
 
-    internal unsafe static void xs(Font* c)
+    internal unsafe static void DestroyFont(Font* c)
     {
         GdipDeleteFont(*(int*)c);
     }
@@ -261,7 +261,7 @@ internal partial class Module1
     /// <summary>
     /// A null family is rejected before the native call, and the font records InvalidParameter.
     /// </summary>
-    internal unsafe static Status xt(Font* c, FontFamily* family)
+    internal unsafe static Status GetFamily(Font* c, FontFamily* family)
     {
         if (family == null)
         {
@@ -278,7 +278,7 @@ internal partial class Module1
         return status;
     }
 
-    internal unsafe static Status xw(Font* c, Status status)
+    internal unsafe static Status SetStatus(Font* c, Status status)
     {
         if ((uint)status != (uint)Status.Ok)
         {
@@ -288,7 +288,7 @@ internal partial class Module1
         return Status.Ok;
     }
 
-    internal unsafe static void xz(Image* c, GpImage* nativeImage)
+    internal unsafe static void SetNativeImage(Image* c, GpImage* nativeImage)
     {
         *(int*)((nint)c + 4) = (int)nativeImage;
     }
@@ -298,7 +298,7 @@ internal partial class Module1
     /// is also released through GdipFree. When it is clear, the memory stays with its owner, as for
     /// an object on the stack or in an array.
     /// </summary>
-    internal unsafe static void* yi(Graphics* c, uint e)
+    internal unsafe static void* DestroyGraphics(Graphics* c, uint e)
     {
         GdipDeleteGraphics(*(int*)c);
         if ((e & 1) != 0)
@@ -309,10 +309,10 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// This does the same as yi for a Font. The native font is deleted, and the wrapper memory is
-    /// freed only when bit 0 of e is set.
+    /// This does the same as DestroyGraphics for a Font. The native font is deleted, and the
+    /// wrapper memory is freed only when bit 0 of e is set.
     /// </summary>
-    internal unsafe static void* yj(Font* c, uint e)
+    internal unsafe static void* DestroyFont(Font* c, uint e)
     {
         GdipDeleteFont(*(int*)c);
         if ((e & 1) != 0)
@@ -336,7 +336,7 @@ internal partial class Module1
         global::Leadtools.Internal.LtSystemExports.L_ResourceAdd(type, handle, line, fileName);
     }
 
-    internal static void yk([In] int hr)
+    internal static void CheckError([In] int hr)
     {
         // Only negative HRESULTs are failures. Zero and positive success codes such as S_FALSE
         // pass without raising.
@@ -346,7 +346,7 @@ internal partial class Module1
         }
     }
 
-    internal unsafe static _bstr_t* yl(_bstr_t* c, _bstr_t* s)
+    internal unsafe static _bstr_t* InitBstrT(_bstr_t* c, _bstr_t* s)
     {
         // This shares the source's data block rather than duplicating it. The reference count at
         // offset 8 of the block goes up so both wrappers keep it alive. A null block is shared as
@@ -360,7 +360,7 @@ internal partial class Module1
         return c;
     }
 
-    internal unsafe static void ym(_bstr_t* c)
+    internal unsafe static void AddRefBstrT(_bstr_t* c)
     {
         // This adds one reference to the data block this wrapper points at, if any. Each such call
         // needs a matching release, or the block is never freed.
@@ -375,17 +375,17 @@ internal partial class Module1
     /// The reference count sits 8 bytes into the data block. The value returned is the count read
     /// after the increment.
     /// </summary>
-    internal unsafe static uint yn(_bstr_t.Data_t* c)
+    internal unsafe static uint AddRef(_bstr_t.Data_t* c)
     {
         _bstr_t.Data_t* ptr = (_bstr_t.Data_t*)((nint)c + 8);
         InterlockedIncrement((int*)ptr);
         return (uint)(*(int*)ptr);
     }
 
-    internal unsafe static _variant_t* yo(_variant_t* c, _variant_t* varSrc)
+    internal unsafe static _variant_t* InitVariantCopy(_variant_t* c, _variant_t* varSrc)
     {
-        // VariantInit comes first for the same reason as in aai. VariantCopy clears the
-        // destination, so the destination has to hold a valid empty variant.
+        // VariantInit comes first for the same reason as in the other InitVariantCopy. VariantCopy
+        // clears the destination, so the destination has to hold a valid empty variant.
         VariantInit((tagVARIANT*)c);
         int num = VariantCopy((tagVARIANT*)c, (tagVARIANT*)varSrc);
         if (num < 0)
@@ -398,7 +398,7 @@ internal partial class Module1
     /// <summary>
     /// This stores only the HRESULT. The exception object holds nothing else.
     /// </summary>
-    internal unsafe static CAtlException* ys(CAtlException* c, [In] int hr)
+    internal unsafe static CAtlException* InitAtlException(CAtlException* c, [In] int hr)
     {
         *(int*)c = hr;
         return c;
@@ -408,14 +408,14 @@ internal partial class Module1
     /// This always returns 0, so callers cannot detect a failure here. The section must not be
     /// entered again after this call.
     /// </summary>
-    internal unsafe static int yu(CComCriticalSection* c)
+    internal unsafe static int TermCriticalSection(CComCriticalSection* c)
     {
         DeleteCriticalSection((_RTL_CRITICAL_SECTION*)c);
         int result = 0;
         return result;
     }
 
-    internal unsafe static CComBSTR* yy(CComBSTR* c, CComBSTR* src)
+    internal unsafe static CComBSTR* InitBSTR(CComBSTR* c, CComBSTR* src)
     {
         uint num = (uint)(*(int*)src);
         // The copy is made by byte length, not up to the first null, so embedded null characters
@@ -426,7 +426,7 @@ internal partial class Module1
         // string is not an error.
         if (num != 0 && ptr == null)
         {
-            yt(-2147024882);
+            ThrowHResult(-2147024882);
         }
         return c;
     }
@@ -435,7 +435,7 @@ internal partial class Module1
     /// This returns a fresh copy that the caller owns and must free with SysFreeString. It returns
     /// null when the string is null.
     /// </summary>
-    internal unsafe static char* yz(CComBSTR* c)
+    internal unsafe static char* CopyBSTR(CComBSTR* c)
     {
         uint num = (uint)(*(int*)c);
         if (num == 0)
@@ -445,19 +445,19 @@ internal partial class Module1
         return (char*)SysAllocStringByteLen((char*)(*(int*)c), SysStringByteLen(num));
     }
 
-    internal unsafe static bool za(CComBSTR* c)
+    internal unsafe static bool IsBSTRNull(CComBSTR* c)
     {
         // True only while no string is held. A held string of zero length is still non-null, so it
         // gives false.
         return (*(int*)c == 0) ? true : false;
     }
 
-    internal unsafe static void zb(CComBSTR* c)
+    internal unsafe static void DestroyBSTR(CComBSTR* c)
     {
         SysFreeString(*(int*)c);
     }
 
-    internal unsafe static CComVariant* aai(CComVariant* c, CComVariant* varSrc)
+    internal unsafe static CComVariant* InitVariant(CComVariant* c, CComVariant* varSrc)
     {
         *(short*)c = 0;
         int num = VariantCopy((tagVARIANT*)c, (tagVARIANT*)varSrc);
@@ -465,30 +465,30 @@ internal partial class Module1
         {
             *(short*)c = 10;
             *(int*)((nint)c + 8) = num;
-            yt(num);
+            ThrowHResult(num);
         }
         return c;
     }
 
-    internal unsafe static int aaj(CComVariant* c, [In] tagVARIANT* pSrc)
+    internal unsafe static int CopyVariant(CComVariant* c, [In] tagVARIANT* pSrc)
     {
         // The HRESULT comes back unchecked. A failure leaves the variant as VariantCopy left it,
         // and the caller must test the result.
         return VariantCopy((tagVARIANT*)c, pSrc);
     }
 
-    internal unsafe static void aak(CComVariant* c, [In] tagVARIANT* pSrc)
+    internal unsafe static void CopyVariantOrThrow(CComVariant* c, [In] tagVARIANT* pSrc)
     {
         int num = VariantCopy((tagVARIANT*)c, pSrc);
         if (num < 0)
         {
             *(short*)c = 10;
             *(int*)((nint)c + 8) = num;
-            yt(num);
+            ThrowHResult(num);
         }
     }
 
-    internal unsafe static CHandle* aal(CHandle* c, [In] CHandle* h)
+    internal unsafe static CHandle* InitHandle(CHandle* c, [In] CHandle* h)
     {
         // This is a move. The source is zeroed, so exactly one CHandle owns the handle and it
         // cannot be closed twice.
@@ -498,12 +498,12 @@ internal partial class Module1
         return c;
     }
 
-    internal unsafe static void aam(CHandle* c, void* h)
+    internal unsafe static void InitHandle(CHandle* c, void* h)
     {
         *(int*)c = (int)h;
     }
 
-    internal unsafe static void* aan(CHandle* c)
+    internal unsafe static void* DetachHandle(CHandle* c)
     {
         // This gives up ownership. The wrapper is left empty, and the caller becomes responsible
         // for closing the returned handle.
@@ -512,21 +512,21 @@ internal partial class Module1
         return (void*)result;
     }
 
-    internal unsafe static CAtlReleaseManagedClassFactories* aap(CAtlReleaseManagedClassFactories* c)
+    internal unsafe static CAtlReleaseManagedClassFactories* InitReleaseManagedClassFactories(CAtlReleaseManagedClassFactories* c)
     {
         return c;
     }
 
-    internal unsafe static void aar()
+    internal unsafe static void RegisterReleaseManagedClassFactories()
     {
-        // This registers aas to run when the module shuts down.
-        _atexit_m((delegate*<void>)(&aas));
+        // This registers ReleaseManagedClassFactories to run when the module shuts down.
+        _atexit_m((delegate*<void>)(&ReleaseManagedClassFactories));
     }
 
-    internal unsafe static CRegKey* aat(CRegKey* c, [In] CRegKey* key)
+    internal unsafe static CRegKey* InitRegKey(CRegKey* c, [In] CRegKey* key)
     {
-        // This is a move like aal. All three words of the source are zeroed, so only the new
-        // wrapper holds the key. The other two words of the destination start at zero.
+        // This is a move like InitHandle. All three words of the source are zeroed, so only the
+        // new wrapper holds the key. The other two words of the destination start at zero.
         HKEY__* ptr = *(HKEY__**)key;
         *(int*)key = 0;
         *(int*)((nint)key + 4) = 0;
@@ -537,7 +537,7 @@ internal partial class Module1
         return c;
     }
 
-    internal unsafe static HKEY__* aau(CRegKey* c)
+    internal unsafe static HKEY__* DetachRegKey(CRegKey* c)
     {
         // This detaches the key. The wrapper is reset to all zeros, and the caller must close the
         // returned key.
@@ -548,14 +548,14 @@ internal partial class Module1
         return result;
     }
 
-    internal unsafe static void aav(CRegKey* c, [In] HKEY__* hKey)
+    internal unsafe static void InitRegKey(CRegKey* c, [In] HKEY__* hKey)
     {
         *(int*)c = (int)hKey;
         *(int*)((nint)c + 4) = 0;
         *(int*)((nint)c + 8) = 0;
     }
 
-    internal unsafe static void aax(CComTypeInfoHolder.stringdispid* c)
+    internal unsafe static void DestroyStringDispid(CComTypeInfoHolder.stringdispid* c)
     {
         SysFreeString(*(int*)c);
     }

@@ -39,18 +39,18 @@ internal partial class Module1
     [DllImport("comsupp.dll")] internal static extern void _com_issue_error(int hr);
 
     /// <summary>Throws the exception that stands for a failed HRESULT.</summary>
-    internal static void yt(int hr)
+    internal static void ThrowHResult(int hr)
     {
         throw Marshal.GetExceptionForHR(hr) ?? new COMException(null, hr);
     }
 
     /// <summary>Runs when the module shuts down; this module keeps no class factories to release.</summary>
-    internal static void aas()
+    internal static void ReleaseManagedClassFactories()
     {
     }
 
     /// <summary>Connects a sink to the connection point of piid on pUnk; the cookie identifies the connection.</summary>
-    internal static unsafe int adm(IUnknown* pUnk, IUnknown* pSink, _GUID* piid, uint* pdw)
+    internal static unsafe int Advise(IUnknown* pUnk, IUnknown* pSink, _GUID* piid, uint* pdw)
     {
         void* point;
         int hr = FindConnectionPoint(pUnk, piid, &point);
@@ -64,7 +64,7 @@ internal partial class Module1
     }
 
     /// <summary>Disconnects the connection that the cookie dw names.</summary>
-    internal static unsafe int acx(IUnknown* pUnk, _GUID* piid, uint dw)
+    internal static unsafe int Unadvise(IUnknown* pUnk, _GUID* piid, uint dw)
     {
         void* point;
         int hr = FindConnectionPoint(pUnk, piid, &point);
@@ -90,7 +90,7 @@ internal partial class Module1
     }
 
     /// <summary>The SDKHelper destructor: closes the native session it holds.</summary>
-    internal static unsafe void ahn(Leadtools.Forms.Ocr.Arabic.Internal.SDKHelper* c)
+    internal static unsafe void DestroySDKHelper(Leadtools.Forms.Ocr.Arabic.Internal.SDKHelper* c)
     {
         if (c->OcrHandle != System.IntPtr.Zero)
             ThNativeMethods.Close(c, c->OcrHandle);

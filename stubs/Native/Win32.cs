@@ -86,12 +86,10 @@ namespace ATL
    public struct CAtlReleaseManagedClassFactories { }
    public struct _ATL_FUNC_INFO { }
    public struct _IDispEvent { }
-   public struct ka { }
-   public struct eu { }
-   public struct ef { }
-   public struct eg { }
-   public struct eh { }
-   public struct ei { }
+   public struct CW2A { }
+   public struct IDispEventSimpleImpl { }
+   public struct CComPtr<T> { }
+   public struct _NoAddRefReleaseOnCComPtr<T> { }
    public struct ch { }
    public struct ci { }
 }
