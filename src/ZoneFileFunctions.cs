@@ -11,33 +11,25 @@ static class ZoneFileFunctions
    /// Returns the first collection whose PageNumber matches. First throws InvalidOperationException
    /// when no collection matches.
    /// </summary>
-   public static Leadtools.Forms.Ocr.IOcrZoneCollection LoadZones(Leadtools.Forms.Ocr.Arabic.OcrPage page, string fileName, System.IO.Stream stream, int pageNumber)
+   public static IOcrZoneCollection LoadZones(Leadtools.Forms.Ocr.Arabic.OcrPage page, string fileName, Stream stream, int pageNumber)
    {
-      Leadtools.Forms.Ocr.IOcrPage ocrPage2;
-      Leadtools.Forms.Ocr.IOcrZoneCollection zones;
-      ocrPage2 = page as Leadtools.Forms.Ocr.IOcrPage;
-      zones = Leadtools.Forms.Ocr.Common.ZoneFilesHelper.LoadZoneCollectionsFromXmlFile(ocrPage2, fileName, stream).First(collection => collection.PageNumber == pageNumber);
-      return zones;
+      return ZoneFilesHelper.LoadZoneCollectionsFromXmlFile(page, fileName, stream).First(collection => collection.PageNumber == pageNumber);
    }
 
-   public static Leadtools.Forms.Ocr.IOcrZoneCollection LoadZones(Leadtools.Forms.Ocr.Arabic.OcrPage page, string fileName, System.IO.Stream stream)
+   public static IOcrZoneCollection LoadZones(Leadtools.Forms.Ocr.Arabic.OcrPage page, string fileName, Stream stream)
    {
-      Leadtools.Forms.Ocr.IOcrPage ocrPage2;
-      Leadtools.Forms.Ocr.IOcrZoneCollection zones;
-      ocrPage2 = page as Leadtools.Forms.Ocr.IOcrPage;
       // Takes the first collection in the file. Indexing throws when the file holds no
       // collections.
-      zones = Leadtools.Forms.Ocr.Common.ZoneFilesHelper.LoadZoneCollectionsFromXmlFile(ocrPage2, fileName, stream)[0];
-      return zones;
+      return ZoneFilesHelper.LoadZoneCollectionsFromXmlFile(page, fileName, stream)[0];
    }
 
-   public static void SaveZones(string fileName, System.IO.Stream stream, Leadtools.Forms.Ocr.IOcrZoneCollection zones, int pageNumber)
+   public static void SaveZones(string fileName, Stream stream, IOcrZoneCollection zones, int pageNumber)
    {
-      Leadtools.Forms.Ocr.Common.ZoneFilesHelper.SaveZonesToXmlFile(fileName, stream, zones, pageNumber);
+      ZoneFilesHelper.SaveZonesToXmlFile(fileName, stream, zones, pageNumber);
    }
 
-   public static void SaveZones(string fileName, System.IO.Stream stream, Leadtools.Forms.Ocr.IOcrZoneCollection zones)
+   public static void SaveZones(string fileName, Stream stream, IOcrZoneCollection zones)
    {
-      Leadtools.Forms.Ocr.Common.ZoneFilesHelper.SaveZonesToXmlFile(fileName, stream, zones);
+      ZoneFilesHelper.SaveZonesToXmlFile(fileName, stream, zones);
    }
 }

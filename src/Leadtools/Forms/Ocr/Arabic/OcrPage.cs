@@ -98,8 +98,7 @@ namespace Leadtools.Forms.Ocr.Arabic
          // after the replacement has been created successfully.
          if (newPage != null)
          {
-            OcrPageCollection pages = _owner;
-            PagesHelper.DeleteEnginePage(pages.Owner.MyEngine, pages.Owner, this);
+            PagesHelper.DeleteEnginePage(_owner.Owner.MyEngine, _owner.Owner, this);
             InitializeFromProperties(newPage);
          }
       }
@@ -116,16 +115,14 @@ namespace Leadtools.Forms.Ocr.Arabic
 
          int engineIndex = _owner.IndexOf(this);
          ProgressCallbackHelper callbackHelper = new ProgressCallbackHelper();
-         OcrPageCollection pages = _owner;
-         callbackHelper.Start(pages.Owner.MyEngine, pages.Owner, callback, engineIndex, engineIndex);
+         callbackHelper.Start(_owner.Owner.MyEngine, _owner.Owner, callback, engineIndex, engineIndex);
          try
          {
             InternalAutoPreprocess(command, callbackHelper, true);
          }
          finally
          {
-            OcrPageCollection pages2 = _owner;
-            callbackHelper.Stop(pages2.Owner.MyEngine, pages2.Owner);
+            callbackHelper.Stop(_owner.Owner.MyEngine, _owner.Owner);
          }
       }
       [return: MarshalAs(UnmanagedType.U1)]
@@ -164,7 +161,7 @@ namespace Leadtools.Forms.Ocr.Arabic
       {
          CheckIfOk();
 
-         PagesHelper.PageProperties assignTemp_pageProps = _pageProps; return _zones[zoneIndex].Bounds.ToRectangle(assignTemp_pageProps.DpiX, assignTemp_pageProps.DpiY);
+         return _zones[zoneIndex].Bounds.ToRectangle(_pageProps.DpiX, _pageProps.DpiY);
       }
       public virtual int HitTestZone(LogicalPoint point)
       {
@@ -172,15 +169,15 @@ namespace Leadtools.Forms.Ocr.Arabic
 
          if (_zones.Count == 0)
             return -1;
-         PagesHelper.PageProperties assignTemp_pageProps = _pageProps;
-         LeadPoint convPoint = point.ToPoint(assignTemp_pageProps.DpiX, assignTemp_pageProps.DpiY);
+         LeadPoint convPoint = point.ToPoint(_pageProps.DpiX, _pageProps.DpiY);
          int zoneIndex = -1;
          int i = 0;
          // The do-while stops at the first zone that contains the point, so overlapping zones
          // resolve to the lowest index. The loop returns -1 when no zone contains the point.
          if (0 < _zones.Count) do
             {
-               PagesHelper.PageProperties assignTemp_pageProps2 = _pageProps; LeadRect convRect = _zones[i].Bounds.ToRectangle(assignTemp_pageProps2.DpiX, assignTemp_pageProps2.DpiY); if (convRect.Contains(convPoint))
+               LeadRect convRect = _zones[i].Bounds.ToRectangle(_pageProps.DpiX, _pageProps.DpiY);
+               if (convRect.Contains(convPoint))
                {
                   zoneIndex = i;
                }
@@ -214,7 +211,7 @@ namespace Leadtools.Forms.Ocr.Arabic
             if (!_isDeskewed)
                InternalAutoPreprocess(OcrAutoPreprocessPageCommand.Deskew, callbackHelper, false);
             ZonesHelper.AutoZone(_owner.Owner.MyEngine, _himage, zoneParser, fillMethod);
-            PagesHelper.PageProperties assignTemp_pageProps = _pageProps; ZonesHelper.FindZones(_owner.Owner.MyEngine, _zones, assignTemp_pageProps.DpiX, assignTemp_pageProps.DpiY, zonesUnit);
+            ZonesHelper.FindZones(_owner.Owner.MyEngine, _zones, _pageProps.DpiX, _pageProps.DpiY, zonesUnit);
             ((OcrZoneCollection)_zones).UpdateZoneIndicies();
          }
          finally
@@ -229,16 +226,14 @@ namespace Leadtools.Forms.Ocr.Arabic
 
          int engineIndex = _owner.IndexOf(this);
          ProgressCallbackHelper callbackHelper = new ProgressCallbackHelper();
-         OcrPageCollection pages = _owner;
-         callbackHelper.Start(pages.Owner.MyEngine, pages.Owner, callback, engineIndex, engineIndex);
+         callbackHelper.Start(_owner.Owner.MyEngine, _owner.Owner, callback, engineIndex, engineIndex);
          try
          {
             AutoZone(zoneParser, fillMethod, zonesUnit, callbackHelper, true);
          }
          finally
          {
-            OcrPageCollection pages2 = _owner;
-            callbackHelper.Stop(pages2.Owner.MyEngine, pages2.Owner);
+            callbackHelper.Stop(_owner.Owner.MyEngine, _owner.Owner);
          }
       }
       public virtual void AutoZone(OcrProgressCallback callback)
@@ -341,16 +336,14 @@ namespace Leadtools.Forms.Ocr.Arabic
 
          int engineIndex = _owner.IndexOf(this);
          ProgressCallbackHelper callbackHelper = new ProgressCallbackHelper();
-         OcrPageCollection pages = _owner;
-         callbackHelper.Start(pages.Owner.MyEngine, pages.Owner, callback, engineIndex, engineIndex);
+         callbackHelper.Start(_owner.Owner.MyEngine, _owner.Owner, callback, engineIndex, engineIndex);
          try
          {
             InternalRecognize(callbackHelper);
          }
          finally
          {
-            OcrPageCollection pages2 = _owner;
-            callbackHelper.Stop(pages2.Owner.MyEngine, pages2.Owner);
+            callbackHelper.Stop(_owner.Owner.MyEngine, _owner.Owner);
          }
       }
       /// <summary>
@@ -490,8 +483,7 @@ namespace Leadtools.Forms.Ocr.Arabic
          // The engine receives the buffer size as bytes per line times height. For example, 416
          // bytes per line times 3300 lines gives 1,372,800 bytes.
          int imageSize = image->LineSize * image->Height;
-         OcrPageCollection pages = _owner;
-         ExceptionHelper.Check(OCRAPI.L_OCRSetImageEx(pages.Owner.MyEngine.THHelper, pages.Owner.MyEngine.OcrHandle, image, imageSize));
+         ExceptionHelper.Check(OCRAPI.L_OCRSetImageEx(_owner.Owner.MyEngine.THHelper, _owner.Owner.MyEngine.OcrHandle, image, imageSize));
       }
       internal void SetZonesToEngine()
       {
