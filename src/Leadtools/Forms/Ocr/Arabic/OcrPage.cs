@@ -400,13 +400,13 @@ namespace Leadtools.Forms.Ocr.Arabic
             zoneCharsList.Add(entry.Value);
          }
 
-         OcrPageCharacters pageCharacters = new OcrPageCharacters((IOcrPage)this, zoneCharsList);
+         OcrPageCharacters pageCharacters = new OcrPageCharacters(this, zoneCharsList);
 
          //Check for marks
          OmrHelper marksHelper = new OmrHelper();
          // The result passes through the mark helper, so the returned characters can differ from
          // the stored ones.
-         return marksHelper.GetRecognizedCharacters((IOcrPage)this, pageCharacters);
+         return marksHelper.GetRecognizedCharacters(this, pageCharacters);
       }
       public virtual void SetRecognizedCharacters(IOcrPageCharacters pageCharacters)
       {
@@ -576,7 +576,7 @@ namespace Leadtools.Forms.Ocr.Arabic
                   // When the shorter and taller word heights of neighbouring words differ by more
                   // than 29 pixels, the current run is cut early, as if the line had ended. For
                   // example, heights of 20 and 55 differ by 35, which forces a cut.
-                  if ((float)newBound2 - maxBoundDiff > 29)
+                  if (newBound2 - maxBoundDiff > 29)
                   {
                      diff = true;
                   }
@@ -626,7 +626,7 @@ namespace Leadtools.Forms.Ocr.Arabic
                            dpiNumber = 100;
                         // Integer truncation happens before TruncateValue, so any fractional part
                         // is dropped here.
-                        finalFontSize = (int)((double)zoneWords[j].WordBounds.Height * dpiNumber / minDpi);
+                        finalFontSize = (int)(zoneWords[j].WordBounds.Height * dpiNumber / minDpi);
                         zoneWords[j].FontSize = Helper.TruncateValue(finalFontSize);
                      }
                      else
@@ -665,14 +665,14 @@ namespace Leadtools.Forms.Ocr.Arabic
                   newBound2 = zoneWords[i].WordBounds.Height;
                else
                   newBound2 = zoneWords[i + 1].WordBounds.Height;
-               if ((float)newBound2 - maxBoundDiff > 29)
+               if (newBound2 - maxBoundDiff > 29)
                {
                   diff = true;
                }
                // Ensure sharing baseline chars to have the same top in case of having a line with smaller size
-               int ZB1 = zoneWords[i].WordBounds.Top;
-               int ZB2 = zoneWords[i + 1].WordBounds.Top;
-               double valueToCompare = System.Math.Abs(ZB1 - ZB2);
+               int wordTop = zoneWords[i].WordBounds.Top;
+               int nextWordTop = zoneWords[i + 1].WordBounds.Top;
+               double valueToCompare = System.Math.Abs(wordTop - nextWordTop);
                // When two words share a baseline but their tops are more than 50 pixels apart, the
                // first word is given the second word's top.
                if (zoneWords[i].Baseline == zoneWords[i + 1].Baseline && valueToCompare > 50)
@@ -680,7 +680,7 @@ namespace Leadtools.Forms.Ocr.Arabic
                   zoneWords[i].WordBounds.Y = zoneWords[i + 1].WordBounds.Y;
                }
             }
-            if (diff == false)
+            if (!diff)
             {
                OcrCharacter tmpChar = zoneCharacters[totalChars - 1];
                if ((tmpChar.Position & OcrCharacterPosition.EndOfLine) != OcrCharacterPosition.EndOfLine)
@@ -752,12 +752,10 @@ namespace Leadtools.Forms.Ocr.Arabic
                int total = words[previousLine.WordIndex].FontSize;
                while (lastWord < linesList.Count)
                {
-                  LineWords previousLine1 = linesList[i];
                   LineWords curLine = linesList[lastWord];
-                  if (previousLine1.Value - curLine.Value > 50)
+                  if (previousLine.Value - curLine.Value > 50)
                      break;
-                  LineWords curLine1 = linesList[lastWord];
-                  total += words[curLine1.WordIndex].FontSize;
+                  total += words[curLine.WordIndex].FontSize;
                   lastWord++;
                }
                double minFontSize = Helper.TruncateValue((double)total / (lastWord - i));

@@ -228,10 +228,8 @@ namespace Leadtools.Forms.Ocr.Arabic
 				}
 				else
 				{
-					IOcrZoneCharacters localList = _collection[i];
-					_current = localList;
-					IOcrZoneCharacters localCurrentT = _collection[_index];
-					_currentT = localCurrentT;
+					_current = _collection[i];
+					_currentT = _collection[_index];
 					_index++;
 					// Reaching Count switches the index to -1, so the following MoveNext reports
 					// the end.

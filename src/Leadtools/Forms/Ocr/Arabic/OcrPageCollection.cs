@@ -362,7 +362,7 @@ namespace Leadtools.Forms.Ocr.Arabic
             throw new ArgumentOutOfRangeException("pageIndex", pageIndex, "Must be a value between 0 and " + count);
 
          if (pageIndex > count) // This way it can be inserted after the last page
-            throw new ArgumentOutOfRangeException("pageIndex", (object) pageIndex, "Must be a value between 0 and " + count);
+            throw new ArgumentOutOfRangeException("pageIndex", pageIndex, "Must be a value between 0 and " + count);
  
          // The image made from the DIB is owned and disposed here, so the caller keeps ownership
          // of the DIB itself.

@@ -264,10 +264,8 @@ namespace Leadtools.Forms.Ocr.Arabic
 				}
 				else
 				{
-					OcrCharacter localList = _collection[i];
-					_current = localList;
-					OcrCharacter localCurrentT = _collection[_index];
-					_currentT = localCurrentT;
+					_current = _collection[i];
+					_currentT = _collection[_index];
 					_index++;
 					if (_index == _collection.Count)
 					{

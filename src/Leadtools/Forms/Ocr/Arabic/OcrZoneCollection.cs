@@ -105,9 +105,8 @@ namespace Leadtools.Forms.Ocr.Arabic
 
 			CheckIfOk();
 
-			int arrayIndexT = arrayIndex;
 			foreach (OcrZone zone in _list)
-				array[arrayIndexT++] = zone;
+				array[arrayIndex++] = zone;
 		}
 
 		public virtual void Clear()
@@ -298,10 +297,8 @@ namespace Leadtools.Forms.Ocr.Arabic
 				}
 				else
 				{
-					OcrZone localList = _collection[i];
-					_current = localList;
-					OcrZone localCurrentT = _collection[_index];
-					_currentT = localCurrentT;
+					_current = _collection[i];
+					_currentT = _collection[_index];
 					_index++;
 					// After the last element the index becomes -1, so the next MoveNext returns
 					// false and sets the marker again.
