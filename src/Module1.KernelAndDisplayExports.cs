@@ -9,7 +9,7 @@ internal partial class Module1
 	/// <summary>
 	/// Every member of this class forwards its arguments unchanged to the native kernel or display
 	/// exports and returns the native result as is. Nothing here checks pointers, ranges or status
-	/// codes, so each caller owns those checks. Typed pointers are cast to void*, so the compiler
+	/// codes, so each caller owns those checks. Typed pointers are passed as void*, so the compiler
 	/// cannot catch a pointer to the wrong structure.
 	/// </summary>
 	internal static unsafe int L_StopResizeBitmap(void* pResizeData)
@@ -23,12 +23,12 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int L_MoveBitmapListItems(HBITMAPLIST__** phList, HBITMAPLIST__* hList, uint uIndex, uint uCount)
 	{
-		return Leadtools.Internal.LtKrnExports.L_MoveBitmapListItems((void**)phList, (void*)hList, uIndex, uCount);
+		return Leadtools.Internal.LtKrnExports.L_MoveBitmapListItems((void**)phList, hList, uIndex, uCount);
 	}
 
 	internal static unsafe int L_ChangeBitmapCompression(_BITMAPHANDLE* pBitmap, int nComp)
 	{
-		return Leadtools.Internal.LtKrnExports.L_ChangeBitmapCompression((void*)pBitmap, nComp);
+		return Leadtools.Internal.LtKrnExports.L_ChangeBitmapCompression(pBitmap, nComp);
 	}
 
 	/// <summary>
@@ -37,7 +37,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int L_GetPixelData(_BITMAPHANDLE* pBitmap, void* pData, int nRow, int nCol, uint uBytes)
 	{
-		return Leadtools.Internal.LtKrnExports.L_GetPixelData((void*)pBitmap, pData, nRow, nCol, uBytes);
+		return Leadtools.Internal.LtKrnExports.L_GetPixelData(pBitmap, pData, nRow, nCol, uBytes);
 	}
 
 	/// <summary>
@@ -46,7 +46,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int L_PutPixelData(_BITMAPHANDLE* pBitmap, void* pData, int nRow, int nCol, uint uBytes)
 	{
-		return Leadtools.Internal.LtKrnExports.L_PutPixelData((void*)pBitmap, pData, nRow, nCol, uBytes);
+		return Leadtools.Internal.LtKrnExports.L_PutPixelData(pBitmap, pData, nRow, nCol, uBytes);
 	}
 
 	internal static int L_SetDefaultMemoryType(uint uMemory)
@@ -60,7 +60,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int L_GetDefaultMemoryType(uint* puMemory)
 	{
-		return Leadtools.Internal.LtKrnExports.L_GetDefaultMemoryType((uint*)puMemory);
+		return Leadtools.Internal.LtKrnExports.L_GetDefaultMemoryType(puMemory);
 	}
 
 	internal static int L_SetMemoryThresholds(int nTiledThreshold, int nMaxConvSize, int nTileSize, int nConvTiles, int nConvBuffers, uint uFlags)
@@ -75,7 +75,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void L_GetMemoryThresholds(int* pnTiledThreshold, int* pnMaxConvSize, int* pnTileSize, int* pnConvTiles, int* pnConvBuffers)
 	{
-		Leadtools.Internal.LtKrnExports.L_GetMemoryThresholds((int*)pnTiledThreshold, (int*)pnMaxConvSize, (int*)pnTileSize, (int*)pnConvTiles, (int*)pnConvBuffers);
+		Leadtools.Internal.LtKrnExports.L_GetMemoryThresholds(pnTiledThreshold, pnMaxConvSize, pnTileSize, pnConvTiles, pnConvBuffers);
 	}
 
 	/// <summary>
@@ -84,12 +84,12 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int L_SetBitmapMemoryInfo(_BITMAPHANDLE* pBitmap, uint uMemory, int uTileSize, uint uTotalTiles, uint uConvTiles, uint uMaxTileViews, uint uTileViews, uint uFlags)
 	{
-		return Leadtools.Internal.LtKrnExports.L_SetBitmapMemoryInfo((void*)pBitmap, uMemory, uTileSize, uTotalTiles, uConvTiles, uMaxTileViews, uTileViews, uFlags);
+		return Leadtools.Internal.LtKrnExports.L_SetBitmapMemoryInfo(pBitmap, uMemory, uTileSize, uTotalTiles, uConvTiles, uMaxTileViews, uTileViews, uFlags);
 	}
 
 	internal static unsafe int L_GetBitmapMemoryInfo(_BITMAPHANDLE* pBitmap, uint* puMemory, int* puTileSize, uint* puTotalTiles, uint* puConvTiles, uint* puMaxTileViews, uint* puTileViews)
 	{
-		return Leadtools.Internal.LtKrnExports.L_GetBitmapMemoryInfo((void*)pBitmap, (uint*)puMemory, (int*)puTileSize, (uint*)puTotalTiles, (uint*)puConvTiles, (uint*)puMaxTileViews, (uint*)puTileViews);
+		return Leadtools.Internal.LtKrnExports.L_GetBitmapMemoryInfo(pBitmap, puMemory, puTileSize, puTotalTiles, puConvTiles, puMaxTileViews, puTileViews);
 	}
 
 	/// <summary>
@@ -99,7 +99,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int L_SetTempDirectory(char* pszTempDir)
 	{
-		return Leadtools.Internal.LtKrnExports.L_SetTempDirectory((char*)pszTempDir);
+		return Leadtools.Internal.LtKrnExports.L_SetTempDirectory(pszTempDir);
 	}
 
 	/// <summary>
@@ -108,22 +108,22 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int L_GetTempDirectory(char* pszTempDir, uint uSize)
 	{
-		return Leadtools.Internal.LtKrnExports.L_GetTempDirectory((char*)pszTempDir, uSize);
+		return Leadtools.Internal.LtKrnExports.L_GetTempDirectory(pszTempDir, uSize);
 	}
 
 	internal static unsafe int L_SetBitmapPalette(_BITMAPHANDLE* pBitmap, HPALETTE__* hPalette)
 	{
-		return Leadtools.Internal.LtKrnExports.L_SetBitmapPalette((void*)pBitmap, (void*)hPalette);
+		return Leadtools.Internal.LtKrnExports.L_SetBitmapPalette(pBitmap, hPalette);
 	}
 
 	internal static unsafe int L_ScrambleBitmap(_BITMAPHANDLE* pBitmap, int nColStart, int nRowStart, int nWidth, int nHeight, uint uKey, uint uFlags)
 	{
-		return Leadtools.Internal.LtKrnExports.L_ScrambleBitmap((void*)pBitmap, nColStart, nRowStart, nWidth, nHeight, uKey, uFlags);
+		return Leadtools.Internal.LtKrnExports.L_ScrambleBitmap(pBitmap, nColStart, nRowStart, nWidth, nHeight, uKey, uFlags);
 	}
 
 	internal static unsafe int L_SetOverlayBitmap(_BITMAPHANDLE* pBitmap, int nIndex, _BITMAPHANDLE* pOverlayBitmap, uint uFlags)
 	{
-		return Leadtools.Internal.LtKrnExports.L_SetOverlayBitmap((void*)pBitmap, nIndex, (void*)pOverlayBitmap, uFlags);
+		return Leadtools.Internal.LtKrnExports.L_SetOverlayBitmap(pBitmap, nIndex, pOverlayBitmap, uFlags);
 	}
 
 	/// <summary>
@@ -132,27 +132,27 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int L_GetOverlayBitmap(_BITMAPHANDLE* pBitmap, int nIndex, _BITMAPHANDLE* pOverlayBitmap, uint uStructSize, uint uFlags)
 	{
-		return Leadtools.Internal.LtKrnExports.L_GetOverlayBitmap((void*)pBitmap, nIndex, (void*)pOverlayBitmap, uStructSize, uFlags);
+		return Leadtools.Internal.LtKrnExports.L_GetOverlayBitmap(pBitmap, nIndex, pOverlayBitmap, uStructSize, uFlags);
 	}
 
 	internal static unsafe int L_SetOverlayAttributes(_BITMAPHANDLE* pBitmap, int nIndex, _OVERLAYATTRIBUTES* pOverlayAttributes, uint uFlags)
 	{
-		return Leadtools.Internal.LtKrnExports.L_SetOverlayAttributes((void*)pBitmap, nIndex, (void*)pOverlayAttributes, uFlags);
+		return Leadtools.Internal.LtKrnExports.L_SetOverlayAttributes(pBitmap, nIndex, pOverlayAttributes, uFlags);
 	}
 
 	internal static unsafe int L_GetOverlayAttributes(_BITMAPHANDLE* pBitmap, int nIndex, _OVERLAYATTRIBUTES* pOverlayAttributes, uint uStructSize, uint uFlags)
 	{
-		return Leadtools.Internal.LtKrnExports.L_GetOverlayAttributes((void*)pBitmap, nIndex, (void*)pOverlayAttributes, uStructSize, uFlags);
+		return Leadtools.Internal.LtKrnExports.L_GetOverlayAttributes(pBitmap, nIndex, pOverlayAttributes, uStructSize, uFlags);
 	}
 
 	internal static unsafe int L_UpdateBitmapOverlayBits(_BITMAPHANDLE* pBitmap, int nIndex, uint uFlags)
 	{
-		return Leadtools.Internal.LtKrnExports.L_UpdateBitmapOverlayBits((void*)pBitmap, nIndex, uFlags);
+		return Leadtools.Internal.LtKrnExports.L_UpdateBitmapOverlayBits(pBitmap, nIndex, uFlags);
 	}
 
 	internal static unsafe int L_GetOverlayCount(_BITMAPHANDLE* pBitmap, uint* puCount, uint uFlags)
 	{
-		return Leadtools.Internal.LtKrnExports.L_GetOverlayCount((void*)pBitmap, (uint*)puCount, uFlags);
+		return Leadtools.Internal.LtKrnExports.L_GetOverlayCount(pBitmap, puCount, uFlags);
 	}
 
 	/// <summary>
@@ -161,12 +161,12 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe HDC__* L_CreateLeadDC(_BITMAPHANDLE* pBitmap)
 	{
-		return (HDC__*)Leadtools.Internal.LtKrnExports.L_CreateLeadDC((void*)pBitmap);
+		return (HDC__*)Leadtools.Internal.LtKrnExports.L_CreateLeadDC(pBitmap);
 	}
 
 	internal static unsafe int L_DeleteLeadDC(HDC__* hDC)
 	{
-		return Leadtools.Internal.LtKrnExports.L_DeleteLeadDC((void*)hDC);
+		return Leadtools.Internal.LtKrnExports.L_DeleteLeadDC(hDC);
 	}
 
 	/// <summary>
@@ -174,12 +174,12 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int L_GetBitmapAlpha(_BITMAPHANDLE* pBitmap, _BITMAPHANDLE* pAlpha, uint uStructSize)
 	{
-		return Leadtools.Internal.LtKrnExports.L_GetBitmapAlpha((void*)pBitmap, (void*)pAlpha, uStructSize);
+		return Leadtools.Internal.LtKrnExports.L_GetBitmapAlpha(pBitmap, pAlpha, uStructSize);
 	}
 
 	internal static unsafe int L_SetBitmapAlpha(_BITMAPHANDLE* pBitmap, _BITMAPHANDLE* pAlpha)
 	{
-		return Leadtools.Internal.LtKrnExports.L_SetBitmapAlpha((void*)pBitmap, (void*)pAlpha);
+		return Leadtools.Internal.LtKrnExports.L_SetBitmapAlpha(pBitmap, pAlpha);
 	}
 
 	/// <summary>
@@ -188,7 +188,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int L_SetBitmapAlphaValues(_BITMAPHANDLE* pBitmap, ushort uAlpha)
 	{
-		return Leadtools.Internal.LtKrnExports.L_SetBitmapAlphaValues((void*)pBitmap, (ushort)uAlpha);
+		return Leadtools.Internal.LtKrnExports.L_SetBitmapAlphaValues(pBitmap, uAlpha);
 	}
 
 	/// <summary>
@@ -197,7 +197,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int L_ShearBitmap(_BITMAPHANDLE* pBitmap, int nAngle, int fHorizontal, uint crFill)
 	{
-		return Leadtools.Internal.LtKrnExports.L_ShearBitmap((void*)pBitmap, nAngle, fHorizontal, crFill);
+		return Leadtools.Internal.LtKrnExports.L_ShearBitmap(pBitmap, nAngle, fHorizontal, crFill);
 	}
 
 	internal static int L_HasExpired()
@@ -211,17 +211,17 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe char* L_SkipPath(char* path)
 	{
-		return Leadtools.Internal.LtKrnExports.L_SkipPath((char*)path);
+		return Leadtools.Internal.LtKrnExports.L_SkipPath(path);
 	}
 
 	internal static unsafe int L_IsMissingFile(char* apiDllName)
 	{
-		return Leadtools.Internal.LtKrnExports.L_IsMissingFile((char*)apiDllName);
+		return Leadtools.Internal.LtKrnExports.L_IsMissingFile(apiDllName);
 	}
 
 	internal static unsafe int L_CombineBitmapKrn(_BITMAPHANDLE* pBitmapDst, int nXDst, int nYDst, int nWidth, int nHeight, _BITMAPHANDLE* pBitmapSrc, int nXSrc, int nYSrc, uint uFlags)
 	{
-		return Leadtools.Internal.LtKrnExports.L_CombineBitmapKrn((void*)pBitmapDst, nXDst, nYDst, nWidth, nHeight, (void*)pBitmapSrc, nXSrc, nYSrc, uFlags);
+		return Leadtools.Internal.LtKrnExports.L_CombineBitmapKrn(pBitmapDst, nXDst, nYDst, nWidth, nHeight, pBitmapSrc, nXSrc, nYSrc, uFlags);
 	}
 
 	/// <summary>
@@ -229,7 +229,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int L_IntGetMinMaxValGray(_BITMAPHANDLE* pBitmap, long* pMinVal, long* pMaxVal)
 	{
-		return Leadtools.Internal.LtKrnExports.L_IntGetMinMaxValGray((void*)pBitmap, (long*)pMinVal, (long*)pMaxVal);
+		return Leadtools.Internal.LtKrnExports.L_IntGetMinMaxValGray(pBitmap, pMinVal, pMaxVal);
 	}
 
 	internal static int L_IntCheckShutdown()
@@ -257,12 +257,12 @@ internal partial class Module1
 
 	internal static unsafe int L_CopyMetaBitmap(_METABITMAP* pDst, _METABITMAP* pSrc)
 	{
-		return Leadtools.Internal.LtDisExports.L_CopyMetaBitmap((void*)pDst, (void*)pSrc);
+		return Leadtools.Internal.LtDisExports.L_CopyMetaBitmap(pDst, pSrc);
 	}
 
 	internal static unsafe HMETAFILE__* L_CopyMetafile(HMETAFILE__* hwmf, int bEMF)
 	{
-		return (HMETAFILE__*)Leadtools.Internal.LtDisExports.L_CopyMetafile((void*)hwmf, bEMF);
+		return (HMETAFILE__*)Leadtools.Internal.LtDisExports.L_CopyMetafile(hwmf, bEMF);
 	}
 
 	/// <summary>
@@ -270,18 +270,18 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void L_DeleteMetaBitmap(_METABITMAP* pMetaBitmap)
 	{
-		Leadtools.Internal.LtDisExports.L_DeleteMetaBitmap((void*)pMetaBitmap);
+		Leadtools.Internal.LtDisExports.L_DeleteMetaBitmap(pMetaBitmap);
 		return;
 	}
 
 	internal static unsafe int L_GetMetafileInfo(HMETAFILE__* hMetafile, _METABITMAP* pMetaBitmap)
 	{
-		return Leadtools.Internal.LtDisExports.L_GetMetafileInfo((void*)hMetafile, (void*)pMetaBitmap);
+		return Leadtools.Internal.LtDisExports.L_GetMetafileInfo(hMetafile, pMetaBitmap);
 	}
 
 	internal static unsafe int L_PaintMetaBitmap(HDC__* hDC, _METABITMAP* pMetaBitmap, tagRECT* lprc)
 	{
-		return Leadtools.Internal.LtDisExports.L_PaintMetaBitmap((void*)hDC, (void*)pMetaBitmap, (void*)lprc);
+		return Leadtools.Internal.LtDisExports.L_PaintMetaBitmap(hDC, pMetaBitmap, lprc);
 	}
 
 	/// <summary>
@@ -289,12 +289,12 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int L_AllocateMetaBitmapBits(_METABITMAP* pMetaBitmap, void** ppMetaBits, uint* pdwMetaBitsSize)
 	{
-		return Leadtools.Internal.LtDisExports.L_AllocateMetaBitmapBits((void*)pMetaBitmap, ppMetaBits, (uint*)pdwMetaBitsSize);
+		return Leadtools.Internal.LtDisExports.L_AllocateMetaBitmapBits(pMetaBitmap, ppMetaBits, pdwMetaBitsSize);
 	}
 
 	internal static unsafe int L_LoadMetaBitmap(char* pFile, _METABITMAP* pMetaBitmap)
 	{
-		return Leadtools.Internal.LtDisExports.L_LoadMetaBitmap((char*)pFile, (void*)pMetaBitmap);
+		return Leadtools.Internal.LtDisExports.L_LoadMetaBitmap(pFile, pMetaBitmap);
 	}
 
 	/// <summary>
@@ -302,7 +302,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int L_ParseMetaBits(byte* pData, uint dwSize, _METABITMAP* pMetaBitmap, int bLoad)
 	{
-		return Leadtools.Internal.LtDisExports.L_ParseMetaBits(pData, dwSize, (void*)pMetaBitmap, bLoad);
+		return Leadtools.Internal.LtDisExports.L_ParseMetaBits(pData, dwSize, pMetaBitmap, bLoad);
 	}
 
 	/// <summary>
@@ -312,32 +312,32 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void* L_CopyLeadRgnPtr(void* pRgn, int* pnRet)
 	{
-		return Leadtools.Internal.LtDisExports.L_CopyLeadRgnPtr(pRgn, (int*)pnRet);
+		return Leadtools.Internal.LtDisExports.L_CopyLeadRgnPtr(pRgn, pnRet);
 	}
 
 	internal static unsafe int L_CopyBitmapRgn(_BITMAPHANDLE* pBitmapDst, _BITMAPHANDLE* pBitmapSrc, int nXOffset, int nYOffset)
 	{
-		return Leadtools.Internal.LtDisExports.L_CopyBitmapRgn((void*)pBitmapDst, (void*)pBitmapSrc, nXOffset, nYOffset);
+		return Leadtools.Internal.LtDisExports.L_CopyBitmapRgn(pBitmapDst, pBitmapSrc, nXOffset, nYOffset);
 	}
 
 	internal static unsafe int L_IntRotateBitmapRgn(_BITMAPHANDLE* pBitmap, int nOldWidth, int nOldHeight, int nAngle)
 	{
-		return Leadtools.Internal.LtDisExports.L_IntRotateBitmapRgn((void*)pBitmap, nOldWidth, nOldHeight, nAngle);
+		return Leadtools.Internal.LtDisExports.L_IntRotateBitmapRgn(pBitmap, nOldWidth, nOldHeight, nAngle);
 	}
 
 	internal static unsafe int L_FlipBitmapRgn(_BITMAPHANDLE* pBitmap)
 	{
-		return Leadtools.Internal.LtDisExports.L_FlipBitmapRgn((void*)pBitmap);
+		return Leadtools.Internal.LtDisExports.L_FlipBitmapRgn(pBitmap);
 	}
 
 	internal static unsafe int L_ReverseBitmapRgn(_BITMAPHANDLE* pBitmap)
 	{
-		return Leadtools.Internal.LtDisExports.L_ReverseBitmapRgn((void*)pBitmap);
+		return Leadtools.Internal.LtDisExports.L_ReverseBitmapRgn(pBitmap);
 	}
 
 	internal static unsafe int L_SizeBitmapRgn(_BITMAPHANDLE* pBitmap, int nWidth, int nHeight)
 	{
-		return Leadtools.Internal.LtDisExports.L_SizeBitmapRgn((void*)pBitmap, nWidth, nHeight);
+		return Leadtools.Internal.LtDisExports.L_SizeBitmapRgn(pBitmap, nWidth, nHeight);
 	}
 
 	/// <summary>
@@ -346,7 +346,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int L_CopyLeadRgn(_LEADRGN** ppRgnOut, _LEADRGN* pRgn)
 	{
-		return Leadtools.Internal.LtDisExports.L_CopyLeadRgn((void**)ppRgnOut, (void*)pRgn);
+		return Leadtools.Internal.LtDisExports.L_CopyLeadRgn((void**)ppRgnOut, pRgn);
 	}
 
 	/// <summary>
@@ -354,57 +354,57 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int L_ConvertHandleToRgn(HRGN__* hRgn, _LEADRGN** ppRgn, int bNoClip)
 	{
-		return Leadtools.Internal.LtDisExports.L_ConvertHandleToRgn((void*)hRgn, (void**)ppRgn, bNoClip);
+		return Leadtools.Internal.LtDisExports.L_ConvertHandleToRgn(hRgn, (void**)ppRgn, bNoClip);
 	}
 
 	internal static unsafe int L_SetBitmapRgn(_BITMAPHANDLE* pBitmap, _RGNXFORM* pXForm, _LEADRGN* pRgn, uint uCombineMode)
 	{
-		return Leadtools.Internal.LtDisExports.L_SetBitmapRgn((void*)pBitmap, (void*)pXForm, (void*)pRgn, uCombineMode);
+		return Leadtools.Internal.LtDisExports.L_SetBitmapRgn(pBitmap, pXForm, pRgn, uCombineMode);
 	}
 
 	internal static unsafe int L_OffsetLeadRgn(_LEADRGN* pRgn, int dx, int dy)
 	{
-		return Leadtools.Internal.LtDisExports.L_OffsetLeadRgn((void*)pRgn, dx, dy);
+		return Leadtools.Internal.LtDisExports.L_OffsetLeadRgn(pRgn, dx, dy);
 	}
 
 	internal static unsafe int L_IntShearBitmapRgn(_BITMAPHANDLE* pBitmap, int nAngle)
 	{
-		return Leadtools.Internal.LtDisExports.L_IntShearBitmapRgn((void*)pBitmap, nAngle);
+		return Leadtools.Internal.LtDisExports.L_IntShearBitmapRgn(pBitmap, nAngle);
 	}
 
 	internal static unsafe int L_IntSetBitmapRgnColor(_BITMAPHANDLE* pBitmap, uint crColor, uint uCombineMode)
 	{
-		return Leadtools.Internal.LtDisExports.L_IntSetBitmapRgnColor((void*)pBitmap, crColor, uCombineMode);
+		return Leadtools.Internal.LtDisExports.L_IntSetBitmapRgnColor(pBitmap, crColor, uCombineMode);
 	}
 
 	internal static unsafe int L_IntSetBitmapRgnMagicWand(_BITMAPHANDLE* pBitmap, int x, int y, uint crBorderColor, uint crLowerTolerance, uint crUpperTolerance, uint uCombineMode, int bBorderValid)
 	{
-		return Leadtools.Internal.LtDisExports.L_IntSetBitmapRgnMagicWand((void*)pBitmap, x, y, crBorderColor, crLowerTolerance, crUpperTolerance, uCombineMode, bBorderValid);
+		return Leadtools.Internal.LtDisExports.L_IntSetBitmapRgnMagicWand(pBitmap, x, y, crBorderColor, crLowerTolerance, crUpperTolerance, uCombineMode, bBorderValid);
 	}
 
 	internal static unsafe int L_IntSetBitmapRgnRect(_BITMAPHANDLE* pBitmap, _RGNXFORM* pXForm, tagRECT* pRect, uint uCombineMode)
 	{
-		return Leadtools.Internal.LtDisExports.L_IntSetBitmapRgnRect((void*)pBitmap, (void*)pXForm, (void*)pRect, uCombineMode);
+		return Leadtools.Internal.LtDisExports.L_IntSetBitmapRgnRect(pBitmap, pXForm, pRect, uCombineMode);
 	}
 
 	internal static unsafe int L_FlipLeadRgn(_LEADRGN* pRgn, int nHeight)
 	{
-		return Leadtools.Internal.LtDisExports.L_FlipLeadRgn((void*)pRgn, nHeight);
+		return Leadtools.Internal.LtDisExports.L_FlipLeadRgn(pRgn, nHeight);
 	}
 
 	internal static unsafe int L_RotateLeadRgn(_LEADRGN* pRgn, int nSrcWidth, int nSrcHeight, int nDestWidth, int nDestHeight, int nAngle)
 	{
-		return Leadtools.Internal.LtDisExports.L_RotateLeadRgn((void*)pRgn, nSrcWidth, nSrcHeight, nDestWidth, nDestHeight, nAngle);
+		return Leadtools.Internal.LtDisExports.L_RotateLeadRgn(pRgn, nSrcWidth, nSrcHeight, nDestWidth, nDestHeight, nAngle);
 	}
 
 	internal static unsafe int L_FrameBitmapRgn2(HDC__* hDC, HRGN__* hRgn, tagRECT* prcRgnBox, uint uType)
 	{
-		return Leadtools.Internal.LtDisExports.L_FrameBitmapRgn2((void*)hDC, (void*)hRgn, (void*)prcRgnBox, uType);
+		return Leadtools.Internal.LtDisExports.L_FrameBitmapRgn2(hDC, hRgn, prcRgnBox, uType);
 	}
 
 	internal static unsafe void L_GetDitherFlags(HDC__* hDC, _BITMAPHANDLE* pBitmap, int* pBitsPixel, int* pFlags)
 	{
-		Leadtools.Internal.LtDisExports.L_GetDitherFlags((void*)hDC, (void*)pBitmap, (int*)pBitsPixel, (int*)pFlags);
+		Leadtools.Internal.LtDisExports.L_GetDitherFlags(hDC, pBitmap, pBitsPixel, pFlags);
 		return;
 	}
 
@@ -414,27 +414,27 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int L_IntGetBitmapRgnHandle(_BITMAPHANDLE* pBitmap, _RGNXFORM* pXForm, HRGN__** phRgn, int* pfCopy)
 	{
-		return Leadtools.Internal.LtDisExports.L_IntGetBitmapRgnHandle((void*)pBitmap, (void*)pXForm, (void**)phRgn, (int*)pfCopy);
+		return Leadtools.Internal.LtDisExports.L_IntGetBitmapRgnHandle(pBitmap, pXForm, (void**)phRgn, pfCopy);
 	}
 
 	internal static unsafe HMETAFILE__* L_ConvertToMetafile(_BITMAPHANDLE* pBitmap, int bEnhanced)
 	{
-		return (HMETAFILE__*)Leadtools.Internal.LtDisExports.L_ConvertToMetafile((void*)pBitmap, bEnhanced);
+		return (HMETAFILE__*)Leadtools.Internal.LtDisExports.L_ConvertToMetafile(pBitmap, bEnhanced);
 	}
 
 	internal static unsafe int L_ConvertFromMetafile(_BITMAPHANDLE* pBitmap, uint uStructSize, HMETAFILE__* hWmf, uint uWidth, uint uHeight)
 	{
-		return Leadtools.Internal.LtDisExports.L_ConvertFromMetafile((void*)pBitmap, uStructSize, (void*)hWmf, uWidth, uHeight);
+		return Leadtools.Internal.LtDisExports.L_ConvertFromMetafile(pBitmap, uStructSize, hWmf, uWidth, uHeight);
 	}
 
 	internal static unsafe HMETAFILE__* L_ChangeToMetafile(_BITMAPHANDLE* pBitmap, int bEnhanced)
 	{
-		return (HMETAFILE__*)Leadtools.Internal.LtDisExports.L_ChangeToMetafile((void*)pBitmap, bEnhanced);
+		return (HMETAFILE__*)Leadtools.Internal.LtDisExports.L_ChangeToMetafile(pBitmap, bEnhanced);
 	}
 
 	internal static unsafe int L_ChangeFromMetafile(_BITMAPHANDLE* pBitmap, uint uStructSize, HMETAFILE__* hWmf, uint uWidth, uint uHeight)
 	{
-		return Leadtools.Internal.LtDisExports.L_ChangeFromMetafile((void*)pBitmap, uStructSize, (void*)hWmf, uWidth, uHeight);
+		return Leadtools.Internal.LtDisExports.L_ChangeFromMetafile(pBitmap, uStructSize, hWmf, uWidth, uHeight);
 	}
 
 	/// <summary>
@@ -443,42 +443,42 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int L_GetResizedRgnHandle(_BITMAPHANDLE* pBitmap, tagRECT* pSrc, tagRECT* pDst, HRGN__** phRgn, int* pfCopy)
 	{
-		return Leadtools.Internal.LtDisExports.L_GetResizedRgnHandle((void*)pBitmap, (void*)pSrc, (void*)pDst, (void**)phRgn, (int*)pfCopy);
+		return Leadtools.Internal.LtDisExports.L_GetResizedRgnHandle(pBitmap, pSrc, pDst, (void**)phRgn, pfCopy);
 	}
 
 	internal static unsafe int L_DIBToLead(_BITMAPHANDLE* pBitmap, uint uStructSize, void* hDIB)
 	{
-		return Leadtools.Internal.LtDisExports.L_DIBToLead((void*)pBitmap, uStructSize, (void*)hDIB);
+		return Leadtools.Internal.LtDisExports.L_DIBToLead(pBitmap, uStructSize, hDIB);
 	}
 
 	internal static unsafe int L_CheckPaintCallbackData(_PAINTCALLBACKDATA* pSrcCallbackData, _PAINTCALLBACKDATA* pDstCallbackData, _BITMAPHANDLE* pBitmap, tagRECT* prcDestClip)
 	{
-		return Leadtools.Internal.LtDisExports.L_CheckPaintCallbackData((void*)pSrcCallbackData, (void*)pDstCallbackData, (void*)pBitmap, (void*)prcDestClip);
+		return Leadtools.Internal.LtDisExports.L_CheckPaintCallbackData(pSrcCallbackData, pDstCallbackData, pBitmap, prcDestClip);
 	}
 
 	internal static unsafe int L_AppendPlayback(HPLAYBACK__* hPlayback, _BITMAPHANDLE* pBitmap)
 	{
-		return Leadtools.Internal.LtDisExports.L_AppendPlayback((void*)hPlayback, (void*)pBitmap);
+		return Leadtools.Internal.LtDisExports.L_AppendPlayback(hPlayback, pBitmap);
 	}
 
 	internal static unsafe int L_CancelPlaybackWait(HPLAYBACK__* hPlayback)
 	{
-		return Leadtools.Internal.LtDisExports.L_CancelPlaybackWait((void*)hPlayback);
+		return Leadtools.Internal.LtDisExports.L_CancelPlaybackWait(hPlayback);
 	}
 
 	internal static unsafe int L_ChangeFromDDB(HDC__* hDC, _BITMAPHANDLE* pBitmap, uint uStructSize, HBITMAP__* hBitmap, HPALETTE__* hPalette)
 	{
-		return Leadtools.Internal.LtDisExports.L_ChangeFromDDB((void*)hDC, (void*)pBitmap, uStructSize, (void*)hBitmap, (void*)hPalette);
+		return Leadtools.Internal.LtDisExports.L_ChangeFromDDB(hDC, pBitmap, uStructSize, hBitmap, hPalette);
 	}
 
 	internal static unsafe HBITMAP__* L_ChangeToDDB(HDC__* hDC, _BITMAPHANDLE* pBitmap)
 	{
-		return (HBITMAP__*)Leadtools.Internal.LtDisExports.L_ChangeToDDB((void*)hDC, (void*)pBitmap);
+		return (HBITMAP__*)Leadtools.Internal.LtDisExports.L_ChangeToDDB(hDC, pBitmap);
 	}
 
 	internal static unsafe int L_ClearPlaybackUpdateRect(HPLAYBACK__* hPlayback)
 	{
-		return Leadtools.Internal.LtDisExports.L_ClearPlaybackUpdateRect((void*)hPlayback);
+		return Leadtools.Internal.LtDisExports.L_ClearPlaybackUpdateRect(hPlayback);
 	}
 
 	internal static int L_ClipboardReady()
@@ -497,27 +497,27 @@ internal partial class Module1
 
 	internal static unsafe int L_ConvertFromDDB(HDC__* hDC, _BITMAPHANDLE* pBitmap, uint uStructSize, HBITMAP__* hBitmap, HPALETTE__* hPalette)
 	{
-		return Leadtools.Internal.LtDisExports.L_ConvertFromDDB((void*)hDC, (void*)pBitmap, uStructSize, (void*)hBitmap, (void*)hPalette);
+		return Leadtools.Internal.LtDisExports.L_ConvertFromDDB(hDC, pBitmap, uStructSize, hBitmap, hPalette);
 	}
 
 	internal static unsafe HBITMAP__* L_ConvertToDDB(HDC__* hDC, _BITMAPHANDLE* pBitmap)
 	{
-		return (HBITMAP__*)Leadtools.Internal.LtDisExports.L_ConvertToDDB((void*)hDC, (void*)pBitmap);
+		return (HBITMAP__*)Leadtools.Internal.LtDisExports.L_ConvertToDDB(hDC, pBitmap);
 	}
 
 	internal static unsafe int L_CopyFromClipboard(HWND__* hWnd, _BITMAPHANDLE* pBitmap, uint uStructSize)
 	{
-		return Leadtools.Internal.LtDisExports.L_CopyFromClipboard((void*)hWnd, (void*)pBitmap, uStructSize);
+		return Leadtools.Internal.LtDisExports.L_CopyFromClipboard(hWnd, pBitmap, uStructSize);
 	}
 
 	internal static unsafe int L_CopyToClipboard(HWND__* hWnd, _BITMAPHANDLE* pBitmap, uint uFlags)
 	{
-		return Leadtools.Internal.LtDisExports.L_CopyToClipboard((void*)hWnd, (void*)pBitmap, uFlags);
+		return Leadtools.Internal.LtDisExports.L_CopyToClipboard(hWnd, pBitmap, uFlags);
 	}
 
 	internal static unsafe HPALETTE__* L_CreatePaintPalette(HDC__* hDC, _BITMAPHANDLE* pBitmap)
 	{
-		return (HPALETTE__*)Leadtools.Internal.LtDisExports.L_CreatePaintPalette((void*)hDC, (void*)pBitmap);
+		return (HPALETTE__*)Leadtools.Internal.LtDisExports.L_CreatePaintPalette(hDC, pBitmap);
 	}
 
 	/// <summary>
@@ -525,7 +525,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int L_CreatePlayback(HPLAYBACK__** phPlayback, _BITMAPHANDLE* pBitmap, HBITMAPLIST__* hList)
 	{
-		return Leadtools.Internal.LtDisExports.L_CreatePlayback((void**)phPlayback, (void*)pBitmap, (void*)hList);
+		return Leadtools.Internal.LtDisExports.L_CreatePlayback((void**)phPlayback, pBitmap, hList);
 	}
 
 	/// <summary>
@@ -534,7 +534,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int L_DestroyPlayback(HPLAYBACK__* hPlayback, HBITMAPLIST__** phList)
 	{
-		return Leadtools.Internal.LtDisExports.L_DestroyPlayback((void*)hPlayback, (void**)phList);
+		return Leadtools.Internal.LtDisExports.L_DestroyPlayback(hPlayback, (void**)phList);
 	}
 
 	/// <summary>
@@ -547,42 +547,42 @@ internal partial class Module1
 
 	internal static unsafe int L_GetPaintContrast(_BITMAPHANDLE* pBitmap)
 	{
-		return Leadtools.Internal.LtDisExports.L_GetPaintContrast((void*)pBitmap);
+		return Leadtools.Internal.LtDisExports.L_GetPaintContrast(pBitmap);
 	}
 
 	internal static unsafe uint L_GetPaintGamma(_BITMAPHANDLE* pBitmap)
 	{
-		return Leadtools.Internal.LtDisExports.L_GetPaintGamma((void*)pBitmap);
+		return Leadtools.Internal.LtDisExports.L_GetPaintGamma(pBitmap);
 	}
 
 	internal static unsafe int L_GetPaintIntensity(_BITMAPHANDLE* pBitmap)
 	{
-		return Leadtools.Internal.LtDisExports.L_GetPaintIntensity((void*)pBitmap);
+		return Leadtools.Internal.LtDisExports.L_GetPaintIntensity(pBitmap);
 	}
 
 	internal static unsafe int L_GetPlaybackDelay(HPLAYBACK__* hPlayback, uint* puDelay)
 	{
-		return Leadtools.Internal.LtDisExports.L_GetPlaybackDelay((void*)hPlayback, (uint*)puDelay);
+		return Leadtools.Internal.LtDisExports.L_GetPlaybackDelay(hPlayback, puDelay);
 	}
 
 	internal static unsafe int L_GetPlaybackIndex(HPLAYBACK__* hPlayback, int* pnIndex)
 	{
-		return Leadtools.Internal.LtDisExports.L_GetPlaybackIndex((void*)hPlayback, (int*)pnIndex);
+		return Leadtools.Internal.LtDisExports.L_GetPlaybackIndex(hPlayback, pnIndex);
 	}
 
 	internal static unsafe int L_GetPlaybackState(HPLAYBACK__* hPlayback, uint* puState)
 	{
-		return Leadtools.Internal.LtDisExports.L_GetPlaybackState((void*)hPlayback, (uint*)puState);
+		return Leadtools.Internal.LtDisExports.L_GetPlaybackState(hPlayback, puState);
 	}
 
 	internal static unsafe int L_GetPlaybackUpdateRect(HPLAYBACK__* hPlayback, tagRECT* prcUpdate, int fClear)
 	{
-		return Leadtools.Internal.LtDisExports.L_GetPlaybackUpdateRect((void*)hPlayback, (void*)prcUpdate, fClear);
+		return Leadtools.Internal.LtDisExports.L_GetPlaybackUpdateRect(hPlayback, prcUpdate, fClear);
 	}
 
 	internal static unsafe int L_PaintDC(HDC__* hDC, _BITMAPHANDLE* pBitmap, tagRECT* pSrc, tagRECT* pClipSrc, tagRECT* pDst, tagRECT* pClipDst, uint uROP3)
 	{
-		return Leadtools.Internal.LtDisExports.L_PaintDC((void*)hDC, (void*)pBitmap, (void*)pSrc, (void*)pClipSrc, (void*)pDst, (void*)pClipDst, uROP3);
+		return Leadtools.Internal.LtDisExports.L_PaintDC(hDC, pBitmap, pSrc, pClipSrc, pDst, pClipDst, uROP3);
 	}
 
 	/// <summary>
@@ -591,37 +591,37 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int L_PaintDCBuffer(HDC__* hDC, _BITMAPHANDLE* pBitmap, tagRECT* pSrc, tagRECT* pClipSrc, tagRECT* pDst, tagRECT* pClipDst, uint uROP3, byte* pBuffer, int nRow, int nCount)
 	{
-		return Leadtools.Internal.LtDisExports.L_PaintDCBuffer((void*)hDC, (void*)pBitmap, (void*)pSrc, (void*)pClipSrc, (void*)pDst, (void*)pClipDst, uROP3, pBuffer, nRow, nCount);
+		return Leadtools.Internal.LtDisExports.L_PaintDCBuffer(hDC, pBitmap, pSrc, pClipSrc, pDst, pClipDst, uROP3, pBuffer, nRow, nCount);
 	}
 
 	internal static unsafe int L_PaintDCOverlayCallback(_PAINTCALLBACKDATA* pCallbackData, _BITMAPHANDLE* pBitmap, int nIndex, tagRECT* pSrc, tagRECT* pClipSrc, tagRECT* pDst, tagRECT* pClipDst, uint uROP3)
 	{
-		return Leadtools.Internal.LtDisExports.L_PaintDCOverlayCallback((void*)pCallbackData, (void*)pBitmap, nIndex, (void*)pSrc, (void*)pClipSrc, (void*)pDst, (void*)pClipDst, uROP3);
+		return Leadtools.Internal.LtDisExports.L_PaintDCOverlayCallback(pCallbackData, pBitmap, nIndex, pSrc, pClipSrc, pDst, pClipDst, uROP3);
 	}
 
 	internal static unsafe int L_PaintDCBufferCallback(_PAINTCALLBACKDATA* pCallbackData, _BITMAPHANDLE* pBitmap, tagRECT* pSrc, tagRECT* pSrcClip, tagRECT* pDest, tagRECT* pDestClip, uint uROP3, byte* pBuffer, int nBufferRow, int nNumRows)
 	{
-		return Leadtools.Internal.LtDisExports.L_PaintDCBufferCallback((void*)pCallbackData, (void*)pBitmap, (void*)pSrc, (void*)pSrcClip, (void*)pDest, (void*)pDestClip, uROP3, pBuffer, nBufferRow, nNumRows);
+		return Leadtools.Internal.LtDisExports.L_PaintDCBufferCallback(pCallbackData, pBitmap, pSrc, pSrcClip, pDest, pDestClip, uROP3, pBuffer, nBufferRow, nNumRows);
 	}
 
 	internal static unsafe int L_PaintDCCallback(_PAINTCALLBACKDATA* pCallbackData, _BITMAPHANDLE* pBitmap, tagRECT* pSrc, tagRECT* pSrcClip, tagRECT* pDest, tagRECT* pDestClip, uint uROP3)
 	{
-		return Leadtools.Internal.LtDisExports.L_PaintDCCallback((void*)pCallbackData, (void*)pBitmap, (void*)pSrc, (void*)pSrcClip, (void*)pDest, (void*)pDestClip, uROP3);
+		return Leadtools.Internal.LtDisExports.L_PaintDCCallback(pCallbackData, pBitmap, pSrc, pSrcClip, pDest, pDestClip, uROP3);
 	}
 
 	internal static unsafe int L_PaintRgnDCCallback(_PAINTCALLBACKDATA* pCallbackData, _BITMAPHANDLE* pBitmap, tagRECT* pSrc, tagRECT* pClipSrc, tagRECT* pDst, tagRECT* pClipDst, uint uROP3)
 	{
-		return Leadtools.Internal.LtDisExports.L_PaintRgnDCCallback((void*)pCallbackData, (void*)pBitmap, (void*)pSrc, (void*)pClipSrc, (void*)pDst, (void*)pClipDst, uROP3);
+		return Leadtools.Internal.LtDisExports.L_PaintRgnDCCallback(pCallbackData, pBitmap, pSrc, pClipSrc, pDst, pClipDst, uROP3);
 	}
 
 	internal static unsafe int L_PaintRgnDCBufferCallback(_PAINTCALLBACKDATA* pCallbackData, _BITMAPHANDLE* pBitmap, tagRECT* pSrc, tagRECT* pClipSrc, tagRECT* pDst, tagRECT* pClipDst, uint uROP3, byte* pBuffer, int nRow, int nCount)
 	{
-		return Leadtools.Internal.LtDisExports.L_PaintRgnDCBufferCallback((void*)pCallbackData, (void*)pBitmap, (void*)pSrc, (void*)pClipSrc, (void*)pDst, (void*)pClipDst, uROP3, pBuffer, nRow, nCount);
+		return Leadtools.Internal.LtDisExports.L_PaintRgnDCBufferCallback(pCallbackData, pBitmap, pSrc, pClipSrc, pDst, pClipDst, uROP3, pBuffer, nRow, nCount);
 	}
 
 	internal static unsafe int L_ProcessPlayback(HPLAYBACK__* hPlayback, uint* puState)
 	{
-		return Leadtools.Internal.LtDisExports.L_ProcessPlayback((void*)hPlayback, (uint*)puState);
+		return Leadtools.Internal.LtDisExports.L_ProcessPlayback(hPlayback, puState);
 	}
 
 	/// <summary>
@@ -635,32 +635,32 @@ internal partial class Module1
 
 	internal static unsafe int L_SetPaintContrast(_BITMAPHANDLE* pBitmap, int nValue)
 	{
-		return Leadtools.Internal.LtDisExports.L_SetPaintContrast((void*)pBitmap, nValue);
+		return Leadtools.Internal.LtDisExports.L_SetPaintContrast(pBitmap, nValue);
 	}
 
 	internal static unsafe int L_SetPaintGamma(_BITMAPHANDLE* pBitmap, uint uValue)
 	{
-		return Leadtools.Internal.LtDisExports.L_SetPaintGamma((void*)pBitmap, uValue);
+		return Leadtools.Internal.LtDisExports.L_SetPaintGamma(pBitmap, uValue);
 	}
 
 	internal static unsafe int L_SetPaintIntensity(_BITMAPHANDLE* pBitmap, int nValue)
 	{
-		return Leadtools.Internal.LtDisExports.L_SetPaintIntensity((void*)pBitmap, nValue);
+		return Leadtools.Internal.LtDisExports.L_SetPaintIntensity(pBitmap, nValue);
 	}
 
 	internal static unsafe int L_SetPlaybackIndex(HPLAYBACK__* hPlayback, int nIndex)
 	{
-		return Leadtools.Internal.LtDisExports.L_SetPlaybackIndex((void*)hPlayback, nIndex);
+		return Leadtools.Internal.LtDisExports.L_SetPlaybackIndex(hPlayback, nIndex);
 	}
 
 	internal static unsafe int L_UnderlayBitmap(_BITMAPHANDLE* pBitmapDst, _BITMAPHANDLE* pUnderlay, uint uFlags)
 	{
-		return Leadtools.Internal.LtDisExports.L_UnderlayBitmap((void*)pBitmapDst, (void*)pUnderlay, uFlags);
+		return Leadtools.Internal.LtDisExports.L_UnderlayBitmap(pBitmapDst, pUnderlay, uFlags);
 	}
 
 	internal static unsafe int L_ValidatePlaybackLines(HPLAYBACK__* hPlayback, int nRow, int nLines)
 	{
-		return Leadtools.Internal.LtDisExports.L_ValidatePlaybackLines((void*)hPlayback, nRow, nLines);
+		return Leadtools.Internal.LtDisExports.L_ValidatePlaybackLines(hPlayback, nRow, nLines);
 	}
 
 	/// <summary>
@@ -669,7 +669,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int L_WindowLevel(_BITMAPHANDLE* pBitmap, int nLowBit, int nHighBit, tagRGBQUAD* pLUT, uint ulLUTLength, uint uFlags)
 	{
-		return Leadtools.Internal.LtDisExports.L_WindowLevel((void*)pBitmap, nLowBit, nHighBit, (void*)pLUT, ulLUTLength, uFlags);
+		return Leadtools.Internal.LtDisExports.L_WindowLevel(pBitmap, nLowBit, nHighBit, pLUT, ulLUTLength, uFlags);
 	}
 
 	/// <summary>
@@ -678,6 +678,6 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int L_WindowLevelExt(_BITMAPHANDLE* pBitmap, int nLowBit, int nHighBit, tagL_RGBQUAD16* pLUT, uint ulLUTLength, uint uFlags)
 	{
-		return Leadtools.Internal.LtDisExports.L_WindowLevelExt((void*)pBitmap, nLowBit, nHighBit, (void*)pLUT, ulLUTLength, uFlags);
+		return Leadtools.Internal.LtDisExports.L_WindowLevelExt(pBitmap, nLowBit, nHighBit, pLUT, ulLUTLength, uFlags);
 	}
 }

@@ -3,7 +3,7 @@ internal partial class Module1
   /// <summary>
   /// Every member below forwards its arguments to the native kernel export of the same name and
   /// checks none of them. A null, stale or too-short pointer reaches native code unchanged and
-  /// fails there, not as a managed exception. Casting to void* only retypes the address, so a
+  /// fails there, not as a managed exception. Passing a pointer as void* only retypes it, so a
   /// pointer into managed memory must stay pinned until the call returns. Status codes come back as
   /// the kernel gave them, and the caller has to test them.
   /// </summary>
@@ -11,7 +11,7 @@ internal partial class Module1
   {
     // uStart and uColors are forwarded unchecked. Keeping them within pPalette is the caller's
     // job.
-    return Leadtools.Internal.LtKrnExports.L_SetPaletteEntries((void*) hPalette, uStart, uColors, (void*) pPalette);
+    return Leadtools.Internal.LtKrnExports.L_SetPaletteEntries(hPalette, uStart, uColors, pPalette);
   }
 
   internal static int L_SinValue(int nAngle) => Leadtools.Internal.LtKrnExports.L_SinValue(nAngle);
@@ -25,7 +25,7 @@ internal partial class Module1
     int nBitsPerPixel,
     uint* pMatchTable)
   {
-    return Leadtools.Internal.LtKrnExports.L_StartDitheringExt((void*) pBitmap, (void*) pPalette, uColors, nBitsPerPixel, (uint*) pMatchTable);
+    return Leadtools.Internal.LtKrnExports.L_StartDitheringExt(pBitmap, pPalette, uColors, nBitsPerPixel, pMatchTable);
   }
 
   /// <summary>
@@ -71,7 +71,7 @@ internal partial class Module1
   /// </summary>
   internal static unsafe int L_IsGrayScalePalette(tagRGBQUAD* pPalette, uint nColors)
   {
-    return Leadtools.Internal.LtKrnExports.L_IsGrayScalePalette((void*) pPalette, nColors);
+    return Leadtools.Internal.LtKrnExports.L_IsGrayScalePalette(pPalette, nColors);
   }
 
   internal static unsafe int L_RotateBitmap90(
@@ -80,7 +80,7 @@ internal partial class Module1
     int nStatusStart,
     int nStatusStop)
   {
-    return Leadtools.Internal.LtKrnExports.L_RotateBitmap90((void*) pBitmap, fClockwise, nStatusStart, nStatusStop);
+    return Leadtools.Internal.LtKrnExports.L_RotateBitmap90(pBitmap, fClockwise, nStatusStart, nStatusStop);
   }
 
   internal static uint L_GetDefaultDithering() => Leadtools.Internal.LtKrnExports.L_GetDefaultDithering();
@@ -96,7 +96,7 @@ internal partial class Module1
     byte* pBuffer,
     uint dwBufferSize)
   {
-    return Leadtools.Internal.LtKrnExports.L_StartRedirectToBuffer((void**) ppHandle, (void**) phFile, uFlags, pBuffer, dwBufferSize);
+    return Leadtools.Internal.LtKrnExports.L_StartRedirectToBuffer(ppHandle, (void**) phFile, uFlags, pBuffer, dwBufferSize);
   }
 
   /// <summary>
@@ -108,12 +108,12 @@ internal partial class Module1
     byte** ppBuffer,
     uint* pBufferSize)
   {
-    return Leadtools.Internal.LtKrnExports.L_StopRedirectToBuffer((void*) pvData, (byte**) ppBuffer, (uint*) pBufferSize);
+    return Leadtools.Internal.LtKrnExports.L_StopRedirectToBuffer(pvData, ppBuffer, pBufferSize);
   }
 
   internal static unsafe int L_UpdateBitmapSize(_BITMAPHANDLE* pBitmap)
   {
-    return Leadtools.Internal.LtKrnExports.L_UpdateBitmapSize((void*) pBitmap);
+    return Leadtools.Internal.LtKrnExports.L_UpdateBitmapSize(pBitmap);
   }
 
   internal static unsafe int L_CreateBitmapListOptPal(
@@ -123,7 +123,7 @@ internal partial class Module1
     uint** ppMatchTable,
     int* pbGenerated)
   {
-    return Leadtools.Internal.LtKrnExports.L_CreateBitmapListOptPal((void*) hList, (void*) pPalette, (uint*) puColors, (uint**) ppMatchTable, (int*) pbGenerated);
+    return Leadtools.Internal.LtKrnExports.L_CreateBitmapListOptPal(hList, pPalette, puColors, ppMatchTable, pbGenerated);
   }
 
   /// <summary>
@@ -134,35 +134,35 @@ internal partial class Module1
 
   internal static unsafe int L_TlsSetValue(uint dwIndex, void* pValue)
   {
-    return Leadtools.Internal.LtKrnExports.L_TlsSetValue(dwIndex, (void*) pValue);
+    return Leadtools.Internal.LtKrnExports.L_TlsSetValue(dwIndex, pValue);
   }
 
   internal static unsafe void* L_TlsGetValue(uint dwIndex)
   {
     // The native result is only retyped to void*. No null check is made here.
-    return (void*) Leadtools.Internal.LtKrnExports.L_TlsGetValue(dwIndex);
+    return Leadtools.Internal.LtKrnExports.L_TlsGetValue(dwIndex);
   }
 
   internal static int L_TlsFree(uint dwIndex) => Leadtools.Internal.LtKrnExports.L_TlsFree(dwIndex);
 
   internal static unsafe int L_DeleteLeadRgn(void* pRgn)
   {
-    return Leadtools.Internal.LtKrnExports.L_DeleteLeadRgn((void*) pRgn);
+    return Leadtools.Internal.LtKrnExports.L_DeleteLeadRgn(pRgn);
   }
 
   internal static unsafe int L_KrnSizeBitmapRgn(_BITMAPHANDLE* pBitmap, int nWidth, int nHeight)
   {
-    return Leadtools.Internal.LtKrnExports.L_KrnSizeBitmapRgn((void*) pBitmap, nWidth, nHeight);
+    return Leadtools.Internal.LtKrnExports.L_KrnSizeBitmapRgn(pBitmap, nWidth, nHeight);
   }
 
   internal static unsafe int L_GetDisDispatch(void* pDispatchPtr)
   {
-    return Leadtools.Internal.LtKrnExports.L_GetDisDispatch((void*) pDispatchPtr);
+    return Leadtools.Internal.LtKrnExports.L_GetDisDispatch(pDispatchPtr);
   }
 
   internal static unsafe int L_SetDisDispatch(void* pDispatchPtr)
   {
-    return Leadtools.Internal.LtKrnExports.L_SetDisDispatch((void*) pDispatchPtr);
+    return Leadtools.Internal.LtKrnExports.L_SetDisDispatch(pDispatchPtr);
   }
 
   internal static void L_ResetDisDispatch() => Leadtools.Internal.LtKrnExports.L_ResetDisDispatch();
@@ -194,17 +194,17 @@ internal partial class Module1
 
   internal static unsafe int L_AccessBitmap(_BITMAPHANDLE* pBitmap)
   {
-    return Leadtools.Internal.LtKrnExports.L_AccessBitmap((void*) pBitmap);
+    return Leadtools.Internal.LtKrnExports.L_AccessBitmap(pBitmap);
   }
 
   internal static unsafe int L_AllocateBitmap(_BITMAPHANDLE* pBitmap, uint uMemory)
   {
-    return Leadtools.Internal.LtKrnExports.L_AllocateBitmap((void*) pBitmap, uMemory);
+    return Leadtools.Internal.LtKrnExports.L_AllocateBitmap(pBitmap, uMemory);
   }
 
   internal static unsafe int L_ChangeBitmapHeight(_BITMAPHANDLE* pBitmap, int nHeight)
   {
-    return Leadtools.Internal.LtKrnExports.L_ChangeBitmapHeight((void*) pBitmap, nHeight);
+    return Leadtools.Internal.LtKrnExports.L_ChangeBitmapHeight(pBitmap, nHeight);
   }
 
   internal static unsafe int L_ChangeBitmapViewPerspective(
@@ -213,12 +213,12 @@ internal partial class Module1
     uint uStructSize,
     int ViewPerspective)
   {
-    return Leadtools.Internal.LtKrnExports.L_ChangeBitmapViewPerspective((void*) pDstBitmap, (void*) pSrcBitmap, uStructSize, ViewPerspective);
+    return Leadtools.Internal.LtKrnExports.L_ChangeBitmapViewPerspective(pDstBitmap, pSrcBitmap, uStructSize, ViewPerspective);
   }
 
   internal static unsafe int L_ChangeFromDIB(_BITMAPHANDLE* pBitmap, uint uStructSize, void* hDIB)
   {
-    return Leadtools.Internal.LtKrnExports.L_ChangeFromDIB((void*) pBitmap, uStructSize, (void*) hDIB);
+    return Leadtools.Internal.LtKrnExports.L_ChangeFromDIB(pBitmap, uStructSize, hDIB);
   }
 
   /// <summary>
@@ -226,17 +226,17 @@ internal partial class Module1
   /// </summary>
   internal static unsafe void* L_ChangeToDIB(_BITMAPHANDLE* pBitmap, uint uType)
   {
-    return (void*) Leadtools.Internal.LtKrnExports.L_ChangeToDIB((void*) pBitmap, uType);
+    return Leadtools.Internal.LtKrnExports.L_ChangeToDIB(pBitmap, uType);
   }
 
   internal static unsafe int L_ClearBitmap(_BITMAPHANDLE* pBitmap)
   {
-    return Leadtools.Internal.LtKrnExports.L_ClearBitmap((void*) pBitmap);
+    return Leadtools.Internal.LtKrnExports.L_ClearBitmap(pBitmap);
   }
 
   internal static unsafe int L_ClearNegativePixels(_BITMAPHANDLE* pBitmap)
   {
-    return Leadtools.Internal.LtKrnExports.L_ClearNegativePixels((void*) pBitmap);
+    return Leadtools.Internal.LtKrnExports.L_ClearNegativePixels(pBitmap);
   }
 
   internal static unsafe int L_ColorResBitmapList(
@@ -247,7 +247,7 @@ internal partial class Module1
     HPALETTE__* hPalette,
     uint uColors)
   {
-    return Leadtools.Internal.LtKrnExports.L_ColorResBitmapList((void*) hList, nBitsPerPixel, uFlags, (void*) pPalette, (void*) hPalette, uColors);
+    return Leadtools.Internal.LtKrnExports.L_ColorResBitmapList(hList, nBitsPerPixel, uFlags, pPalette, hPalette, uColors);
   }
 
   /// <summary>
@@ -273,7 +273,7 @@ internal partial class Module1
     tagRGBQUAD* pPaletteSrc,
     tagRGBQUAD* pPaletteDst)
   {
-    return Leadtools.Internal.LtKrnExports.L_ConvertBuffer(pBuffer, nWidth, nBitsPerPixelSrc, nBitsPerPixelDst, nOrderSrc, nOrderDst, (void*) pPaletteSrc, (void*) pPaletteDst);
+    return Leadtools.Internal.LtKrnExports.L_ConvertBuffer(pBuffer, nWidth, nBitsPerPixelSrc, nBitsPerPixelDst, nOrderSrc, nOrderDst, pPaletteSrc, pPaletteDst);
   }
 
   internal static unsafe int L_ConvertBufferExt(
@@ -289,7 +289,7 @@ internal partial class Module1
     int uLowBit,
     int uHighBit)
   {
-    return Leadtools.Internal.LtKrnExports.L_ConvertBufferExt(pBuffer, nWidth, nBitsPerPixelSrc, nBitsPerPixelDst, nOrderSrc, nOrderDst, (void*) pPaletteSrc, (void*) pPaletteDst, uFlags, uLowBit, uHighBit);
+    return Leadtools.Internal.LtKrnExports.L_ConvertBufferExt(pBuffer, nWidth, nBitsPerPixelSrc, nBitsPerPixelDst, nOrderSrc, nOrderDst, pPaletteSrc, pPaletteDst, uFlags, uLowBit, uHighBit);
   }
 
   internal static unsafe int L_ConvertFromDIB(
@@ -298,7 +298,7 @@ internal partial class Module1
     tagBITMAPINFO* pInfo,
     byte* pBits)
   {
-    return Leadtools.Internal.LtKrnExports.L_ConvertFromDIB((void*) pBitmap, uStructSize, (void*) pInfo, pBits);
+    return Leadtools.Internal.LtKrnExports.L_ConvertFromDIB(pBitmap, uStructSize, pInfo, pBits);
   }
 
   /// <summary>
@@ -306,7 +306,7 @@ internal partial class Module1
   /// </summary>
   internal static unsafe void* L_ConvertToDIB(_BITMAPHANDLE* pBitmap, uint uType)
   {
-    return (void*) Leadtools.Internal.LtKrnExports.L_ConvertToDIB((void*) pBitmap, uType);
+    return Leadtools.Internal.LtKrnExports.L_ConvertToDIB(pBitmap, uType);
   }
 
   /// <summary>
@@ -317,7 +317,7 @@ internal partial class Module1
     _BITMAPHANDLE* pBitmapSrc,
     uint uStructSize)
   {
-    return Leadtools.Internal.LtKrnExports.L_CopyBitmap((void*) pBitmapDst, (void*) pBitmapSrc, uStructSize);
+    return Leadtools.Internal.LtKrnExports.L_CopyBitmap(pBitmapDst, pBitmapSrc, uStructSize);
   }
 
   internal static unsafe int L_CopyBitmap2(
@@ -326,12 +326,12 @@ internal partial class Module1
     uint uStructSize,
     uint uMemory)
   {
-    return Leadtools.Internal.LtKrnExports.L_CopyBitmap2((void*) pBitmapDst, (void*) pBitmapSrc, uStructSize, uMemory);
+    return Leadtools.Internal.LtKrnExports.L_CopyBitmap2(pBitmapDst, pBitmapSrc, uStructSize, uMemory);
   }
 
   internal static unsafe int L_CopyBitmapData(_BITMAPHANDLE* pBitmapDst, _BITMAPHANDLE* pBitmapSrc)
   {
-    return Leadtools.Internal.LtKrnExports.L_CopyBitmapData((void*) pBitmapDst, (void*) pBitmapSrc);
+    return Leadtools.Internal.LtKrnExports.L_CopyBitmapData(pBitmapDst, pBitmapSrc);
   }
 
   internal static unsafe int L_CopyBitmapHandle(
@@ -339,7 +339,7 @@ internal partial class Module1
     _BITMAPHANDLE* pBitmapSrc,
     uint uStructSize)
   {
-    return Leadtools.Internal.LtKrnExports.L_CopyBitmapHandle((void*) pBitmapDst, (void*) pBitmapSrc, uStructSize);
+    return Leadtools.Internal.LtKrnExports.L_CopyBitmapHandle(pBitmapDst, pBitmapSrc, uStructSize);
   }
 
   /// <summary>
@@ -351,7 +351,7 @@ internal partial class Module1
     uint uIndex,
     uint uCount)
   {
-    return Leadtools.Internal.LtKrnExports.L_CopyBitmapListItems((void**) phList, (void*) hList, uIndex, uCount);
+    return Leadtools.Internal.LtKrnExports.L_CopyBitmapListItems((void**) phList, hList, uIndex, uCount);
   }
 
   internal static unsafe int L_CopyBitmapRect(
@@ -363,7 +363,7 @@ internal partial class Module1
     uint uWidth,
     uint uHeight)
   {
-    return Leadtools.Internal.LtKrnExports.L_CopyBitmapRect((void*) pBitmapDst, (void*) pBitmapSrc, uStructSize, nCol, nRow, uWidth, uHeight);
+    return Leadtools.Internal.LtKrnExports.L_CopyBitmapRect(pBitmapDst, pBitmapSrc, uStructSize, nCol, nRow, uWidth, uHeight);
   }
 
   internal static unsafe int L_CopyBitmapRect2(
@@ -376,7 +376,7 @@ internal partial class Module1
     uint uHeight,
     uint uMemory)
   {
-    return Leadtools.Internal.LtKrnExports.L_CopyBitmapRect2((void*) pBitmapDst, (void*) pBitmapSrc, uStructSize, nCol, nRow, uWidth, uHeight, uMemory);
+    return Leadtools.Internal.LtKrnExports.L_CopyBitmapRect2(pBitmapDst, pBitmapSrc, uStructSize, nCol, nRow, uWidth, uHeight, uMemory);
   }
 
   /// <summary>
@@ -397,7 +397,7 @@ internal partial class Module1
     byte* pData,
     uint dwSize)
   {
-    return Leadtools.Internal.LtKrnExports.L_CreateBitmap((void*) pBitmap, uStructSize, uMemory, uWidth, uHeight, uBitsPerPixel, uOrder, (void*) pPalette, uViewPerspective, (byte*) pData, dwSize);
+    return Leadtools.Internal.LtKrnExports.L_CreateBitmap(pBitmap, uStructSize, uMemory, uWidth, uHeight, uBitsPerPixel, uOrder, pPalette, uViewPerspective, pData, dwSize);
   }
 
   internal static unsafe int L_CreateBitmapList(HBITMAPLIST__** phList)
@@ -411,7 +411,7 @@ internal partial class Module1
   /// </summary>
   internal static unsafe uint* L_CreateUserMatchTable(tagRGBQUAD* pPalette, uint uColors)
   {
-    return (uint*) Leadtools.Internal.LtKrnExports.L_CreateUserMatchTable((void*) pPalette, uColors);
+    return (uint*) Leadtools.Internal.LtKrnExports.L_CreateUserMatchTable(pPalette, uColors);
   }
 
   internal static int L_DefaultDithering(uint uMethod)
@@ -424,12 +424,12 @@ internal partial class Module1
     uint uIndex,
     uint uCount)
   {
-    return Leadtools.Internal.LtKrnExports.L_DeleteBitmapListItems((void*) hList, uIndex, uCount);
+    return Leadtools.Internal.LtKrnExports.L_DeleteBitmapListItems(hList, uIndex, uCount);
   }
 
   internal static unsafe int L_DestroyBitmapList(HBITMAPLIST__* hList)
   {
-    return Leadtools.Internal.LtKrnExports.L_DestroyBitmapList((void*) hList);
+    return Leadtools.Internal.LtKrnExports.L_DestroyBitmapList(hList);
   }
 
   internal static unsafe int L_DitherLine(
@@ -437,14 +437,14 @@ internal partial class Module1
     byte* pBufferSrc,
     byte* pBufferDst)
   {
-    return Leadtools.Internal.LtKrnExports.L_DitherLine((void*) pBitmap, pBufferSrc, pBufferDst);
+    return Leadtools.Internal.LtKrnExports.L_DitherLine(pBitmap, pBufferSrc, pBufferDst);
   }
 
   internal static unsafe int L_CopyBitmapPalette(
     _BITMAPHANDLE* pDstBitmap,
     _BITMAPHANDLE* pSrcBitmap)
   {
-    return Leadtools.Internal.LtKrnExports.L_CopyBitmapPalette((void*) pDstBitmap, (void*) pSrcBitmap);
+    return Leadtools.Internal.LtKrnExports.L_CopyBitmapPalette(pDstBitmap, pSrcBitmap);
   }
 
   /// <summary>
@@ -452,7 +452,7 @@ internal partial class Module1
   /// </summary>
   internal static unsafe HPALETTE__* L_DupBitmapPalette(_BITMAPHANDLE* pBitmap)
   {
-    return (HPALETTE__*) Leadtools.Internal.LtKrnExports.L_DupBitmapPalette((void*) pBitmap);
+    return (HPALETTE__*) Leadtools.Internal.LtKrnExports.L_DupBitmapPalette(pBitmap);
   }
 
   /// <summary>
@@ -460,7 +460,7 @@ internal partial class Module1
   /// </summary>
   internal static unsafe HPALETTE__* L_DupPalette(HPALETTE__* hPalette)
   {
-    return (HPALETTE__*) Leadtools.Internal.LtKrnExports.L_DupPalette((void*) hPalette);
+    return (HPALETTE__*) Leadtools.Internal.LtKrnExports.L_DupPalette(hPalette);
   }
 
   /// <summary>
@@ -478,17 +478,17 @@ internal partial class Module1
 
   internal static unsafe int L_FillBitmap(_BITMAPHANDLE* pBitmap, uint crFill)
   {
-    return Leadtools.Internal.LtKrnExports.L_FillBitmap((void*) pBitmap, crFill);
+    return Leadtools.Internal.LtKrnExports.L_FillBitmap(pBitmap, crFill);
   }
 
   internal static unsafe int L_FillBitmap2(_BITMAPHANDLE* pBitmap, uint crFill, byte bAlpha)
   {
-    return Leadtools.Internal.LtKrnExports.L_FillBitmap2((void*) pBitmap, crFill, bAlpha);
+    return Leadtools.Internal.LtKrnExports.L_FillBitmap2(pBitmap, crFill, bAlpha);
   }
 
   internal static unsafe int L_FlipBitmap(_BITMAPHANDLE* pBitmap)
   {
-    return Leadtools.Internal.LtKrnExports.L_FlipBitmap((void*) pBitmap);
+    return Leadtools.Internal.LtKrnExports.L_FlipBitmap(pBitmap);
   }
 
   /// <summary>
@@ -496,12 +496,12 @@ internal partial class Module1
   /// </summary>
   internal static unsafe void L_FreeBitmap(_BITMAPHANDLE* pBitmap)
   {
-    Leadtools.Internal.LtKrnExports.L_FreeBitmap((void*) pBitmap);
+    Leadtools.Internal.LtKrnExports.L_FreeBitmap(pBitmap);
   }
 
   internal static unsafe int L_FreeUserMatchTable(uint* pTable)
   {
-    return Leadtools.Internal.LtKrnExports.L_FreeUserMatchTable((uint*) pTable);
+    return Leadtools.Internal.LtKrnExports.L_FreeUserMatchTable(pTable);
   }
 
   /// <summary>
@@ -515,12 +515,12 @@ internal partial class Module1
     int nCount,
     tagRGBQUAD* pPalette)
   {
-    return Leadtools.Internal.LtKrnExports.L_GetBitmapColors((void*) pBitmap, nIndex, nCount, (void*) pPalette);
+    return Leadtools.Internal.LtKrnExports.L_GetBitmapColors(pBitmap, nIndex, nCount, pPalette);
   }
 
   internal static unsafe int L_GetBitmapListCount(HBITMAPLIST__* hList, uint* puCount)
   {
-    return Leadtools.Internal.LtKrnExports.L_GetBitmapListCount((void*) hList, (uint*) puCount);
+    return Leadtools.Internal.LtKrnExports.L_GetBitmapListCount(hList, puCount);
   }
 
   /// <summary>
@@ -533,7 +533,7 @@ internal partial class Module1
     _BITMAPHANDLE* pBitmap,
     uint uStructSize)
   {
-    return Leadtools.Internal.LtKrnExports.L_GetBitmapListItem((void*) hList, uIndex, (void*) pBitmap, uStructSize);
+    return Leadtools.Internal.LtKrnExports.L_GetBitmapListItem(hList, uIndex, pBitmap, uStructSize);
   }
 
   internal static unsafe int L_GetBitmapRow(
@@ -542,7 +542,7 @@ internal partial class Module1
     int nRow,
     uint uBytes)
   {
-    return Leadtools.Internal.LtKrnExports.L_GetBitmapRow((void*) pBitmap, pBuffer, nRow, uBytes);
+    return Leadtools.Internal.LtKrnExports.L_GetBitmapRow(pBitmap, pBuffer, nRow, uBytes);
   }
 
   internal static unsafe int L_GetBitmapRowCol(
@@ -552,7 +552,7 @@ internal partial class Module1
     int nCol,
     uint uBytes)
   {
-    return Leadtools.Internal.LtKrnExports.L_GetBitmapRowCol((void*) pBitmap, pBuffer, nRow, nCol, uBytes);
+    return Leadtools.Internal.LtKrnExports.L_GetBitmapRowCol(pBitmap, pBuffer, nRow, nCol, uBytes);
   }
 
   internal static unsafe int L_GetBitmapRowColCompressed(
@@ -563,7 +563,7 @@ internal partial class Module1
     int nCol,
     uint uWidth)
   {
-    return Leadtools.Internal.LtKrnExports.L_GetBitmapRowColCompressed((void*) pBitmap, pWorkBuffer, pRunBuffer, nRow, nCol, uWidth);
+    return Leadtools.Internal.LtKrnExports.L_GetBitmapRowColCompressed(pBitmap, pWorkBuffer, pRunBuffer, nRow, nCol, uWidth);
   }
 
   internal static unsafe int L_GetBitmapRowCompressed(
@@ -573,17 +573,17 @@ internal partial class Module1
     uint nRow,
     uint nLines)
   {
-    return Leadtools.Internal.LtKrnExports.L_GetBitmapRowCompressed((void*) pBitmap, pWorkBuffer, pRunBuffer, nRow, nLines);
+    return Leadtools.Internal.LtKrnExports.L_GetBitmapRowCompressed(pBitmap, pWorkBuffer, pRunBuffer, nRow, nLines);
   }
 
   internal static unsafe int L_GetFixedPalette(tagRGBQUAD* pPalette, int nBitsPerPixel)
   {
-    return Leadtools.Internal.LtKrnExports.L_GetFixedPalette((void*) pPalette, nBitsPerPixel);
+    return Leadtools.Internal.LtKrnExports.L_GetFixedPalette(pPalette, nBitsPerPixel);
   }
 
   internal static unsafe uint L_GetPixelColor(_BITMAPHANDLE* pBitmap, int nRow, int nCol)
   {
-    return Leadtools.Internal.LtKrnExports.L_GetPixelColor((void*) pBitmap, nRow, nCol);
+    return Leadtools.Internal.LtKrnExports.L_GetPixelColor(pBitmap, nRow, nCol);
   }
 
   /// <summary>
@@ -599,7 +599,7 @@ internal partial class Module1
     long nMinVal,
     long nMaxVal)
   {
-    Leadtools.Internal.LtKrnExports.L_Gray32To16(nWidth, (uint*) pInPixel, pOutPixel, uMask16, nShiftRight, nMinVal, nMaxVal);
+    Leadtools.Internal.LtKrnExports.L_Gray32To16(nWidth, pInPixel, pOutPixel, uMask16, nShiftRight, nMinVal, nMaxVal);
   }
 
   /// <summary>
@@ -615,12 +615,12 @@ internal partial class Module1
     long nMinVal,
     long nMaxVal)
   {
-    Leadtools.Internal.LtKrnExports.L_Gray32To8(nWidth, (uint*) pInPixel, pOutPixel, uMask16, nShiftRight, nMinVal, nMaxVal);
+    Leadtools.Internal.LtKrnExports.L_Gray32To8(nWidth, pInPixel, pOutPixel, uMask16, nShiftRight, nMinVal, nMaxVal);
   }
 
   internal static unsafe int L_GrayScaleBitmap(_BITMAPHANDLE* pBitmap, int nBitsPerPixel)
   {
-    return Leadtools.Internal.LtKrnExports.L_GrayScaleBitmap((void*) pBitmap, nBitsPerPixel);
+    return Leadtools.Internal.LtKrnExports.L_GrayScaleBitmap(pBitmap, nBitsPerPixel);
   }
 
   internal static unsafe int L_InitBitmap(
@@ -630,7 +630,7 @@ internal partial class Module1
     int nHeight,
     int nBitsPerPixel)
   {
-    return Leadtools.Internal.LtKrnExports.L_InitBitmap((void*) pBitmap, uStructSize, nWidth, nHeight, nBitsPerPixel);
+    return Leadtools.Internal.LtKrnExports.L_InitBitmap(pBitmap, uStructSize, nWidth, nHeight, nBitsPerPixel);
   }
 
   internal static unsafe int L_InsertBitmapListItem(
@@ -638,12 +638,12 @@ internal partial class Module1
     uint uIndex,
     _BITMAPHANDLE* pBitmap)
   {
-    return Leadtools.Internal.LtKrnExports.L_InsertBitmapListItem((void*) hList, uIndex, (void*) pBitmap);
+    return Leadtools.Internal.LtKrnExports.L_InsertBitmapListItem(hList, uIndex, pBitmap);
   }
 
   internal static unsafe int L_IsGrayScaleBitmap(_BITMAPHANDLE* pBitmap)
   {
-    return Leadtools.Internal.LtKrnExports.L_IsGrayScaleBitmap((void*) pBitmap);
+    return Leadtools.Internal.LtKrnExports.L_IsGrayScaleBitmap(pBitmap);
   }
 
   internal static int L_IsSupportLocked(uint uType)
@@ -660,7 +660,7 @@ internal partial class Module1
     int* px,
     int* py)
   {
-    return Leadtools.Internal.LtKrnExports.L_PointFromBitmap((void*) pBitmap, ViewPerspective, (int*) px, (int*) py);
+    return Leadtools.Internal.LtKrnExports.L_PointFromBitmap(pBitmap, ViewPerspective, px, py);
   }
 
   /// <summary>
@@ -672,7 +672,7 @@ internal partial class Module1
     int* px,
     int* py)
   {
-    return Leadtools.Internal.LtKrnExports.L_PointToBitmap((void*) pBitmap, ViewPerspective, (int*) px, (int*) py);
+    return Leadtools.Internal.LtKrnExports.L_PointToBitmap(pBitmap, ViewPerspective, px, py);
   }
 
   internal static unsafe int L_PutBitmapColors(
@@ -681,7 +681,7 @@ internal partial class Module1
     int nCount,
     tagRGBQUAD* pPalette)
   {
-    return Leadtools.Internal.LtKrnExports.L_PutBitmapColors((void*) pBitmap, nIndex, nCount, (void*) pPalette);
+    return Leadtools.Internal.LtKrnExports.L_PutBitmapColors(pBitmap, nIndex, nCount, pPalette);
   }
 
   internal static unsafe int L_PutBitmapRow(
@@ -690,7 +690,7 @@ internal partial class Module1
     int nRow,
     uint uBytes)
   {
-    return Leadtools.Internal.LtKrnExports.L_PutBitmapRow((void*) pBitmap, pBuffer, nRow, uBytes);
+    return Leadtools.Internal.LtKrnExports.L_PutBitmapRow(pBitmap, pBuffer, nRow, uBytes);
   }
 
   internal static unsafe int L_PutBitmapRowCol(
@@ -700,7 +700,7 @@ internal partial class Module1
     int nCol,
     uint uBytes)
   {
-    return Leadtools.Internal.LtKrnExports.L_PutBitmapRowCol((void*) pBitmap, pBuffer, nRow, nCol, uBytes);
+    return Leadtools.Internal.LtKrnExports.L_PutBitmapRowCol(pBitmap, pBuffer, nRow, nCol, uBytes);
   }
 
   internal static unsafe int L_PutBitmapRowColCompressed(
@@ -711,7 +711,7 @@ internal partial class Module1
     int nCol,
     uint uWidth)
   {
-    return Leadtools.Internal.LtKrnExports.L_PutBitmapRowColCompressed((void*) pBitmap, pWorkBuffer, pRunBuffer, nRow, nCol, uWidth);
+    return Leadtools.Internal.LtKrnExports.L_PutBitmapRowColCompressed(pBitmap, pWorkBuffer, pRunBuffer, nRow, nCol, uWidth);
   }
 
   internal static unsafe int L_PutBitmapRowCompressed(
@@ -721,7 +721,7 @@ internal partial class Module1
     uint nRow,
     uint nLines)
   {
-    return Leadtools.Internal.LtKrnExports.L_PutBitmapRowCompressed((void*) pBitmap, pWorkBuffer, pRunBuffer, nRow, nLines);
+    return Leadtools.Internal.LtKrnExports.L_PutBitmapRowCompressed(pBitmap, pWorkBuffer, pRunBuffer, nRow, nLines);
   }
 
   internal static unsafe int L_PutPixelColor(
@@ -730,7 +730,7 @@ internal partial class Module1
     int nCol,
     uint crColor)
   {
-    return Leadtools.Internal.LtKrnExports.L_PutPixelColor((void*) pBitmap, nRow, nCol, crColor);
+    return Leadtools.Internal.LtKrnExports.L_PutPixelColor(pBitmap, nRow, nCol, crColor);
   }
 
   internal static unsafe int L_RectFromBitmap(
@@ -738,7 +738,7 @@ internal partial class Module1
     int ViewPerspective,
     tagRECT* lprc)
   {
-    return Leadtools.Internal.LtKrnExports.L_RectFromBitmap((void*) pBitmap, ViewPerspective, (void*) lprc);
+    return Leadtools.Internal.LtKrnExports.L_RectFromBitmap(pBitmap, ViewPerspective, lprc);
   }
 
   internal static unsafe int L_RectToBitmap(
@@ -746,12 +746,12 @@ internal partial class Module1
     int nViewPerspective,
     tagRECT* lprc)
   {
-    return Leadtools.Internal.LtKrnExports.L_RectToBitmap((void*) pBitmap, nViewPerspective, (void*) lprc);
+    return Leadtools.Internal.LtKrnExports.L_RectToBitmap(pBitmap, nViewPerspective, lprc);
   }
 
   internal static unsafe int L_ReleaseBitmap(_BITMAPHANDLE* pBitmap)
   {
-    return Leadtools.Internal.LtKrnExports.L_ReleaseBitmap((void*) pBitmap);
+    return Leadtools.Internal.LtKrnExports.L_ReleaseBitmap(pBitmap);
   }
 
   internal static unsafe int L_RemoveBitmapListItem(
@@ -759,7 +759,7 @@ internal partial class Module1
     uint uIndex,
     _BITMAPHANDLE* pBitmap)
   {
-    return Leadtools.Internal.LtKrnExports.L_RemoveBitmapListItem((void*) hList, uIndex, (void*) pBitmap);
+    return Leadtools.Internal.LtKrnExports.L_RemoveBitmapListItem(hList, uIndex, pBitmap);
   }
 
   /// <summary>
@@ -773,7 +773,7 @@ internal partial class Module1
     _BITMAPHANDLE* pOldBitmap,
     uint uStructSize)
   {
-    return Leadtools.Internal.LtKrnExports.L_ReplaceBitmapListItem((void*) hList, uIndex, (void*) pNewBitmap, (void*) pOldBitmap, uStructSize);
+    return Leadtools.Internal.LtKrnExports.L_ReplaceBitmapListItem(hList, uIndex, pNewBitmap, pOldBitmap, uStructSize);
   }
 
   internal static unsafe int L_Resize(
@@ -784,7 +784,7 @@ internal partial class Module1
     int* pYSize,
     void* pResizeData)
   {
-    return Leadtools.Internal.LtKrnExports.L_Resize(pBuffer, nRow, nBitsPerPixel, (int*) pXSize, (int*) pYSize, pResizeData);
+    return Leadtools.Internal.LtKrnExports.L_Resize(pBuffer, nRow, nBitsPerPixel, pXSize, pYSize, pResizeData);
   }
 
   internal static unsafe int L_ResizeBitmap(
@@ -792,12 +792,12 @@ internal partial class Module1
     _BITMAPHANDLE* pDestBitmap,
     uint uFlags)
   {
-    return Leadtools.Internal.LtKrnExports.L_ResizeBitmap((void*) pBitmapSrc, (void*) pDestBitmap, uFlags);
+    return Leadtools.Internal.LtKrnExports.L_ResizeBitmap(pBitmapSrc, pDestBitmap, uFlags);
   }
 
   internal static unsafe int L_ReverseBitmap(_BITMAPHANDLE* pBitmap)
   {
-    return Leadtools.Internal.LtKrnExports.L_ReverseBitmap((void*) pBitmap);
+    return Leadtools.Internal.LtKrnExports.L_ReverseBitmap(pBitmap);
   }
 
   internal static unsafe int L_RotateBitmap(
@@ -806,12 +806,12 @@ internal partial class Module1
     uint uFlags,
     uint crFill)
   {
-    return Leadtools.Internal.LtKrnExports.L_RotateBitmap((void*) pBitmap, nAngle, uFlags, crFill);
+    return Leadtools.Internal.LtKrnExports.L_RotateBitmap(pBitmap, nAngle, uFlags, crFill);
   }
 
   internal static unsafe int L_RotateBitmapViewPerspective(_BITMAPHANDLE* pBitmap, int nAngle)
   {
-    return Leadtools.Internal.LtKrnExports.L_RotateBitmapViewPerspective((void*) pBitmap, nAngle);
+    return Leadtools.Internal.LtKrnExports.L_RotateBitmapViewPerspective(pBitmap, nAngle);
   }
 
   internal static unsafe int L_SetBitmapDataPointer(
@@ -819,7 +819,7 @@ internal partial class Module1
     byte* pData,
     uint dwSize)
   {
-    return Leadtools.Internal.LtKrnExports.L_SetBitmapDataPointer((void*) pBitmap, pData, dwSize);
+    return Leadtools.Internal.LtKrnExports.L_SetBitmapDataPointer(pBitmap, pData, dwSize);
   }
 
   internal static unsafe int L_SetBitmapListItem(
@@ -827,7 +827,7 @@ internal partial class Module1
     uint uIndex,
     _BITMAPHANDLE* pBitmap)
   {
-    return Leadtools.Internal.LtKrnExports.L_SetBitmapListItem((void*) hList, uIndex, (void*) pBitmap);
+    return Leadtools.Internal.LtKrnExports.L_SetBitmapListItem(hList, uIndex, pBitmap);
   }
 
   /// <summary>
@@ -836,7 +836,7 @@ internal partial class Module1
   /// </summary>
   internal static unsafe uint* L_SetUserMatchTable(uint* pTable)
   {
-    return (uint*) Leadtools.Internal.LtKrnExports.L_SetUserMatchTable((uint*) pTable);
+    return (uint*) Leadtools.Internal.LtKrnExports.L_SetUserMatchTable(pTable);
   }
 
   internal static unsafe int L_SizeBitmap(
@@ -846,7 +846,7 @@ internal partial class Module1
     uint uFlags)
   {
     // nWidth and nHeight are int and are not checked for zero or negative values here.
-    return Leadtools.Internal.LtKrnExports.L_SizeBitmap((void*) pBitmap, nWidth, nHeight, uFlags);
+    return Leadtools.Internal.LtKrnExports.L_SizeBitmap(pBitmap, nWidth, nHeight, uFlags);
   }
 
   internal static unsafe int L_StartDithering(
@@ -854,7 +854,7 @@ internal partial class Module1
     tagRGBQUAD* pPalette,
     uint uColors)
   {
-    return Leadtools.Internal.LtKrnExports.L_StartDithering((void*) pBitmap, (void*) pPalette, uColors);
+    return Leadtools.Internal.LtKrnExports.L_StartDithering(pBitmap, pPalette, uColors);
   }
 
   /// <summary>
@@ -873,7 +873,7 @@ internal partial class Module1
 
   internal static unsafe int L_StopDithering(_BITMAPHANDLE* pBitmap)
   {
-    return Leadtools.Internal.LtKrnExports.L_StopDithering((void*) pBitmap);
+    return Leadtools.Internal.LtKrnExports.L_StopDithering(pBitmap);
   }
 
   /// <summary>
@@ -890,12 +890,12 @@ internal partial class Module1
     _BITMAPHANDLE* pBitmapSrc,
     uint crColor)
   {
-    return Leadtools.Internal.LtKrnExports.L_TranslateBitmapColor((void*) pBitmapDst, (void*) pBitmapSrc, crColor);
+    return Leadtools.Internal.LtKrnExports.L_TranslateBitmapColor(pBitmapDst, pBitmapSrc, crColor);
   }
 
   internal static unsafe int L_ToggleBitmapCompression(_BITMAPHANDLE* pBitmap)
   {
-    return Leadtools.Internal.LtKrnExports.L_ToggleBitmapCompression((void*) pBitmap);
+    return Leadtools.Internal.LtKrnExports.L_ToggleBitmapCompression(pBitmap);
   }
 
   internal static unsafe int L_TrimBitmap(
@@ -907,7 +907,7 @@ internal partial class Module1
   {
     // nCol and nRow are int while uWidth and uHeight are uint. A negative width cast to uint
     // before the call becomes a very large value.
-    return Leadtools.Internal.LtKrnExports.L_TrimBitmap((void*) pBitmap, nCol, nRow, uWidth, uHeight);
+    return Leadtools.Internal.LtKrnExports.L_TrimBitmap(pBitmap, nCol, nRow, uWidth, uHeight);
   }
 
   /// <summary>
@@ -934,17 +934,17 @@ internal partial class Module1
   /// </summary>
   internal static unsafe int L_IntGetExpireDate(int* exp_year, int* exp_month, int* exp_day)
   {
-    return Leadtools.Internal.LtKrnExports.L_IntGetExpireDate((int*) exp_year, (int*) exp_month, (int*) exp_day);
+    return Leadtools.Internal.LtKrnExports.L_IntGetExpireDate(exp_year, exp_month, exp_day);
   }
 
   internal static unsafe int L_FlipBitmapViewPerspective(_BITMAPHANDLE* pBitmap)
   {
-    return Leadtools.Internal.LtKrnExports.L_FlipBitmapViewPerspective((void*) pBitmap);
+    return Leadtools.Internal.LtKrnExports.L_FlipBitmapViewPerspective(pBitmap);
   }
 
   internal static unsafe int L_ReverseBitmapViewPerspective(_BITMAPHANDLE* pBitmap)
   {
-    return Leadtools.Internal.LtKrnExports.L_ReverseBitmapViewPerspective((void*) pBitmap);
+    return Leadtools.Internal.LtKrnExports.L_ReverseBitmapViewPerspective(pBitmap);
   }
 
   /// <summary>

@@ -3,8 +3,8 @@ internal partial class Module1{
 /// <summary>
 /// Every member of this class forwards its arguments unchanged and returns the native result cast
 /// to the declared type. Nothing is checked here, so null pointers, zero counts and out-of-range
-/// values reach the native engine exactly as given. Typed pointers are cast to void* only to match
-/// the export signatures; the address itself is not altered. The trailing line and fileName
+/// values reach the native engine exactly as given. Typed pointers reach the exports
+/// as void*; the address itself is not altered. The trailing line and fileName
 /// arguments of the L_Win wrappers are passed through untouched and have no meaning at this layer.
 /// </summary>
 internal static unsafe HRGN__* L_WinCreateRoundRectRgn(
@@ -31,7 +31,7 @@ _RGNDATA* lpData,
 int line, 
 char* fileName)
 {
-return (HRGN__*)Leadtools.Internal.LtSystemExports.L_WinExtCreateRegion((void*)lpx, nCount, (void*)lpData, line, fileName);
+return (HRGN__*)Leadtools.Internal.LtSystemExports.L_WinExtCreateRegion(lpx, nCount, lpData, line, fileName);
 }
 
 internal static unsafe HRGN__* L_WinPathToRegion(
@@ -39,7 +39,7 @@ HDC__* hdc,
 int line, 
 char* fileName)
 {
-return (HRGN__*)Leadtools.Internal.LtSystemExports.L_WinPathToRegion((void*)hdc, line, fileName);
+return (HRGN__*)Leadtools.Internal.LtSystemExports.L_WinPathToRegion(hdc, line, fileName);
 }
 
 /// <summary>
@@ -74,7 +74,7 @@ void* lpParam,
 int line, 
 char* fileName)
 {
-return (HWND__*)Leadtools.Internal.LtSystemExports.L_WinCreateWindowExA(dwExStyle, lpClassName, lpWindowName, dwStyle, X, Y, nWidth, nHeight, (void*)hWndParent, (void*)hMenu, (void*)hInstance, lpParam, line, fileName);
+return (HWND__*)Leadtools.Internal.LtSystemExports.L_WinCreateWindowExA(dwExStyle, lpClassName, lpWindowName, dwStyle, X, Y, nWidth, nHeight, hWndParent, hMenu, hInstance, lpParam, line, fileName);
 }
 
 /// <summary>
@@ -96,7 +96,7 @@ void* lpParam,
 int line, 
 char* fileName)
 {
-return (HWND__*)Leadtools.Internal.LtSystemExports.L_WinCreateWindowExW(dwExStyle, lpClassName, lpWindowName, dwStyle, X, Y, nWidth, nHeight, (void*)hWndParent, (void*)hMenu, (void*)hInstance, lpParam, line, fileName);
+return (HWND__*)Leadtools.Internal.LtSystemExports.L_WinCreateWindowExW(dwExStyle, lpClassName, lpWindowName, dwStyle, X, Y, nWidth, nHeight, hWndParent, hMenu, hInstance, lpParam, line, fileName);
 }
 
 internal static unsafe int L_WinDestroyWindow(
@@ -104,7 +104,7 @@ HWND__* hWnd,
 int line, 
 char* fileName)
 {
-return (int)Leadtools.Internal.LtSystemExports.L_WinDestroyWindow((void*)hWnd, line, fileName);
+return (int)Leadtools.Internal.LtSystemExports.L_WinDestroyWindow(hWnd, line, fileName);
 }
 
 /// <summary>
@@ -123,7 +123,7 @@ void* hTemplateFile,
 int line, 
 char* fileName)
 {
-return (void*)Leadtools.Internal.LtSystemExports.L_WinCreateFileA(lpFileName, dwDesiredAccess, dwShareMode, (void*)lpSecurityAttributes, dwCreationDisposition, dwFlagsAndAttributes, hTemplateFile, line, fileName);
+return Leadtools.Internal.LtSystemExports.L_WinCreateFileA(lpFileName, dwDesiredAccess, dwShareMode, lpSecurityAttributes, dwCreationDisposition, dwFlagsAndAttributes, hTemplateFile, line, fileName);
 }
 
 /// <summary>
@@ -141,7 +141,7 @@ void* hTemplateFile,
 int line, 
 char* fileName)
 {
-return (void*)Leadtools.Internal.LtSystemExports.L_WinCreateFileW(lpFileName, dwDesiredAccess, dwShareMode, (void*)lpSecurityAttributes, dwCreationDisposition, dwFlagsAndAttributes, hTemplateFile, line, fileName);
+return Leadtools.Internal.LtSystemExports.L_WinCreateFileW(lpFileName, dwDesiredAccess, dwShareMode, lpSecurityAttributes, dwCreationDisposition, dwFlagsAndAttributes, hTemplateFile, line, fileName);
 }
 
 /// <summary>
@@ -159,7 +159,7 @@ sbyte* lpName,
 int line, 
 char* fileName)
 {
-return (void*)Leadtools.Internal.LtSystemExports.L_WinCreateFileMappingA(hFile, (void*)lpFileMappingAttributes, flProtect, dwMaximumSizeHigh, dwMaximumSizeLow, lpName, line, fileName);
+return Leadtools.Internal.LtSystemExports.L_WinCreateFileMappingA(hFile, lpFileMappingAttributes, flProtect, dwMaximumSizeHigh, dwMaximumSizeLow, lpName, line, fileName);
 }
 
 /// <summary>
@@ -176,7 +176,7 @@ char* lpName,
 int line, 
 char* fileName)
 {
-return (void*)Leadtools.Internal.LtSystemExports.L_WinCreateFileMappingW(hFile, (void*)lpFileMappingAttributes, flProtect, dwMaximumSizeHigh, dwMaximumSizeLow, lpName, line, fileName);
+return Leadtools.Internal.LtSystemExports.L_WinCreateFileMappingW(hFile, lpFileMappingAttributes, flProtect, dwMaximumSizeHigh, dwMaximumSizeLow, lpName, line, fileName);
 }
 
 internal static unsafe HENHMETAFILE__* L_WinCloseEnhMetaFile(
@@ -184,7 +184,7 @@ HDC__* hdc,
 int line, 
 char* fileName)
 {
-return (HENHMETAFILE__*)Leadtools.Internal.LtSystemExports.L_WinCloseEnhMetaFile((void*)hdc, line, fileName);
+return (HENHMETAFILE__*)Leadtools.Internal.LtSystemExports.L_WinCloseEnhMetaFile(hdc, line, fileName);
 }
 
 internal static unsafe HENHMETAFILE__* L_WinCopyEnhMetaFileA(
@@ -193,7 +193,7 @@ sbyte* lpFileName,
 int line, 
 char* fileName)
 {
-return (HENHMETAFILE__*)Leadtools.Internal.LtSystemExports.L_WinCopyEnhMetaFileA((void*)hEnh, lpFileName, line, fileName);
+return (HENHMETAFILE__*)Leadtools.Internal.LtSystemExports.L_WinCopyEnhMetaFileA(hEnh, lpFileName, line, fileName);
 }
 
 internal static unsafe HENHMETAFILE__* L_WinCopyEnhMetaFileW(
@@ -202,7 +202,7 @@ char* lpFileName,
 int line, 
 char* fileName)
 {
-return (HENHMETAFILE__*)Leadtools.Internal.LtSystemExports.L_WinCopyEnhMetaFileW((void*)hEnh, lpFileName, line, fileName);
+return (HENHMETAFILE__*)Leadtools.Internal.LtSystemExports.L_WinCopyEnhMetaFileW(hEnh, lpFileName, line, fileName);
 }
 
 internal static unsafe HDC__* L_WinCreateEnhMetaFileA(
@@ -213,7 +213,7 @@ sbyte* lpDesc,
 int line, 
 char* fileName)
 {
-return (HDC__*)Leadtools.Internal.LtSystemExports.L_WinCreateEnhMetaFileA((void*)hdc, lpFilename, (void*)lprc, lpDesc, line, fileName);
+return (HDC__*)Leadtools.Internal.LtSystemExports.L_WinCreateEnhMetaFileA(hdc, lpFilename, lprc, lpDesc, line, fileName);
 }
 
 internal static unsafe HDC__* L_WinCreateEnhMetaFileW(
@@ -224,7 +224,7 @@ char* lpDesc,
 int line, 
 char* fileName)
 {
-return (HDC__*)Leadtools.Internal.LtSystemExports.L_WinCreateEnhMetaFileW((void*)hdc, lpFilename, (void*)lprc, lpDesc, line, fileName);
+return (HDC__*)Leadtools.Internal.LtSystemExports.L_WinCreateEnhMetaFileW(hdc, lpFilename, lprc, lpDesc, line, fileName);
 }
 
 internal static unsafe int L_WinDeleteEnhMetaFile(
@@ -232,7 +232,7 @@ HENHMETAFILE__* hmf,
 int line, 
 char* fileName)
 {
-return (int)Leadtools.Internal.LtSystemExports.L_WinDeleteEnhMetaFile((void*)hmf, line, fileName);
+return (int)Leadtools.Internal.LtSystemExports.L_WinDeleteEnhMetaFile(hmf, line, fileName);
 }
 
 internal static unsafe HENHMETAFILE__* L_WinGetEnhMetaFileA(
@@ -256,7 +256,7 @@ HDC__* hdc,
 int line, 
 char* fileName)
 {
-return (HMETAFILE__*)Leadtools.Internal.LtSystemExports.L_WinCloseMetaFile((void*)hdc, line, fileName);
+return (HMETAFILE__*)Leadtools.Internal.LtSystemExports.L_WinCloseMetaFile(hdc, line, fileName);
 }
 
 internal static unsafe HMETAFILE__* L_WinCopyMetaFileA(
@@ -265,7 +265,7 @@ sbyte* pszFile,
 int line, 
 char* fileName)
 {
-return (HMETAFILE__*)Leadtools.Internal.LtSystemExports.L_WinCopyMetaFileA((void*)hmf, pszFile, line, fileName);
+return (HMETAFILE__*)Leadtools.Internal.LtSystemExports.L_WinCopyMetaFileA(hmf, pszFile, line, fileName);
 }
 
 internal static unsafe HMETAFILE__* L_WinCopyMetaFileW(
@@ -274,7 +274,7 @@ char* pszFile,
 int line, 
 char* fileName)
 {
-return (HMETAFILE__*)Leadtools.Internal.LtSystemExports.L_WinCopyMetaFileW((void*)hmf, pszFile, line, fileName);
+return (HMETAFILE__*)Leadtools.Internal.LtSystemExports.L_WinCopyMetaFileW(hmf, pszFile, line, fileName);
 }
 
 internal static unsafe HDC__* L_WinCreateMetaFileA(
@@ -298,7 +298,7 @@ HMETAFILE__* hmf,
 int line, 
 char* fileName)
 {
-return (int)Leadtools.Internal.LtSystemExports.L_WinDeleteMetaFile((void*)hmf, line, fileName);
+return (int)Leadtools.Internal.LtSystemExports.L_WinDeleteMetaFile(hmf, line, fileName);
 }
 
 internal static unsafe HMETAFILE__* L_WinGetMetaFileA(
@@ -349,7 +349,7 @@ sbyte* lpName,
 int line, 
 char* fileName)
 {
-return (void*)Leadtools.Internal.LtSystemExports.L_WinCreateEventA((void*)lpEventAttributes, bManualReset, bInitialState, lpName, line, fileName);
+return Leadtools.Internal.LtSystemExports.L_WinCreateEventA(lpEventAttributes, bManualReset, bInitialState, lpName, line, fileName);
 }
 
 internal static unsafe void* L_WinCreateEventW(
@@ -360,7 +360,7 @@ char* lpName,
 int line, 
 char* fileName)
 {
-return (void*)Leadtools.Internal.LtSystemExports.L_WinCreateEventW((void*)lpEventAttributes, bManualReset, bInitialState, lpName, line, fileName);
+return Leadtools.Internal.LtSystemExports.L_WinCreateEventW(lpEventAttributes, bManualReset, bInitialState, lpName, line, fileName);
 }
 
 internal static unsafe void* L_WinCreateMutexA(
@@ -370,7 +370,7 @@ sbyte* lpName,
 int line, 
 char* fileName)
 {
-return (void*)Leadtools.Internal.LtSystemExports.L_WinCreateMutexA((void*)lpMutexAttributes, bInitialOwner, lpName, line, fileName);
+return Leadtools.Internal.LtSystemExports.L_WinCreateMutexA(lpMutexAttributes, bInitialOwner, lpName, line, fileName);
 }
 
 internal static unsafe void* L_WinCreateMutexW(
@@ -380,7 +380,7 @@ char* lpName,
 int line, 
 char* fileName)
 {
-return (void*)Leadtools.Internal.LtSystemExports.L_WinCreateMutexW((void*)lpMutexAttributes, bInitialOwner, lpName, line, fileName);
+return Leadtools.Internal.LtSystemExports.L_WinCreateMutexW(lpMutexAttributes, bInitialOwner, lpName, line, fileName);
 }
 
 /// <summary>
@@ -408,7 +408,7 @@ return (int)Leadtools.Internal.LtSystemExports.L_WinDuplicateHandle(hSourceProce
 internal static unsafe int L_LeadThreadCreateAndRun(
 _LEAD_THREAD_DATA* pData)
 {
-return (int)Leadtools.Internal.LtSystemExports.L_LeadThreadCreateAndRun((void*)pData);
+return (int)Leadtools.Internal.LtSystemExports.L_LeadThreadCreateAndRun(pData);
 }
 
 /// <summary>
@@ -424,7 +424,7 @@ return (_HEAPDESC*)Leadtools.Internal.LtKrnExports.L_HeapInit(uInitialHeapSize);
 internal static unsafe void L_HeapTerm(
 _HEAPDESC* pHeap)
 {
-Leadtools.Internal.LtKrnExports.L_HeapTerm((void*)pHeap);
+Leadtools.Internal.LtKrnExports.L_HeapTerm(pHeap);
 }
 
 /// <summary>
@@ -434,7 +434,7 @@ internal static unsafe void L_HeapFree(
 _HEAPDESC* pHeap, 
 uint uBlock)
 {
-Leadtools.Internal.LtKrnExports.L_HeapFree((void*)pHeap, uBlock);
+Leadtools.Internal.LtKrnExports.L_HeapFree(pHeap, uBlock);
 }
 
 internal static uint L_CalcConvertSize(
@@ -455,21 +455,21 @@ _BITMAPHANDLE* pBitmap,
 tagRGBQUAD* pPalette, 
 uint uColors)
 {
-return (int)Leadtools.Internal.LtKrnExports.L_CompareBitmapToPalette((void*)pBitmap, (void*)pPalette, uColors);
+return (int)Leadtools.Internal.LtKrnExports.L_CompareBitmapToPalette(pBitmap, pPalette, uColors);
 }
 
 internal static unsafe int L_CopyGrayParams(
 _BITMAPHANDLE* pDstBitmap, 
 _BITMAPHANDLE* pSrcBitmap)
 {
-return (int)Leadtools.Internal.LtKrnExports.L_CopyGrayParams((void*)pDstBitmap, (void*)pSrcBitmap);
+return (int)Leadtools.Internal.LtKrnExports.L_CopyGrayParams(pDstBitmap, pSrcBitmap);
 }
 
 internal static unsafe int L_CopyPlaybackParms(
 _BITMAPHANDLE* pBitmapDst, 
 _BITMAPHANDLE* pBitmapSrc)
 {
-return (int)Leadtools.Internal.LtKrnExports.L_CopyPlaybackParms((void*)pBitmapDst, (void*)pBitmapSrc);
+return (int)Leadtools.Internal.LtKrnExports.L_CopyPlaybackParms(pBitmapDst, pBitmapSrc);
 }
 
 internal static int L_CosValue(
@@ -481,13 +481,13 @@ return Leadtools.Internal.LtKrnExports.L_CosValue(nAngle);
 internal static unsafe int L_CreateBitmapFixedPalette(
 _BITMAPHANDLE* pBitmap)
 {
-return (int)Leadtools.Internal.LtKrnExports.L_CreateBitmapFixedPalette((void*)pBitmap);
+return (int)Leadtools.Internal.LtKrnExports.L_CreateBitmapFixedPalette(pBitmap);
 }
 
 internal static unsafe int L_CreateBitmapGrayPalette(
 _BITMAPHANDLE* pBitmap)
 {
-return (int)Leadtools.Internal.LtKrnExports.L_CreateBitmapGrayPalette((void*)pBitmap);
+return (int)Leadtools.Internal.LtKrnExports.L_CreateBitmapGrayPalette(pBitmap);
 }
 
 internal static unsafe tagRGBQUAD* L_CreateFixedPalette(
@@ -509,7 +509,7 @@ internal static unsafe void* L_CreatePalette(
 tagRGBQUAD* pPalette, 
 uint uColors)
 {
-return (void*)Leadtools.Internal.LtKrnExports.L_CreatePalette((void*)pPalette, uColors);
+return Leadtools.Internal.LtKrnExports.L_CreatePalette(pPalette, uColors);
 }
 
 /// <summary>
@@ -521,7 +521,7 @@ _BITMAPHANDLE* pBitmap,
 tagRGBQUAD* pPalette, 
 int nColors)
 {
-return (int)Leadtools.Internal.LtKrnExports.L_SetBitmapNewPalette((void*)pBitmap, (void*)pPalette, nColors);
+return (int)Leadtools.Internal.LtKrnExports.L_SetBitmapNewPalette(pBitmap, pPalette, nColors);
 }
 
 /// <summary>
@@ -531,7 +531,7 @@ internal static unsafe tagRGBQUAD* L_CreateNewPalette(
 tagRGBQUAD* pPalette, 
 uint uColors)
 {
-return (tagRGBQUAD*)Leadtools.Internal.LtKrnExports.L_CreateNewPalette((void*)pPalette, uColors);
+return (tagRGBQUAD*)Leadtools.Internal.LtKrnExports.L_CreateNewPalette(pPalette, uColors);
 }
 
 internal static unsafe HPALETTE__* L_CreateSystemPalette()
@@ -543,7 +543,7 @@ internal static unsafe uint L_GetNearestPaletteIndex(
 _BITMAPHANDLE* pBitmap, 
 uint crColor)
 {
-return (uint)Leadtools.Internal.LtKrnExports.L_GetNearestPaletteIndex((void*)pBitmap, crColor);
+return (uint)Leadtools.Internal.LtKrnExports.L_GetNearestPaletteIndex(pBitmap, crColor);
 }
 
 /// <summary>
@@ -558,7 +558,7 @@ int nNewHeight,
 int nBitsPerPixel,
 uint ulFlags)
 {
-return (int)Leadtools.Internal.LtKrnExports.L_DupBitmapNewDim((void*)pDstBitmap, (void*)pSrcBitmap, uStructSize, nNewWidth, nNewHeight, nBitsPerPixel, ulFlags);
+return (int)Leadtools.Internal.LtKrnExports.L_DupBitmapNewDim(pDstBitmap, pSrcBitmap, uStructSize, nNewWidth, nNewHeight, nBitsPerPixel, ulFlags);
 }
 
 /// <summary>
@@ -586,7 +586,7 @@ uint uRed,
 uint uGreen, 
 uint uBlue)
 {
-return (uint)Leadtools.Internal.LtKrnExports.L_FindPaletteIndex((void*)pPalette, uColors, uRed, uGreen, uBlue);
+return (uint)Leadtools.Internal.LtKrnExports.L_FindPaletteIndex(pPalette, uColors, uRed, uGreen, uBlue);
 }
 
 internal static unsafe int L_FlipCompressedBuffer(
@@ -601,13 +601,13 @@ internal static unsafe int L_FreeDuplicateBitmap(
 _BITMAPHANDLE* pBitmap, 
 uint ulFlags)
 {
-return (int)Leadtools.Internal.LtKrnExports.L_FreeDuplicateBitmap((void*)pBitmap, ulFlags);
+return (int)Leadtools.Internal.LtKrnExports.L_FreeDuplicateBitmap(pBitmap, ulFlags);
 }
 
 internal static unsafe void L_FreeGrayParams(
 _BITMAPHANDLE* pBitmap)
 {
-Leadtools.Internal.LtKrnExports.L_FreeGrayParams((void*)pBitmap);
+Leadtools.Internal.LtKrnExports.L_FreeGrayParams(pBitmap);
 }
 
 internal static unsafe byte* L_Get1BitOnTable()
@@ -623,7 +623,7 @@ _BITMAPHANDLE* pBitmap,
 uint* puCount, 
 tagRGBQUAD* pColors)
 {
-return (int)Leadtools.Internal.LtKrnExports.L_GetBitmapColorCountExt((void*)pBitmap, puCount, (void*)pColors);
+return (int)Leadtools.Internal.LtKrnExports.L_GetBitmapColorCountExt(pBitmap, puCount, pColors);
 }
 
 /// <summary>
@@ -685,7 +685,7 @@ uint uStart,
 uint uColors, 
 tagRGBQUAD* pPalette)
 {
-return (uint)Leadtools.Internal.LtKrnExports.L_GetPaletteEntries((void*)hPalette, uStart, uColors, (void*)pPalette);
+return (uint)Leadtools.Internal.LtKrnExports.L_GetPaletteEntries(hPalette, uStart, uColors, pPalette);
 }
 
 /// <summary>
@@ -698,26 +698,26 @@ uint uStart,
 uint uColors, 
 tagRGBQUAD* pPalette)
 {
-return (uint)Leadtools.Internal.LtKrnExports.L_GetBitmapPaletteEntries((void*)pBitmap, uStart, uColors, (void*)pPalette);
+return (uint)Leadtools.Internal.LtKrnExports.L_GetBitmapPaletteEntries(pBitmap, uStart, uColors, pPalette);
 }
 
 internal static unsafe uint L_GetPaletteSize(
 HPALETTE__* hPalette)
 {
-return (uint)Leadtools.Internal.LtKrnExports.L_GetPaletteSize((void*)hPalette);
+return (uint)Leadtools.Internal.LtKrnExports.L_GetPaletteSize(hPalette);
 }
 
 internal static unsafe int L_GrowBitmapHeap(
 _BITMAPHANDLE* pBitmap, 
 uint uSize)
 {
-return (int)Leadtools.Internal.LtKrnExports.L_GrowBitmapHeap((void*)pBitmap, uSize);
+return (int)Leadtools.Internal.LtKrnExports.L_GrowBitmapHeap(pBitmap, uSize);
 }
 
 internal static unsafe void L_InitGrayParams(
 _BITMAPHANDLE* pBitmap)
 {
-Leadtools.Internal.LtKrnExports.L_InitGrayParams((void*)pBitmap);
+Leadtools.Internal.LtKrnExports.L_InitGrayParams(pBitmap);
 }
 
 /// <summary>
@@ -730,13 +730,13 @@ uint uStructSize,
 int ViewPerspective, 
 uint uFlags)
 {
-return (int)Leadtools.Internal.LtKrnExports.L_IntChangeBitmapViewPerspective((void*)pDestBitmap, (void*)pSrcBitmap, uStructSize, ViewPerspective, uFlags);
+return (int)Leadtools.Internal.LtKrnExports.L_IntChangeBitmapViewPerspective(pDestBitmap, pSrcBitmap, uStructSize, ViewPerspective, uFlags);
 }
 
 internal static unsafe int L_IntFlipBitmap(
 _BITMAPHANDLE* pBitmap)
 {
-return (int)Leadtools.Internal.LtKrnExports.L_IntFlipBitmap((void*)pBitmap);
+return (int)Leadtools.Internal.LtKrnExports.L_IntFlipBitmap(pBitmap);
 }
 
 internal static unsafe tagRGBQUAD* L_IntGetFixedPalette(
@@ -753,7 +753,7 @@ return (tagRGBQUAD*)Leadtools.Internal.LtKrnExports.L_IntGetNetscapePalette();
 internal static unsafe int L_IntReverseBitmap(
 _BITMAPHANDLE* pBitmap)
 {
-return (int)Leadtools.Internal.LtKrnExports.L_IntReverseBitmap((void*)pBitmap);
+return (int)Leadtools.Internal.LtKrnExports.L_IntReverseBitmap(pBitmap);
 }
 
 /// <summary>
@@ -770,26 +770,26 @@ int nStatusStop,
 float fxCenter, 
 float fyCenter)
 {
-return (int)Leadtools.Internal.LtKrnExports.L_IntRotateBitmap((void*)pBitmap, nAngle, uFlags, crFill, nStatusStart, nStatusStop, fxCenter, fyCenter);
+return (int)Leadtools.Internal.LtKrnExports.L_IntRotateBitmap(pBitmap, nAngle, uFlags, crFill, nStatusStart, nStatusStop, fxCenter, fyCenter);
 }
 
 internal static unsafe int L_IntFlipBitmapViewPerspective(
 _BITMAPHANDLE* pBitmap)
 {
-return (int)Leadtools.Internal.LtKrnExports.L_IntFlipBitmapViewPerspective((void*)pBitmap);
+return (int)Leadtools.Internal.LtKrnExports.L_IntFlipBitmapViewPerspective(pBitmap);
 }
 
 internal static unsafe int L_IntRotateBitmapViewPerspective(
 _BITMAPHANDLE* pBitmap, 
 int degrees)
 {
-return (int)Leadtools.Internal.LtKrnExports.L_IntRotateBitmapViewPerspective((void*)pBitmap, degrees);
+return (int)Leadtools.Internal.LtKrnExports.L_IntRotateBitmapViewPerspective(pBitmap, degrees);
 }
 
 internal static unsafe int L_IntReverseBitmapViewPerspective(
 _BITMAPHANDLE* pBitmap)
 {
-return (int)Leadtools.Internal.LtKrnExports.L_IntReverseBitmapViewPerspective((void*)pBitmap);
+return (int)Leadtools.Internal.LtKrnExports.L_IntReverseBitmapViewPerspective(pBitmap);
 }
 
 internal static unsafe int L_MirrorLine(
@@ -805,7 +805,7 @@ _BITMAPHANDLE* pBitmap,
 uint uStructSize, 
 void* hDIB)
 {
-return (int)Leadtools.Internal.LtKrnExports.L_MirrorFromDIB((void*)pBitmap, uStructSize, hDIB);
+return (int)Leadtools.Internal.LtKrnExports.L_MirrorFromDIB(pBitmap, uStructSize, hDIB);
 }
 
 internal static unsafe int L_MirrorCompressedBuffer(
@@ -824,7 +824,7 @@ internal static unsafe int L_OsClose(
 L_HFILE__* hFile, 
 void* pUserData)
 {
-return (int)Leadtools.Internal.LtKrnExports.L_OsClose((void*)hFile, pUserData);
+return (int)Leadtools.Internal.LtKrnExports.L_OsClose(hFile, pUserData);
 }
 
 internal static unsafe L_HFILE__* L_OsCreat(
@@ -847,7 +847,7 @@ internal static unsafe int L_OsSetFileSize(
 L_HFILE__* hFile, 
 uint uSize)
 {
-return (int)Leadtools.Internal.LtKrnExports.L_OsSetFileSize((void*)hFile, uSize);
+return (int)Leadtools.Internal.LtKrnExports.L_OsSetFileSize(hFile, uSize);
 }
 
 /// <summary>
@@ -878,7 +878,7 @@ byte* pBuffer,
 uint nSize, 
 void* pUserData)
 {
-return (uint)Leadtools.Internal.LtKrnExports.L_OsRead((void*)fd, pBuffer, nSize, pUserData);
+return (uint)Leadtools.Internal.LtKrnExports.L_OsRead(fd, pBuffer, nSize, pUserData);
 }
 
 internal static unsafe uint L_OsReadBig(
@@ -887,7 +887,7 @@ byte* pBuffer,
 uint nSize, 
 void* pUserData)
 {
-return (uint)Leadtools.Internal.LtKrnExports.L_OsReadBig((void*)fd, pBuffer, nSize, pUserData);
+return (uint)Leadtools.Internal.LtKrnExports.L_OsReadBig(fd, pBuffer, nSize, pUserData);
 }
 
 /// <summary>
@@ -900,7 +900,7 @@ int pos,
 int origin, 
 void* pUserData)
 {
-return (int)Leadtools.Internal.LtKrnExports.L_OsSeek((void*)fd, pos, origin, pUserData);
+return (int)Leadtools.Internal.LtKrnExports.L_OsSeek(fd, pos, origin, pUserData);
 }
 
 /// <summary>
@@ -912,7 +912,7 @@ byte* pBuffer,
 uint nSize, 
 void* pUserData)
 {
-return (uint)Leadtools.Internal.LtKrnExports.L_OsWrite((void*)fd, pBuffer, nSize, pUserData);
+return (uint)Leadtools.Internal.LtKrnExports.L_OsWrite(fd, pBuffer, nSize, pUserData);
 }
 
 internal static unsafe uint L_OsWriteBig(
@@ -921,7 +921,7 @@ byte* pBuffer,
 uint nSize, 
 void* pUserData)
 {
-return (uint)Leadtools.Internal.LtKrnExports.L_OsWriteBig((void*)fd, pBuffer, nSize, pUserData);
+return (uint)Leadtools.Internal.LtKrnExports.L_OsWriteBig(fd, pBuffer, nSize, pUserData);
 }
 
 /// <summary>
@@ -937,13 +937,13 @@ uint* pSegments,
 uint uSegmentCount,
 int fPreserveAlpha)
 {
-return (int)Leadtools.Internal.LtKrnExports.L_PutBitmapRowSegments((void*)pBitmap, pBuffer, nRow, nCol, pSegments, uSegmentCount, fPreserveAlpha);
+return (int)Leadtools.Internal.LtKrnExports.L_PutBitmapRowSegments(pBitmap, pBuffer, nRow, nCol, pSegments, uSegmentCount, fPreserveAlpha);
 }
 
 internal static unsafe int L_RedirectedClose(
 L_HFILE__* fd)
 {
-return (int)Leadtools.Internal.LtKrnExports.L_RedirectedClose((void*)fd);
+return (int)Leadtools.Internal.LtKrnExports.L_RedirectedClose(fd);
 }
 
 internal static unsafe L_HFILE__* L_RedirectedOpen(
@@ -962,7 +962,7 @@ L_HFILE__* fd,
 byte* pBuffer, 
 uint nSize)
 {
-return (uint)Leadtools.Internal.LtKrnExports.L_RedirectedRead((void*)fd, pBuffer, nSize);
+return (uint)Leadtools.Internal.LtKrnExports.L_RedirectedRead(fd, pBuffer, nSize);
 }
 
 internal static unsafe uint L_RedirectedReadBig(
@@ -970,7 +970,7 @@ L_HFILE__* fd,
 byte* pBuffer, 
 uint nSize)
 {
-return (uint)Leadtools.Internal.LtKrnExports.L_RedirectedReadBig((void*)fd, pBuffer, nSize);
+return (uint)Leadtools.Internal.LtKrnExports.L_RedirectedReadBig(fd, pBuffer, nSize);
 }
 
 internal static unsafe int L_RedirectedSeek(
@@ -978,7 +978,7 @@ L_HFILE__* fd,
 int pos, 
 int origin)
 {
-return (int)Leadtools.Internal.LtKrnExports.L_RedirectedSeek((void*)fd, pos, origin);
+return (int)Leadtools.Internal.LtKrnExports.L_RedirectedSeek(fd, pos, origin);
 }
 
 /// <summary>
@@ -989,7 +989,7 @@ L_HFILE__* fd,
 byte* pBuffer, 
 uint nSize)
 {
-return (uint)Leadtools.Internal.LtKrnExports.L_RedirectedWrite((void*)fd, pBuffer, nSize);
+return (uint)Leadtools.Internal.LtKrnExports.L_RedirectedWrite(fd, pBuffer, nSize);
 }
 
 internal static unsafe uint L_RedirectedWriteBig(
@@ -997,7 +997,7 @@ L_HFILE__* fd,
 byte* pBuffer, 
 uint nSize)
 {
-return (uint)Leadtools.Internal.LtKrnExports.L_RedirectedWriteBig((void*)fd, pBuffer, nSize);
+return (uint)Leadtools.Internal.LtKrnExports.L_RedirectedWriteBig(fd, pBuffer, nSize);
 }
 
 internal static unsafe int L_CopyFile(
@@ -1019,7 +1019,7 @@ _BITMAPHANDLE* pBitmap,
 int nWidth, 
 int nHeight)
 {
-return (int)Leadtools.Internal.LtKrnExports.L_ResampleBitmap((void*)pBitmap, nWidth, nHeight);
+return (int)Leadtools.Internal.LtKrnExports.L_ResampleBitmap(pBitmap, nWidth, nHeight);
 }
 
 /// <summary>
@@ -1031,7 +1031,7 @@ _BITMAPHANDLE* pBitmap,
 _BITMAPHANDLE* pNewBitmap, 
 uint uStructSize)
 {
-return (int)Leadtools.Internal.LtKrnExports.L_ResampleBitmapInt((void*)pBitmap, (void*)pNewBitmap, uStructSize);
+return (int)Leadtools.Internal.LtKrnExports.L_ResampleBitmapInt(pBitmap, pNewBitmap, uStructSize);
 }
 
 internal static unsafe int L_BicubicResampleBitmap(
@@ -1039,7 +1039,7 @@ _BITMAPHANDLE* pBitmap,
 int nWidth, 
 int nHeight)
 {
-return (int)Leadtools.Internal.LtKrnExports.L_BicubicResampleBitmap((void*)pBitmap, nWidth, nHeight);
+return (int)Leadtools.Internal.LtKrnExports.L_BicubicResampleBitmap(pBitmap, nWidth, nHeight);
 }
 
 /// <summary>
@@ -1051,7 +1051,7 @@ _BITMAPHANDLE* pBitmap,
 _BITMAPHANDLE* pNewBitmap, 
 uint uStructSize)
 {
-return (int)Leadtools.Internal.LtKrnExports.L_BicubicResampleBitmapInt((void*)pBitmap, (void*)pNewBitmap, uStructSize);
+return (int)Leadtools.Internal.LtKrnExports.L_BicubicResampleBitmapInt(pBitmap, pNewBitmap, uStructSize);
 }
 
 /// <summary>
@@ -1085,7 +1085,7 @@ return (int)Leadtools.Internal.LtKrnExports.L_RotateBuffer180(pSrcBuffer, pDstBu
 internal static unsafe int L_TrimBitmapHeap(
 _BITMAPHANDLE* pBitmap)
 {
-return (int)Leadtools.Internal.LtKrnExports.L_TrimBitmapHeap((void*)pBitmap);
+return (int)Leadtools.Internal.LtKrnExports.L_TrimBitmapHeap(pBitmap);
 }
 
 internal static int L_SetDefaultXResolution(
