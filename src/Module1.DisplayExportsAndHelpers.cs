@@ -367,10 +367,10 @@ internal partial class Module1
 
             if ((e & 0x00000001) != 0)
             {
-                delete((void*)c);
+                delete(c);
             }
 
-            return (void*)c;
+            return c;
         }
 
         /// <summary>
@@ -443,9 +443,8 @@ internal partial class Module1
         /// </summary>
         internal unsafe static ATL.CW2A* InitAnsiString(ATL.CW2A* c, char* psz)
         {
-            *((int*)c) = (int)((int)c + 4);
-            // Code page 3 is the same value GetConversionCodePage returns.
-            ConvertToAnsi(c, psz, 3);
+            *((int*)c) = (int)c + 4;
+            ConvertToAnsi(c, psz, GetConversionCodePage());
             return c;
         }
 
@@ -459,14 +458,13 @@ internal partial class Module1
             sbyte* buffer = (sbyte*)*((int*)c);
             if (buffer != (sbyte*)((int)c + 4))
             {
-                free((void*)buffer);
+                free(buffer);
             }
         }
 
         internal unsafe static sbyte* GetAnsiString(ATL.CW2A* c)
         {
-            sbyte* buffer = (sbyte*)*((int*)c);
-            return buffer;
+            return (sbyte*)*((int*)c);
         }
 
         /// <summary>
@@ -519,7 +517,7 @@ internal partial class Module1
         {
             if (pBuff != pszFixedBuffer)
             {
-                free((void*)pBuff);
+                free(pBuff);
             }
         }
 
@@ -630,8 +628,7 @@ internal partial class Module1
         /// </summary>
         internal unsafe static int ClearVariant(ATL.CComVariant* c)
         {
-            int result = VariantClear((tagVARIANT*)c);
-            return result;
+            return VariantClear((tagVARIANT*)c);
         }
 
         /// <summary>
@@ -769,8 +766,7 @@ internal partial class Module1
         /// </summary>
         internal unsafe static ATL._NoAddRefReleaseOnCComPtr<IConnectionPointContainer>* GetComPtr(ATL.CComPtr<IConnectionPointContainer>* c)
         {
-            ATL._NoAddRefReleaseOnCComPtr<IConnectionPointContainer>* pointer = (ATL._NoAddRefReleaseOnCComPtr<IConnectionPointContainer>*)*((int*)c);
-            return pointer;
+            return (ATL._NoAddRefReleaseOnCComPtr<IConnectionPointContainer>*)*((int*)c);
         }
 
         internal unsafe static IConnectionPoint** GetComPtrAddress(ATL.CComPtr<IConnectionPoint>* c)
@@ -780,8 +776,7 @@ internal partial class Module1
 
         internal unsafe static ATL._NoAddRefReleaseOnCComPtr<IConnectionPoint>* GetComPtr(ATL.CComPtr<IConnectionPoint>* c)
         {
-            ATL._NoAddRefReleaseOnCComPtr<IConnectionPoint>* pointer = (ATL._NoAddRefReleaseOnCComPtr<IConnectionPoint>*)*((int*)c);
-            return pointer;
+            return (ATL._NoAddRefReleaseOnCComPtr<IConnectionPoint>*)*((int*)c);
         }
 
         /// <summary>
@@ -798,7 +793,7 @@ internal partial class Module1
                 ThrowHResult(unchecked((int)0x80004005));
             }
 
-            return Advise(pUnk, (IUnknown*)c, piid, (uint*)psCookie);
+            return Advise(pUnk, (IUnknown*)c, piid, psCookie);
         }
 
         internal unsafe static void DestroyVariantT(_variant_t* c)

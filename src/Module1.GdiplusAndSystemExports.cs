@@ -127,7 +127,7 @@ internal partial class Module1
     /// </summary>
     internal unsafe static Status SetStatus(GraphicsPath* c, Status status)
     {
-        if ((uint)status != (uint)Status.Ok)
+        if (status != Status.Ok)
         {
             *(int*)((nint)c + 4) = (int)status;
             return status;
@@ -148,7 +148,7 @@ internal partial class Module1
     {
         Status result;
         Status status = GdipSetTextRenderingHint(*(int*)c, newMode);
-        if ((uint)status != (uint)Status.Ok)
+        if (status != Status.Ok)
         {
             *(int*)((nint)c + 4) = (int)status;
             result = status;
@@ -167,7 +167,7 @@ internal partial class Module1
 
     internal unsafe static Status SetStatus(Graphics* c, Status status)
     {
-        if ((uint)status != (uint)Status.Ok)
+        if (status != Status.Ok)
         {
             *(int*)((nint)c + 4) = (int)status;
             return status;
@@ -195,7 +195,7 @@ internal partial class Module1
         // The bounds are written into the caller's RectF. On failure its contents are not to be
         // relied on.
         Status status = GdipGetPathWorldBounds(*(int*)c, bounds, ptr, ptr2);
-        if ((uint)status != (uint)Status.Ok)
+        if (status != Status.Ok)
         {
             *(int*)((nint)c + 4) = (int)status;
             result = status;
@@ -245,7 +245,7 @@ internal partial class Module1
 
     internal unsafe static Status SetStatus(FontFamily* c, Status status)
     {
-        if ((uint)status != (uint)Status.Ok)
+        if (status != Status.Ok)
         {
             *(int*)((nint)c + 4) = (int)status;
             return status;
@@ -270,7 +270,7 @@ internal partial class Module1
         }
         // The family's native pointer is written straight into offset 0 of the given FontFamily.
         Status status = GdipGetFamily(*(int*)c, (GpFontFamily**)family);
-        if ((uint)status != (uint)Status.Ok)
+        if (status != Status.Ok)
         {
             *(int*)((nint)family + 4) = (int)status;
             *(int*)((nint)c + 4) = (int)status;
@@ -280,7 +280,7 @@ internal partial class Module1
 
     internal unsafe static Status SetStatus(Font* c, Status status)
     {
-        if ((uint)status != (uint)Status.Ok)
+        if (status != Status.Ok)
         {
             *(int*)((nint)c + 4) = (int)status;
             return status;
@@ -411,8 +411,7 @@ internal partial class Module1
     internal unsafe static int TermCriticalSection(CComCriticalSection* c)
     {
         DeleteCriticalSection((_RTL_CRITICAL_SECTION*)c);
-        int result = 0;
-        return result;
+        return 0;
     }
 
     internal unsafe static CComBSTR* InitBSTR(CComBSTR* c, CComBSTR* src)
@@ -449,7 +448,7 @@ internal partial class Module1
     {
         // True only while no string is held. A held string of zero length is still non-null, so it
         // gives false.
-        return (*(int*)c == 0) ? true : false;
+        return *(int*)c == 0;
     }
 
     internal unsafe static void DestroyBSTR(CComBSTR* c)

@@ -725,7 +725,7 @@ namespace Leadtools.Forms.Ocr.Arabic
          int index = GetSettingIndex(settingName);
          // This overload takes the expected type from the descriptor, so the type check in the
          // next overload always passes.
-         OcrSettingDescriptor descriptor = MySettings.Settings[index] as OcrSettingDescriptor;
+         OcrSettingDescriptor descriptor = MySettings.Settings[index];
          returnValue = CheckSetting(settingName, descriptor.ValueType, value);
          return returnValue;
       }
@@ -736,7 +736,7 @@ namespace Leadtools.Forms.Ocr.Arabic
          // This checks the name and the type, and throws if the requested type differs from the
          // setting's declared type.
          int index = CheckSetting(settingName, valueType);
-         OcrSettingDescriptor descriptor = MySettings.Settings[index] as OcrSettingDescriptor;
+         OcrSettingDescriptor descriptor = MySettings.Settings[index];
          switch (descriptor.ValueType)
          {
             case OcrSettingValueType.BeginCategory:
