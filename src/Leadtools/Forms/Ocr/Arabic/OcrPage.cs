@@ -498,11 +498,11 @@ namespace Leadtools.Forms.Ocr.Arabic
       private List<MyWord> BuildZoneWords(IOcrZoneCharacters zoneCharacters, int dpiX, int dpiY)
       {
          MyWord word;
-         List<MyWord> OcrTextWords;
+         List<MyWord> textWords;
          StringBuilder chars = new StringBuilder();
          LeadRect wordBounds = LeadRect.Empty;
          int lineIndex = 0;
-         OcrTextWords = new List<MyWord>();
+         textWords = new List<MyWord>();
          foreach (OcrCharacter ch in zoneCharacters)
          {
             chars.Append(ch.Code);
@@ -523,7 +523,7 @@ namespace Leadtools.Forms.Ocr.Arabic
                word.FontSize = ch.FontSize;
                word.LineIndex = lineIndex;
                word.Baseline = (int)ch.Base.Value;
-               OcrTextWords.Add(word);
+               textWords.Add(word);
                chars.Remove(0, chars.Length);
                wordBounds = LeadRect.Empty;
             }
@@ -532,7 +532,7 @@ namespace Leadtools.Forms.Ocr.Arabic
                lineIndex++;
             }
          }
-         if (OcrTextWords.Count > 0) return OcrTextWords;
+         if (textWords.Count > 0) return textWords;
          else return null;
       }
       /// <summary>
@@ -548,7 +548,7 @@ namespace Leadtools.Forms.Ocr.Arabic
          bool diff = false;
          MyWord tmpWord;
 
-         int FirstWordIndex = 0;
+         int firstWordIndex = 0;
          int totalChars = 0;
          StringBuilder wordValue = new StringBuilder();
          LeadRect lineBounds = LeadRect.Empty;
@@ -608,8 +608,8 @@ namespace Leadtools.Forms.Ocr.Arabic
                   }
                }
                initialFontSize = this.GetLineWordsInitialFontSize(hDC, wordValue.ToString(), lineBounds, minDpi);
-               j = FirstWordIndex;
-               if (FirstWordIndex <= wordIndex)
+               j = firstWordIndex;
+               if (firstWordIndex <= wordIndex)
                {
                   do
                   {
@@ -637,7 +637,7 @@ namespace Leadtools.Forms.Ocr.Arabic
                   }
                   while (j <= wordIndex);
                }
-               FirstWordIndex = wordIndex + 1;
+               firstWordIndex = wordIndex + 1;
                wordValue.Remove(0, wordValue.Length);
                lineBounds = LeadRect.Empty;
                diff = false;
@@ -733,10 +733,10 @@ namespace Leadtools.Forms.Ocr.Arabic
                this.FindPunctuationsBestLowRectangleFontSize(words, i, firstWordIndex, lastWordIndex);
             }
             LineWords tmp = new LineWords();
-            int InsertionPointTop = words[i].InsertionPointTop;
+            int insertionPointTop = words[i].InsertionPointTop;
             tmp.Word = words[i].Text;
             tmp.WordIndex = i;
-            tmp.Value = InsertionPointTop;
+            tmp.Value = insertionPointTop;
             linesList.Add(tmp);
          }
          if (linesList.Count > 1)
@@ -775,10 +775,10 @@ namespace Leadtools.Forms.Ocr.Arabic
       {
          // '¡' appears twice in this list. The loop stops at the first match, so the duplicate has
          // no effect.
-         char[] PunctuationArray = { '"', '\'', '*', '^', '_', '-', '=', '.', '`', '°', '·', '¡', '¡' , '٠'};// List of punctuations
-         for (int k = 0; k < PunctuationArray.Length; k++)
+         char[] punctuations = { '"', '\'', '*', '^', '_', '-', '=', '.', '`', '°', '·', '¡', '¡' , '٠'};// List of punctuations
+         for (int k = 0; k < punctuations.Length; k++)
          {
-            if (!words[wordIndex].Text.Equals(PunctuationArray[k].ToString()))
+            if (!words[wordIndex].Text.Equals(punctuations[k].ToString()))
                continue;
             if (firstWordIndex != lastWordIndex)
             {
@@ -789,7 +789,7 @@ namespace Leadtools.Forms.Ocr.Arabic
                   {
                      do
                      {
-                        if (!words[j].Text.Equals(PunctuationArray[k].ToString()))
+                        if (!words[j].Text.Equals(punctuations[k].ToString()))
                            break;
                         j++;
                      }
@@ -807,7 +807,7 @@ namespace Leadtools.Forms.Ocr.Arabic
                   {
                      do
                      {
-                        if (!words[j].Text.Equals(PunctuationArray[k].ToString()))
+                        if (!words[j].Text.Equals(punctuations[k].ToString()))
                            break;
                         j--;
                      }
