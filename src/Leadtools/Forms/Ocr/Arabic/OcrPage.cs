@@ -562,21 +562,20 @@ namespace Leadtools.Forms.Ocr.Arabic
                tmpWord = zoneWords[k];
                if (k + 1 < zoneWords.Count)
                {
-                  int newBound1;
+                  int shorterHeight;
                   if (zoneWords[k].WordBounds.Height < zoneWords[k + 1].WordBounds.Height)
-                     newBound1 = zoneWords[k].WordBounds.Height;
+                     shorterHeight = zoneWords[k].WordBounds.Height;
                   else
-                     newBound1 = zoneWords[k + 1].WordBounds.Height;
-                  float maxBoundDiff = newBound1;
-                  int newBound2;
+                     shorterHeight = zoneWords[k + 1].WordBounds.Height;
+                  int tallerHeight;
                   if (zoneWords[k].WordBounds.Height > zoneWords[k + 1].WordBounds.Height)
-                     newBound2 = zoneWords[k].WordBounds.Height;
+                     tallerHeight = zoneWords[k].WordBounds.Height;
                   else
-                     newBound2 = zoneWords[k + 1].WordBounds.Height;
+                     tallerHeight = zoneWords[k + 1].WordBounds.Height;
                   // When the shorter and taller word heights of neighbouring words differ by more
                   // than 29 pixels, the current run is cut early, as if the line had ended. For
                   // example, heights of 20 and 55 differ by 35, which forces a cut.
-                  if (newBound2 - maxBoundDiff > 29)
+                  if (tallerHeight - shorterHeight > 29)
                   {
                      diff = true;
                   }
@@ -654,18 +653,17 @@ namespace Leadtools.Forms.Ocr.Arabic
             totalChars += word.Text.Length;
             if (i + 1 < zoneWords.Count)
             {
-               int newBound1;
+               int shorterHeight;
                if (zoneWords[i].WordBounds.Height < zoneWords[i + 1].WordBounds.Height)
-                  newBound1 = zoneWords[i].WordBounds.Height;
+                  shorterHeight = zoneWords[i].WordBounds.Height;
                else
-                  newBound1 = zoneWords[i + 1].WordBounds.Height;
-               float maxBoundDiff = newBound1;
-               int newBound2;
+                  shorterHeight = zoneWords[i + 1].WordBounds.Height;
+               int tallerHeight;
                if (zoneWords[i].WordBounds.Height > zoneWords[i + 1].WordBounds.Height)
-                  newBound2 = zoneWords[i].WordBounds.Height;
+                  tallerHeight = zoneWords[i].WordBounds.Height;
                else
-                  newBound2 = zoneWords[i + 1].WordBounds.Height;
-               if (newBound2 - maxBoundDiff > 29)
+                  tallerHeight = zoneWords[i + 1].WordBounds.Height;
+               if (tallerHeight - shorterHeight > 29)
                {
                   diff = true;
                }
